@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Every hook here is empty, so firing this trigger has no effect beyond its timing.
+/// </summary>
+public class CTriggerAnimSubTypeChange : CTrigger
+{ 
+
+    public CTriggerAnimSubTypeChange(float fStartTime, float fDurationTime, int iIndex,int nSubType) : base(fStartTime, fDurationTime, iIndex)
+    {
+
+    }
+
+    public override void Start()
+    {
+
+    }
+
+    public override void OnDestroy()
+    {
+
+    }
+
+    public override void Update()
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public class GKAchievementReporter
+	{
+		[DllImport("__Internal")]
+		private static extern void _ReportAchievement(string id, float percentageCompleted, bool showCompletionBanner);
+
+		public static void ReportAchievement(string id, float percentageCompleted, bool showCompletionBanner)
+		{
+			// Native call only when Game Center is the active platform on an iPhone build;
+			// elsewhere the banner flag is dropped.
+			bool flag = Social.Active is GameCenter.GameCenterPlatform && Application.platform == RuntimePlatform.IPhonePlayer;
+			if (flag)
+			{
+				GKAchievementReporter._ReportAchievement(id, percentageCompleted, showCompletionBanner);
+			}
+			else
+			{
+				Social.ReportProgress(id, (double)percentageCompleted, null);
+			}
+		}
+	}
+}
