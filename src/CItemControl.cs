@@ -100,7 +100,7 @@ public class CItemControl : CControl
 
         XElement Xmldoc = null;
 
-        if ((Application.platform == RuntimePlatform.Android && ResourceSwitcher.eResourceMode == CDefine.eResourceMode.STREAMING_ASSETS) ||
+        if ((Application.platform == RuntimePlatform.Android && ResourceSwitcher.eResourceMode == ResourceSwitcher.E_ResourceMode.LOCAL) ||
             Application.platform == RuntimePlatform.WSAPlayerX86 ||
             Application.platform == RuntimePlatform.WSAPlayerX64 ||
 			Application.platform == RuntimePlatform.WSAPlayerARM)

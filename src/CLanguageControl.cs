@@ -64,7 +64,7 @@ public class CLanguageControl : CControl
 
         XElement Xmldoc = null;
 
-		if (Application.platform == RuntimePlatform.Android && ResourceSwitcher.eResourceMode == ResourceSwitcher.ResourceMode.LOCAL ||                         // 안드로이드이고 로컬인 경우
+		if (Application.platform == RuntimePlatform.Android && ResourceSwitcher.eResourceMode == ResourceSwitcher.E_ResourceMode.LOCAL ||                         // 안드로이드이고 로컬인 경우
 			(Application.platform == RuntimePlatform.WSAPlayerX86 || Application.platform == RuntimePlatform.WSAPlayerX64 || Application.platform == RuntimePlatform.WSAPlayerARM))	// 윈도우 스토어 앱인 경우
         {
 			using (WWW wwwUrl = new WWW(strFilePath))

@@ -60,7 +60,7 @@ public class WebTextureManager : MonoBehaviour
 		}
 
 		// m_CUI must already be set through SetUI before Start runs, or this line throws.
-		string strUrl = m_CUI.SbString ("https://game-server.example/popup.php?lang=", strLanguageString);
+		string strUrl = m_CUI.SbString (CDefine.SERVER_URL + "popup.php?lang=", strLanguageString);
 
 		CSingletonMono<CWebManager>.newInstance.StartCoroutine (CSingletonMono<CWebManager>.newInstance.Send ( 
 			                                                    strUrl, 

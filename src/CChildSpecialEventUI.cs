@@ -1,0 +1,6 @@
+/// <summary>
+/// A child panel of the screen (CChildUI.EChildID); its content is not part of this program.
+/// </summary>
+public class CChildSpecialEventUI : CChildUI
+{
+}

@@ -1,0 +1,22 @@
+/// <summary>
+/// Item kinds. Table values are cast to these enums.
+/// </summary>
+public class CItem
+{
+    public enum e_ItemPart
+    {
+        weapon = 0,
+        armor,
+        glove,
+        shoes,
+        necklace,
+    }
+
+    public enum e_Grade
+    {
+    }
+
+    public enum e_OptionType
+    {
+    }
+}

@@ -1,0 +1,68 @@
+using System.Collections;
+
+/// <summary>
+/// Base of the in-game managers. CGamePlay creates each under its EManagerID, runs Init and the
+/// LoadFromFile coroutine, and calls Update every fUpdateTime seconds.
+/// </summary>
+public class CManager
+{
+    /// <summary>
+    /// MI_START_INIT is the first id and holds the visual manager.
+    /// </summary>
+    public enum EManagerID
+    {
+        MI_START_INIT = 0,
+        MI_MAP_MANAGER,
+    }
+
+    EManagerID m_eManagerID;
+    float m_fUpdateTime;
+    bool m_bLoadComplete = false;
+
+    public CManager(EManagerID eManagerID, float fUpdateTime)
+    {
+        m_eManagerID = eManagerID;
+        m_fUpdateTime = fUpdateTime;
+    }
+
+    public virtual void OnDestroy()
+    {
+    }
+
+    public virtual void Init()
+    {
+    }
+
+    public virtual IEnumerator LoadFromFile()
+    {
+        yield break;
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    /// <summary>
+    /// Another manager of the running match.
+    /// </summary>
+    public CManager Manager(EManagerID eManagerID)
+    {
+        return CSingletonMono<CGamePlay>.Instance.Manager(eManagerID);
+    }
+
+    public EManagerID eManagerID
+    {
+        get { return m_eManagerID; }
+    }
+
+    public float fUpdateTime
+    {
+        get { return m_fUpdateTime; }
+    }
+
+    public bool bLoadComplete
+    {
+        get { return m_bLoadComplete; }
+        set { m_bLoadComplete = value; }
+    }
+}

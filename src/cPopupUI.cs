@@ -1,0 +1,8 @@
+/// <summary>
+/// An open popup of a screen: its object name and the child panel that opened it.
+/// </summary>
+public class cPopupUI
+{
+    public string strName;
+    public CChildUI.EChildID eChildID;
+}

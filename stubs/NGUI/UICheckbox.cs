@@ -1,0 +1,20 @@
+// Stand-in for NGUI 2.x's UICheckbox: an on/off toggle whose check sprite is shown while checked.
+public class UICheckbox : UnityEngine.MonoBehaviour
+{
+	bool mChecked;
+
+	public UISprite checkSprite;
+
+	// Time the check sprite takes to fade in or out.
+	public float duration = 0.15f;
+
+	public bool isChecked
+	{
+		get { return mChecked; }
+		set
+		{
+			mChecked = value;
+			if (checkSprite != null) { checkSprite.alpha = value ? 1f : 0f; }
+		}
+	}
+}
