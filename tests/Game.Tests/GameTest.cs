@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Environment.SetEnvironmentVariable("GAME_RESOURCE_PATH", strResourcePath);
+        // No test reaches outside this machine: without a server stand-in, requests are refused.
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9/");
         EngineHost.Reset();
         CSingleton<CClient>.Instance.OnDestroy();
         CSingleton<CClient>.Instance.pUser = new CUser();
