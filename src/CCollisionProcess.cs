@@ -169,7 +169,7 @@ public class CCollisionProcess : MonoBehaviour
 				CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
 				CSoundManager pSoundManager = (CSoundManager)Manager(CManager.EManagerID.MI_SOUND_MANAGER);
 
-                Vector3 vFXPos = m_pMissile.pMove.vPosition;
+                Vector3 vFXPos = m_pMissile.clsMove.position;
                 Collider collider = GetComponent<Collider>();
                 if (collider != null)
                 {
@@ -230,7 +230,7 @@ public class CCollisionProcess : MonoBehaviour
 				{
 					CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
 					CSoundManager pSoundManager = (CSoundManager)Manager(CManager.EManagerID.MI_SOUND_MANAGER);
-                    Vector3 vFXPos = m_pMissile.pMove.vPosition;
+                    Vector3 vFXPos = m_pMissile.clsMove.position;
                     Collider collider = GetComponent<Collider>();
                     if (collider != null)
                     {
@@ -341,7 +341,7 @@ public class CCollisionProcess : MonoBehaviour
                         CPlayerSkill pSkill = m_pUnit.pPlayerInfo.GetHavePlayerSkill(m_iSkillIndex);
                         if (pSkill != null)
                         {
-                            if(pSkill.sSkillInfo.eType == stSkillInfo.e_Type.huma3_ElectricRun)
+                            if(pSkill.clsInfo.eType == stSkillInfo.e_Type.huma3_ElectricRun)
                             {
                                     // 인식되는 콜리젼을 바디만으로 잡는다.
                                     m_pUnit.EnableCollision(CCollisionProcess.e_CollisionPart.WEAPON, false);
@@ -355,7 +355,7 @@ public class CCollisionProcess : MonoBehaviour
                                         return (false);
                                     }
                             }
-                            else if (pSkill.sSkillInfo.eType == stSkillInfo.e_Type.freyja3_JudgementOfGod)
+                            else if (pSkill.clsInfo.eType == stSkillInfo.e_Type.freyja3_JudgementOfGod)
                             {
                                 CPlayerSkill_Freyja3_JudgementOfGod pFreyja3 = (CPlayerSkill_Freyja3_JudgementOfGod)pSkill;
                                 if(pFreyja3.IsHitMonster(pController.m_pUnit.iIndex))
@@ -365,7 +365,7 @@ public class CCollisionProcess : MonoBehaviour
 
                                 pFreyja3.AddHitMonster(pController.m_pUnit.iIndex);
                             }
-                            else if (pSkill.sSkillInfo.eType == stSkillInfo.e_Type.huma5_FireKnife)
+                            else if (pSkill.clsInfo.eType == stSkillInfo.e_Type.huma5_FireKnife)
                             {
                                 CPlayerSkill_Huma5_FireKnife pHuma5 = (CPlayerSkill_Huma5_FireKnife)pSkill;
                                 if (pHuma5.IsHitMonster(pController.m_pUnit.iIndex))
@@ -375,9 +375,9 @@ public class CCollisionProcess : MonoBehaviour
 
                                 pHuma5.AddHitMonster(pController.m_pUnit.iIndex);
                             }
-                            else if (pSkill.sSkillInfo.eType == stSkillInfo.e_Type.pica1_TrickShot)
+                            else if (pSkill.clsInfo.eType == stSkillInfo.e_Type.shura5)
                             {
-                                CPlayerSkill_Pica1_TrickShot pSkl = (CPlayerSkill_Pica1_TrickShot)pSkill;
+                                CPlayerSkill_Shura5 pSkl = (CPlayerSkill_Shura5)pSkill;
                                 // Trick shot tracks hits per missile, so each missile can still
                                 // strike a monster that another one hit.
                                 if (pSkl.IsHitMonster(m_pMissile, pController.m_pUnit.iIndex))
@@ -458,9 +458,9 @@ public class CCollisionProcess : MonoBehaviour
 
 				// The effect is never drawn below half the target's height. For example, a unit at
 				// y 0 with height 2 puts the effect at y 1 or higher.
-				if (vFXPos.y < pController.m_pUnit.pMove.vPosition.y + pController.m_pUnit.GetHeight() * 0.5f)
+				if (vFXPos.y < pController.m_pUnit.GetMyTransform().position.y + pController.m_pUnit.GetHeight() * 0.5f)
 				{
-					vFXPos.y = pController.m_pUnit.pMove.vPosition.y + pController.m_pUnit.GetHeight() * 0.5f;
+					vFXPos.y = pController.m_pUnit.GetMyTransform().position.y + pController.m_pUnit.GetHeight() * 0.5f;
 				}
 
                 if (m_pUnit.eUnitType == CUnit.e_UnitType.user)

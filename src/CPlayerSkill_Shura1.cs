@@ -79,12 +79,12 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
         SturnOff();
 
         CTriggerManager cTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
-        cTriggerManager.RemoveTrigger(csl.clsEntry, typeof(CTriggerMove));
+        cTriggerManager.RemoveTrigger(csl.iIndex, typeof(CTriggerMove));
         cTriggerManager.RemoveTrigger(typeof(CTriggerShakeCamera));
         cTriggerManager.RemoveTrigger(typeof(CTriggerVibrate));
 
-        cTriggerManager.RemoveTrigger(csl.clsEntry, typeof(CTriggerCreateMissile));
-        cTriggerManager.RemoveTrigger(csl.clsEntry, typeof(CTriggerDamageAreaCircle));
+        cTriggerManager.RemoveTrigger(csl.iIndex, typeof(CTriggerCreateMissile));
+        cTriggerManager.RemoveTrigger(csl.iIndex, typeof(CTriggerDamageAreaCircle));
 
         CommonOnDestroy();
     }
@@ -92,7 +92,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
     public override void Update()
     {
         // Being stunned cancels the skill; OnDestroy releases every held unit first.
-        if (csl.clsUnitInfo.bIsStun)
+        if (csl.pUnitInfo.bIsStun)
         {
             OnDestroy();
             return;
@@ -197,7 +197,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
                     CTriggerManager cTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
                     cTriggerManager.CreateTrigger(new CTriggerShakeCamera(Time.time + 0.1f, 0, 0.3f, 20, 0.2f, CTriggerShakeCamera.e_ShakeDirection.leftRight));
                     cTriggerManager.CreateTrigger(new CTriggerVibrate(Time.time + 0.1f, 0, 100));
-                    cTriggerManager.CreateTrigger(new CTriggerCreateMissile(Time.time, 0, csl.clsEntry, 0, vPosition, info.iCode, info.fSpeed, clsFields.clsAttack, 0));
+                    cTriggerManager.CreateTrigger(new CTriggerCreateMissile(Time.time, 0, csl.iIndex, 0, vPosition, info.iCode, info.fSpeed, clsFields.clsAttack, 0));
                 }
 
                 // iSkillState is always 2 here, so only the second test can end the skill.
@@ -306,7 +306,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
                 if(cUnit != null)
                 {
                     cTriggerManager.CreateTrigger(
-                        new CTriggerSkillDamage(Time.time, 0, csl.clsEntry, cUnit.clsEntry, clsFields.clsAttack
+                        new CTriggerSkillDamage(Time.time, 0, csl.iIndex, cUnit.iIndex, clsFields.clsAttack
                         , 0.5f)
                         ); 
                 }
@@ -326,7 +326,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
             bool bTime = true;
             foreach(CUnit cUnit in Sturned_Unit.Keys)
             {
-                if (cUnit != null && cUnit.clsUnitInfo != null && cUnit.clsUnitInfo.bIsAttack == false)
+                if (cUnit != null && cUnit.pUnitInfo != null && cUnit.pUnitInfo.bIsAttack == false)
                 {
                     bTime = false;
                     break;
@@ -341,10 +341,10 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
     {
         if (Target == null)
             return;
-        if (Target.clsUnitInfo == null)
+        if (Target.pUnitInfo == null)
             return;
         // Units that are attacking are skipped, so they are neither stored nor lifted.
-        if (Target.clsUnitInfo.bIsAttack)
+        if (Target.pUnitInfo.bIsAttack)
             return;
 
         if (!Sturned_Unit.ContainsKey(Target))
@@ -353,8 +353,8 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
             Target.Idle(true);
         }
 
-        Target.clsUnitInfo.bIsStop = true;
-        Target.clsUnitInfo.bIsNotMove = true;
+        Target.pUnitInfo.bIsStop = true;
+        Target.pUnitInfo.bIsNotMove = true;
         
         // Pins x and z to the capture point so only the height changes; each frame adds deltaTime
         // * fSwitchTime to y.
@@ -371,8 +371,8 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
         // Only clears the stop flags; the lifted height is not undone here.
         foreach (CUnit Unit in Sturned_Unit.Keys)
         {
-            Unit.clsUnitInfo.bIsStop = false;
-            Unit.clsUnitInfo.bIsNotMove = false;
+            Unit.pUnitInfo.bIsStop = false;
+            Unit.pUnitInfo.bIsNotMove = false;
         }
     }
 }

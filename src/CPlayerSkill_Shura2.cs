@@ -32,7 +32,7 @@ public class CPlayerSkill_Shura2 : CPlayerSkill
 
     public override void Update()
     {
-        if (csl.clsUnitInfo.bIsStun)
+        if (csl.pUnitInfo.bIsStun)
         {
             OnDestroy();
             return;
@@ -131,7 +131,7 @@ public class CPlayerSkill_Shura2 : CPlayerSkill
         CTriggerManager cTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
         
         cTriggerManager.CreateTrigger(
-        new CTriggerSkillDamage(Time.time, 0, csl.clsEntry, Target.clsEntry, clsFields.clsAttack
+        new CTriggerSkillDamage(Time.time, 0, csl.iIndex, Target.iIndex, clsFields.clsAttack
         , 0.5f)
         );
 
@@ -142,18 +142,18 @@ public class CPlayerSkill_Shura2 : CPlayerSkill
         // are then lowered by 0.5.
         Vector3 vStart = csl.GetMyTransform().position + new Vector3(0, csl.GetHeight(), 0);
 
-        if (csl.clsVisual.dicBip != null)
+        if (csl.pVisual.dicBip != null)
         {
-            if (csl.clsVisual.dicBip.ContainsKey("Bip01"))
+            if (csl.pVisual.dicBip.ContainsKey("Bip01"))
                 vStart = cVisualManager.GetPositionBip(csl.pVisual, "Bip01");
         }
         vStart.y -= 0.5f;
 
         Vector3 vEnd = Target.GetMyTransform().position + new Vector3(0, Target.GetHeight(), 0);
 
-        if (Target.clsVisual.dicBip != null)
+        if (Target.pVisual.dicBip != null)
         {
-            if (Target.clsVisual.dicBip.ContainsKey("Bip01"))
+            if (Target.pVisual.dicBip.ContainsKey("Bip01"))
                 vEnd = cVisualManager.GetPositionBip(Target.pVisual, "Bip01");
         }
         vEnd.y -= 0.5f;
@@ -162,7 +162,7 @@ public class CPlayerSkill_Shura2 : CPlayerSkill
 
         if (cVisual != null)
         {
-            cVisualManager.TrailRendererEnable(cVisual.entrySelf, true);
+            cVisualManager.TrailRendererEnable(cVisual.sVisualIndex, true);
 
             // Mirrors the start-to-target angle and moves the trail end 1.5 times the
             // start-to-target distance; a target 4 units away sends it 6 units out.
@@ -171,12 +171,12 @@ public class CPlayerSkill_Shura2 : CPlayerSkill
             CDefine.v3CheckPosition.x = -(Vector3.Distance(vStart, vEnd) * 1.5f) * Mathf.Cos(CDefine.fMagnetAngle * Mathf.Deg2Rad) + vStart.x;
             CDefine.v3CheckPosition.z = Vector3.Distance(vStart, vEnd) * 1.5f * Mathf.Sin(CDefine.fMagnetAngle * Mathf.Deg2Rad) + vStart.z;
 
-            cTriggerManager.CreateTrigger(new CTriggerMove(Time.time, 0.05f, cVisual.entrySelf, CDefine.v3CheckPosition, false, 0));
+            cTriggerManager.CreateTrigger(new CTriggerMove(Time.time, 0.05f, cVisual.sVisualIndex, CDefine.v3CheckPosition, false, 0));
             // Hands the trail visual back one second later.
-            cTriggerManager.CreateTrigger(new CTriggerSetUseVisual(Time.time + 1f, 0, cVisual.entrySelf, false));
+            cTriggerManager.CreateTrigger(new CTriggerSetUseVisual(Time.time + 1f, 0, cVisual.sVisualIndex, false));
 
             CUnitManager cUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
-            cVisual.tfSelf.parent = cUnitManager.goUnitRoot.transform;
+            cVisual.pTransform.parent = cUnitManager.goUnitRoot.transform;
         }
     }
 }

@@ -146,7 +146,7 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
             {
                 Vector3 loc = missile.clsMove.position;
                 loc.y = CDefine.navHit.position.y;
-                cManager.SetLocalPosition(cVisualArea.entrySelf, loc);
+                cManager.SetLocalPosition(cVisualArea.sVisualIndex, loc);
             }
            
         }
@@ -168,14 +168,14 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
                     bool bResult = true;
                     // A non-user unit is pulled only when End_Adding_Damage is nonzero and it has
                     // neither knockback immunity nor teleport.
-                    if(clsTarget.iUnitType != CUnit.e_UnitType.user && clsTarget.clsStatus.End_Adding_Damage == 0)
+                    if(clsTarget.eUnitType != CUnit.e_UnitType.user && clsTarget.pMonsterInfo.End_Adding_Damage == 0)
                     {
                         bResult = false;
                     }
-                    if (clsTarget.iUnitType != CUnit.e_UnitType.user)
+                    if (clsTarget.eUnitType != CUnit.e_UnitType.user)
                     {
-                        if (clsTarget.clsStatus.GetHaveMonsterSkill(stMonsterSkill.e_Type.knuckbackImmune) != null
-                        || clsTarget.clsStatus.GetHaveMonsterSkill(stMonsterSkill.e_Type.teleport) != null)
+                        if (clsTarget.pMonsterInfo.GetHaveMonsterSkill(stMonsterSkill.e_Type.knuckbackImmune) != null
+                        || clsTarget.pMonsterInfo.GetHaveMonsterSkill(stMonsterSkill.e_Type.teleport) != null)
                             bResult = false;
                     }
                     if (bResult)
@@ -183,7 +183,7 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
                         // 당기는 시간 속도 설정
                         clsTarget.GetMyTransform().position = Vector3.Slerp(clsTarget.GetMyTransform().position,
                             missile.clsMove.position,
-                            Time.deltaTime * missile.clsInfo.fPullSpeed);
+                            Time.deltaTime * missile.sMissileInfo.fPullSpeed);
 
                         // The pulled position is snapped onto the navmesh, and the nav stop point
                         // and shadow follow it.
@@ -192,7 +192,7 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
                             CDefine.v3CheckPosition = CDefine.navHit.position;
                             clsTarget.GetMyModel().position = clsTarget.GetMyTransform().position = CDefine.v3CheckPosition;
                             clsTarget.SetNavStopPosition(clsTarget.GetMyModel().position);
-                            cUIManager.UpdatePositionToShadow(clsTarget.pShadow, clsTarget.clsVisual);
+                            cUIManager.UpdatePositionToShadow(clsTarget.pShadow, clsTarget.pVisual);
                         }
                     }
                 }

@@ -42,7 +42,7 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
 
     public override void Update()
     {
-        if (csl.clsUnitInfo.bIsStun)
+        if (csl.pUnitInfo.bIsStun)
         {
             OnDestroy();
             return;
@@ -81,7 +81,7 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
                 fPullTime = Time.time + (clsInfo.fTotalSkillTime / clsInfo.fAnimationSpeed);
 
                 CTriggerManager cTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
-                cTriggerManager.CreateTrigger(new CTriggerDamageAreaAngle(fAttackTime, 0, csl.clsEntry, csl.GetMyTransform().position,
+                cTriggerManager.CreateTrigger(new CTriggerDamageAreaAngle(fAttackTime, 0, csl.iIndex, csl.GetMyTransform().position,
                   clsFields.clsAttack, clsInfo.fRange, clsInfo.fAngleTargetting, 0, 0, true, 0, 0.5f));
             }
             else if(fPullTime < Time.time)
@@ -117,13 +117,13 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
         if (this.clsDamageUnit == null)
             return;
 
-        if (!Pull_Unit.ContainsKey(clsDamageUnit.clsEntry))
+        if (!Pull_Unit.ContainsKey(clsDamageUnit.iIndex))
         {
-            Pull_Unit.Add(clsDamageUnit.clsEntry, clsDamageUnit);
+            Pull_Unit.Add(clsDamageUnit.iIndex, clsDamageUnit);
 
             CTriggerManager cTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
             cTriggerManager.CreateTrigger(new CTriggerSkillHitAfterOption(Time.time, 0,
-                clsDamageUnit.clsEntry, csl.clsEntry, clsInfo.iSlotSkillOption[0], clsInfo.iSlotCountOption[0], clsDamageUnit.GetMyTransform().position,
+                clsDamageUnit.iIndex, csl.iIndex, clsInfo.iSlotSkillOption[0], clsInfo.iSlotCountOption[0], clsDamageUnit.GetMyTransform().position,
                 clsInfo.iSlotSkiiOptSper[0], clsFields.clsAttack, 0));
         }
     }
@@ -149,14 +149,14 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
                 if (cUnitManager.AttackAble(csl, clsTarget, true))
                 {
                     cTriggerManager.CreateTrigger(
-                        new CTriggerSkillDamage(Time.time, 0, csl.clsEntry, clsTarget.clsEntry, clsFields.clsAttack
+                        new CTriggerSkillDamage(Time.time, 0, csl.iIndex, clsTarget.iIndex, clsFields.clsAttack
                         , 0.5f)
                         );
 
                     if (clsInfo.iRefinery > 0)
                     {
                         cTriggerManager.CreateTrigger(
-                        new CTriggerSkillDamage(Time.time + clsInfo.fSwitchTime, 0, csl.clsEntry, clsTarget.clsEntry, clsFields.clsAttack
+                        new CTriggerSkillDamage(Time.time + clsInfo.fSwitchTime, 0, csl.iIndex, clsTarget.iIndex, clsFields.clsAttack
                         , 0.5f)
                         );
                     }
@@ -173,14 +173,14 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
                 continue;
 
             bool bResult = true;
-            if (clsTarget.iUnitType != CUnit.e_UnitType.user && clsTarget.clsStatus.End_Adding_Damage == 0)
+            if (clsTarget.eUnitType != CUnit.e_UnitType.user && clsTarget.pMonsterInfo.End_Adding_Damage == 0)
             {
                 bResult = false;
             }
-            if (clsTarget.iUnitType != CUnit.e_UnitType.user)
+            if (clsTarget.eUnitType != CUnit.e_UnitType.user)
             {
-                if (clsTarget.clsStatus.GetHaveMonsterSkill(stMonsterSkill.e_Type.knuckbackImmune) != null
-                || clsTarget.clsStatus.GetHaveMonsterSkill(stMonsterSkill.e_Type.teleport) != null)
+                if (clsTarget.pMonsterInfo.GetHaveMonsterSkill(stMonsterSkill.e_Type.knuckbackImmune) != null
+                || clsTarget.pMonsterInfo.GetHaveMonsterSkill(stMonsterSkill.e_Type.teleport) != null)
                     bResult = false;
             }
             if (bResult)
@@ -193,12 +193,12 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
                     CDefine.v3CheckPosition = CDefine.navHit.position;
                     clsTarget.GetMyModel().position = clsTarget.GetMyTransform().position = CDefine.v3CheckPosition;
                     clsTarget.SetNavStopPosition(clsTarget.GetMyModel().position);
-                    cUIManager.UpdatePositionToShadow(clsTarget.pShadow, clsTarget.clsVisual);
+                    cUIManager.UpdatePositionToShadow(clsTarget.pShadow, clsTarget.pVisual);
                 }
 
                 // Keeps any running stop-move triggers and the indicator in step with the new
                 // position.
-                cTriggerManager.UpdateExistTriggerStopMove(clsTarget.clsEntry, clsTarget.GetMyTransform().position);
+                cTriggerManager.UpdateExistTriggerStopMove(clsTarget.iIndex, clsTarget.GetMyTransform().position);
                 cVisualManager.SetPosition(clsTarget.pVisualIndicator, clsTarget.GetMyTransform().position);
             }
         }

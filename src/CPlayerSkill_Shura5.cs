@@ -30,7 +30,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     /// </summary>
     private List<int> targetedUnits = new List<int>();
     /// <summary>
-    /// One slot per volley. Start adds csj.ࡰ slots, and IsPossibleNextAttack stops at that many
+    /// One slot per volley. Start adds clsInfo.ࡰ slots, and IsPossibleNextAttack stops at that many
     /// attacks, so each volley finds a free slot.
     /// </summary>
     private List<cReflectMissile> reflectMissiles = new List<cReflectMissile>();
@@ -73,8 +73,8 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         skillState = CAnimatorController.e_State.Skill5;
 
         // Slots are appended and never removed here, so calling Start again on the same instance
-        // would grow the list past csj.ࡰ.
-        for (byte a = 0; a < csj.ࡰ; ++a)
+        // would grow the list past clsInfo.ࡰ.
+        for (byte a = 0; a < clsInfo.ࡰ; ++a)
         {
             reflectMissiles.Add(new cReflectMissile());
         }
@@ -94,10 +94,10 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     //--------------------------------------------------------------------------------
     public override void Update()
     {
-        // When csl.gcn.bjn is set, no new arrows will fill empty slots. If the first slot never
+        // When csl.pUnitInfo.bIsStun is set, no new arrows will fill empty slots. If the first slot never
         // got an arrow, the skill ends now. Otherwise every unfilled slot is marked finished so
         // the end check can pass.
-        if (csl.gcn.bjn == true)
+        if (csl.pUnitInfo.bIsStun == true)
         {
             if (reflectMissiles[0].missileHandle == 0)
             {
@@ -115,8 +115,8 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
             }
         }
 
-        // elapsedTime counts from Start, not from the last volley. It is compared against csj.fyt
-        // / csj.fyl to allow the next volley.
+        // elapsedTime counts from Start, not from the last volley. It is compared against clsInfo.fTotalSkillTime
+        // / clsInfo.fAnimationSpeed to allow the next volley.
         elapsedTime += Time.deltaTime;
 
         if (animStarted == false)
@@ -210,24 +210,24 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         // volley in the timing branch below.
         ++attackCount;
 
-        Vector3 vPos = csl.gct.cqc;
+        Vector3 vPos = csl.GetMyTransform().position;
         vPos.y += 0.5f;
 
         // The target is searched from the raised shot origin. Units on targetedUnits are excluded,
         // so successive volleys spread over different enemies.
-        CUnit pAttackTarget = SearchTarget(vPos, targetedUnits, csj.ࠋ, true);
+        CUnit pAttackTarget = SearchTarget(vPos, targetedUnits, clsInfo.fDistance, true);
 
         if (pAttackTarget != null)
         {
-            targetHandle = pAttackTarget.gcl;
-            targetPos = pAttackTarget.gct.cqc;
-            targetedUnits.Add(pAttackTarget.gcl);
+            targetHandle = pAttackTarget.iIndex;
+            targetPos = pAttackTarget.GetMyTransform().position;
+            targetedUnits.Add(pAttackTarget.iIndex);
         }
         else
         {
-            // With no enemy in range, the arrow is aimed csj.fys units straight ahead of the
+            // With no enemy in range, the arrow is aimed clsInfo.fRange units straight ahead of the
             // player model, and targetHandle keeps its previous value.
-            targetPos = csl.gcr.dqp.position + (csl.gcr.dqp.forward * csj.fys);
+            targetPos = csl.GetMyModelTransform().position + (csl.GetMyModelTransform().forward * clsInfo.fRange);
         }
 
         Vector3 vDir = (targetPos - vPos).normalized;
@@ -236,10 +236,10 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
         if (attackCount == 1)
         {
-            // The first volley waits csj.fyq / csj.fyl seconds and later ones wait csj.ࢀ /
-            // csj.fyl. For example, with fyq 0.4 and fyl 2, the first arrow leaves 0.2 s after
+            // The first volley waits clsInfo.fToHitTime / clsInfo.fAnimationSpeed seconds and later ones wait clsInfo.ࢀ /
+            // clsInfo.fAnimationSpeed. For example, with fToHitTime 0.4 and fAnimationSpeed 2, the first arrow leaves 0.2 s after
             // aiming.
-            attackTime = Time.time + (csj.fyq / csj.fyl);
+            attackTime = Time.time + (clsInfo.fToHitTime / clsInfo.fAnimationSpeed);
 
             CAnimatorController.e_State animState1 = csl.GetAnimState();
             CAnimatorController.e_State animState2 = csl.GetNextAnimState();
@@ -248,15 +248,15 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
             // kept.
             if ((animState1 != CAnimatorController.e_State.Roll) && (animState2 != CAnimatorController.e_State.Roll))
             {
-                csl.SetTargetRotation(csl.gct.cqc, targetPos);
+                csl.SetTargetRotation(csl.GetMyTransform().position, targetPos);
 
                 // 캐릭터 회전시키는 명령 초기화.
-                csl.gct.ࢲ = Vector2.zero;
+                csl.GetMyTransform().vMoveVelocity = Vector2.zero;
             }
         }
         else
         {
-            attackTime = Time.time + (csj.ࢀ / csj.fyl);
+            attackTime = Time.time + (clsInfo.ࢀ / clsInfo.fAnimationSpeed);
         }
     }
 
@@ -270,9 +270,9 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         CUnitManager pUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
         float fMaxDist = float.MaxValue;
 
-        for (int j = 0; j < pUnitManager.ࢥ.Count; ++j)
+        for (int j = 0; j < pUnitManager.Unit.Count; ++j)
         {
-            pEnemyUnit = pUnitManager.ࢥ[j];
+            pEnemyUnit = pUnitManager.Unit[j];
 
             if (pUnitManager.AttackAble(csl, pEnemyUnit, true, true, false) == false)
             {
@@ -281,7 +281,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
             // Distance is measured in 2D, so height differences do not affect range or which enemy
             // is nearest.
-            float fDistance = CDefine.GetDistance2D(vPos, pEnemyUnit.gct.cqc);
+            float fDistance = CDefine.GetDistance2D(vPos, pEnemyUnit.GetMyTransform().position);
 
             if (fDistance > fEnemyFindRange)
             {
@@ -292,7 +292,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
             for (int i = 0; i < targetedUnit.Count; ++i)
             {
-                if (targetedUnit[i] == pEnemyUnit.gcl)
+                if (targetedUnit[i] == pEnemyUnit.iIndex)
                 {
                     Skip = true;
                     break;
@@ -325,16 +325,16 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         {
             targetedUnit.Clear();
 
-            for (int j = 0; j < pUnitManager.ࢥ.Count; ++j)
+            for (int j = 0; j < pUnitManager.Unit.Count; ++j)
             {
-                pEnemyUnit = pUnitManager.ࢥ[j];
+                pEnemyUnit = pUnitManager.Unit[j];
 
                 if (pUnitManager.AttackAble(csl, pEnemyUnit, true, true, false) == false)
                 {
                     continue;
                 }
 
-                float fDistance = CDefine.GetDistance2D(vPos, pEnemyUnit.gct.cqc);
+                float fDistance = CDefine.GetDistance2D(vPos, pEnemyUnit.GetMyTransform().position);
 
                 if (fDistance > fEnemyFindRange)
                 {
@@ -345,7 +345,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
                 for (int i = 0; i < targetedUnit.Count; ++i)
                 {
-                    if (targetedUnit[i] == pEnemyUnit.gcl)
+                    if (targetedUnit[i] == pEnemyUnit.iIndex)
                     {
                         Skip = true;
                         break;
@@ -372,9 +372,9 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     private void Attack()
     {
         CMissileManager pMissileManager = (CMissileManager)Manager(CManager.EManagerID.MI_MISSILE_MANAGER);
-        stMissileInfo mi = pMissileManager.GetMissileInfo(csj.fym);
+        stMissileInfo mi = pMissileManager.GetMissileInfo(clsInfo.iReference);
 
-        if (mi.ࠎ == 0)
+        if (mi.iCode == 0)
         {
             return;
         }
@@ -403,7 +403,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
         // The arrow flies from the raised origin toward targetPos and is linked to targetHandle.
         int MissileHandle3 = pMissileManager.CreateMissile(	csl, null, targetPos
-                                                            , mi.ࠎ, mi.ࡋ, csi.ࠅ, Time.time
+                                                            , mi.iCode, mi.fSpeed, clsFields.clsAttack, Time.time
                                                             , "", Vector3.zero, vShootPos
                                                             , CUnit.e_UnitType.user
                                                             , Vector3.zero, false, targetHandle);
@@ -435,13 +435,13 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
             }
         }
 
-        // ArrowSocket must exist in dqr, because this indexer is read before the ContainsKey check
+        // ArrowSocket must exist in dicBip, because this indexer is read before the ContainsKey check
         // and serves as the fallback.
-        Vector3 vShootEffectPos = csl.gcr.dqr["ArrowSocket"].position;
+        Vector3 vShootEffectPos = csl.pVisual.dicBip["ArrowSocket"].position;
 
-        if (csl.gcr.dqr.ContainsKey(sSocketName))
+        if (csl.pVisual.dicBip.ContainsKey(sSocketName))
         {
-            vShootEffectPos = csl.gcr.dqr[sSocketName].position;
+            vShootEffectPos = csl.pVisual.dicBip[sSocketName].position;
         }
 
         CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
@@ -454,13 +454,13 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     private void LaunchMissile(ref int missileHandle, ref byte reflectCount, ref List<int> targetedUnits, ref List<int> hitUnits, ref bool reserved, ref bool isFinished
                                         , Vector3 hitPoint)
     {
-        // Each slot may bounce up to csj.ࢎ times in total, counting the first shot. After that the
+        // Each slot may bounce up to clsInfo.ࢎ times in total, counting the first shot. After that the
         // arrow is not re-fired and ExistMissile marks it finished.
-        if (reflectCount < csj.ࢎ)
+        if (reflectCount < clsInfo.ࢎ)
         {
             reflectCount = (byte)(reflectCount + 1);
 
-            CUnit pTarget = SearchTarget(hitPoint, hitUnits, csj.fyr, false);
+            CUnit pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fyr, false);
 
             // If nothing is left unhit, the hit history is trimmed to the latest unit so the arrow
             // does not bounce straight back. If that still finds nothing, the history is cleared
@@ -477,14 +477,14 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
                     hitUnits.RemoveRange(0, hitUnits.Count - 1);
                 }
 
-                pTarget = SearchTarget(hitPoint, hitUnits, csj.fyr, false);
+                pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fyr, false);
 
                 if (pTarget == null)
                 {
                     targetedUnits.Clear();
                     hitUnits.Clear();
 
-                    pTarget = SearchTarget(hitPoint, hitUnits, csj.fyr, false);
+                    pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fyr, false);
 
                     if (pTarget == null)
                     {
@@ -497,18 +497,18 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
             if (pTarget != null)
             {
-                targetedUnits.Add(pTarget.gcl);
+                targetedUnits.Add(pTarget.iIndex);
                 CMissileManager pMissileManager = (CMissileManager)Manager(CManager.EManagerID.MI_MISSILE_MANAGER);
-                stMissileInfo mi = pMissileManager.GetMissileInfo(csj.fyo);
+                stMissileInfo mi = pMissileManager.GetMissileInfo(clsInfo.iReference2);
 
-                if (mi.ࠎ == 0)
+                if (mi.iCode == 0)
                 {
                     return;
                 }
 
                 // 공격시작지점.
                 Vector3 vAttackBegine = hitPoint;
-                Vector3 vAttackEnd = pTarget.gct.cqc;
+                Vector3 vAttackEnd = pTarget.GetMyTransform().position;
                 // 공격 방향 벡터를 구한다.
                 Vector3 vAttackDir = (vAttackEnd - vAttackBegine).normalized;
                 // 공격시작지점 에서 공격 방향으로 쏠 광선을 만든다.
@@ -517,10 +517,10 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
                 // The new bounce replaces the slot's handle, so later hit reports match this arrow
                 // and ExistMissile tracks it.
                 missileHandle = pMissileManager.CreateMissile(	csl, null, vAttackEnd
-                                                        , mi.ࠎ, mi.ࡋ, csi.ࠅ, Time.time
+                                                        , mi.iCode, mi.fSpeed, clsFields.clsAttack, Time.time
                                                         , "", Vector3.zero, vAttackBegine
                                                         , CUnit.e_UnitType.user
-                                                        , Vector3.zero, false, pTarget.gcl);
+                                                        , Vector3.zero, false, pTarget.iIndex);
             }
         }
     }
@@ -530,7 +530,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     public bool IsPossibleNextAttack()
     {
         // 최대 공격 횟수를 초과 했다면...
-        if (attackCount >= csj.ࡰ)
+        if (attackCount >= clsInfo.ࡰ)
         {
             return false;
         }
@@ -538,7 +538,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         // A new volley is allowed only after the current one has fired and its aim is still
         // pending reset. Clearing attackReady makes Update aim again on the next frame.
         if ((attacked == true) && (attackReady == true)
-                && ((csj.fyt / csj.fyl) < elapsedTime))
+                && ((clsInfo.fTotalSkillTime / clsInfo.fAnimationSpeed) < elapsedTime))
         {
             return true;
         }
@@ -568,8 +568,8 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     //--------------------------------------------------------------------------------
     public override void HitAfterProcess(Vector3 vPos, float fHitEffectRadius = 0.0f)
     {
-        // csp가 null이면 해당 스킬이 몬스터에게 적용되는 스킬이 아니므로 패스한다.
-        if (csp == null)
+        // clsDamageUnit가 null이면 해당 스킬이 몬스터에게 적용되는 스킬이 아니므로 패스한다.
+        if (clsDamageUnit == null)
         {
             return;
         }
@@ -590,10 +590,10 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     {
         for (byte a = 0; a < reflectMissiles.Count; ++a)
         {
-            if (reflectMissiles[a].missileHandle == pMissile.gal)
+            if (reflectMissiles[a].missileHandle == pMissile.iIndex)
             {
                 reflectMissiles[a].hitUnits.Add(unitHandle);
-                LaunchMissile(ref reflectMissiles[a].missileHandle, ref reflectMissiles[a].reflectCount, ref reflectMissiles[a].targetedUnits, ref reflectMissiles[a].hitUnits, ref reflectMissiles[a].reserved, ref reflectMissiles[a].isFinished, pMissile.gas.cqc);
+                LaunchMissile(ref reflectMissiles[a].missileHandle, ref reflectMissiles[a].reflectCount, ref reflectMissiles[a].targetedUnits, ref reflectMissiles[a].hitUnits, ref reflectMissiles[a].reserved, ref reflectMissiles[a].isFinished, pMissile.clsMove.position);
                 break;
             }
         }
@@ -607,7 +607,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     {
         for (byte a = 0; a < reflectMissiles.Count; ++a)
         {
-            if (reflectMissiles[a].missileHandle == pMissile.gal)
+            if (reflectMissiles[a].missileHandle == pMissile.iIndex)
             {
                 for (int i = 0; i < reflectMissiles[a].hitUnits.Count; ++i)
                 {

@@ -56,10 +56,10 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
         CMissileManager pMissileManager = (CMissileManager)Manager(CManager.EManagerID.MI_MISSILE_MANAGER);
         // The resume calls use the same centre, radius and duration as the pause calls in Attack.
         // If the player has moved since then, the centre is the current position instead.
-        pMissileManager.ThePause(false, csl, csl.gct.cqc, csj.fys, csj.fyt);
+        pMissileManager.ThePause(false, csl, csl.GetMyTransform().position, clsInfo.fRange, clsInfo.fTotalSkillTime);
 
         CUnitManager pUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
-        pUnitManager.ThePause(false, csl, csl.gct.cqc, csj.fys, csj.fyt);
+        pUnitManager.ThePause(false, csl, csl.GetMyTransform().position, clsInfo.fRange, clsInfo.fTotalSkillTime);
 
         CMapManager pMapManager = (CMapManager)Manager(CManager.EManagerID.MI_MAP_MANAGER);
         pMapManager.BackGroundShaderRevert();
@@ -94,32 +94,32 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
 
                 CUnitManager pUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
                 CUnit pAttackTarget = pUnitManager.SearchToNearestEnemy(csl, false, true);
-                // The default aim is csj.ࠋ units ahead, replaced by the nearest enemy only when it
+                // The default aim is clsInfo.fDistance units ahead, replaced by the nearest enemy only when it
                 // is within that distance. This uses 3D distance, unlike Shura5.
-                Vector3 vTargetPos = csl.gct.cqc + (csl.gcr.dqp.forward * csj.ࠋ);
+                Vector3 vTargetPos = csl.GetMyTransform().position + (csl.GetMyModelTransform().forward * clsInfo.fDistance);
 
                 // 공격 대상이 한계 거리 보다 작다면...
                 if (pAttackTarget != null)
                 {
-                    float fDist = Vector3.Distance(csl.gct.cqc, pAttackTarget.gct.cqc);
+                    float fDist = Vector3.Distance(csl.GetMyTransform().position, pAttackTarget.GetMyTransform().position);
 
-                    if (fDist < csj.ࠋ)
+                    if (fDist < clsInfo.fDistance)
                     {
-                        vTargetPos = pAttackTarget.gct.cqc;
+                        vTargetPos = pAttackTarget.GetMyTransform().position;
                     }
                 }
 
-                csl.SetTargetRotation(csl.gct.cqc, vTargetPos);
+                csl.SetTargetRotation(csl.GetMyTransform().position, vTargetPos);
 
                 // 캐릭터 회전시키는 명령 초기화.
-                csl.gct.ࢲ = Vector2.zero;
+                csl.GetMyTransform().vMoveVelocity = Vector2.zero;
 
                 // Attack must run before the triggers because it sets attackPos.
                 Attack();
 
                 // endTime starts at 0, and the end check requires a non-zero value, so the skill
                 // cannot end before this line has run.
-                endTime = Time.time + csj.fyt;
+                endTime = Time.time + clsInfo.fTotalSkillTime;
 
                 CTriggerManager pTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
 
@@ -128,24 +128,24 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
                     new CTriggerBackGroundShaderBlack(Time.time, 0.0f, "Mobile/WhiteScale"));
 
                 // 특정한 시전 시간이 지난 뒤에 캐릭터 근처에 데미지를 주는 트리거를 발동시킨다.
-                if (csj.ࡘ > 0)
+                if (clsInfo.iRefinery > 0)
                 {
                     pTriggerManager.CreateTrigger(new CTriggerDamageAreaCircle(Time.time, 0.0f
-                                                                                    , csl.gcl, attackPos, csi.ࠅ, csj.fys
+                                                                                    , csl.iIndex, attackPos, clsFields.clsAttack, clsInfo.fRange
                                                                                     , 0.5f, false));
                 }
             }
 
             CAnimatorController.e_State animState2 = csl.GetAnimState();
 
-            // The skill ends after the animation leaves Skill6 and csj.fyt seconds have passed
-            // since the cast. Final area damage with radius csj.fys is applied at attackPos.
+            // The skill ends after the animation leaves Skill6 and clsInfo.fTotalSkillTime seconds have passed
+            // since the cast. Final area damage with radius clsInfo.fRange is applied at attackPos.
             if ((animState2 != skillState) && (endTime != 0.0f) && (endTime < Time.time))
             {
                 CTriggerManager pTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
 
                 pTriggerManager.CreateTrigger(new CTriggerDamageAreaCircle(Time.time, 0.0f
-                                                                                , csl.gcl, attackPos, csi.ࠅ, csj.fys
+                                                                                , csl.iIndex, attackPos, clsFields.clsAttack, clsInfo.fRange
                                                                                 , 0.5f, false));
 
                 OnDestroy();
@@ -174,8 +174,8 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
     //--------------------------------------------------------------------------------
     public override void DamageAfterProcess()
     {
-        // csp가 null이면 해당 스킬이 몬스터에게 적용되는 스킬이 아니므로 패스한다.
-        if (csp == null)
+        // clsDamageUnit가 null이면 해당 스킬이 몬스터에게 적용되는 스킬이 아니므로 패스한다.
+        if (clsDamageUnit == null)
         {
             return;
         }
@@ -187,8 +187,8 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
     //--------------------------------------------------------------------------------
     public override void HitAfterProcess(Vector3 vPos, float fHitEffectRadius = 0.0f)
     {
-        // csp가 null이면 해당 스킬이 몬스터에게 적용되는 스킬이 아니므로 패스한다.
-        if (csp == null)
+        // clsDamageUnit가 null이면 해당 스킬이 몬스터에게 적용되는 스킬이 아니므로 패스한다.
+        if (clsDamageUnit == null)
         {
             return;
         }
@@ -201,23 +201,23 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
     {
         CMissileManager pMissileManager = (CMissileManager)Manager(CManager.EManagerID.MI_MISSILE_MANAGER);
 
-        // With csj.ࡘ > 0, missiles in range are destroyed instead of paused. Units are paused in
+        // With clsInfo.iRefinery > 0, missiles in range are destroyed instead of paused. Units are paused in
         // both cases.
-        if (csj.ࡘ > 0)
+        if (clsInfo.iRefinery > 0)
         {
-            pMissileManager.DestroyMissileAtRange(csl.gcl, csl.gct.cqc, csj.fys, true, false);
+            pMissileManager.DestroyMissileAtRange(csl.iIndex, csl.GetMyTransform().position, clsInfo.fRange, true, false);
         }
         else
         {
-            pMissileManager.ThePause(true, csl, csl.gct.cqc, csj.fys, csj.fyt);
+            pMissileManager.ThePause(true, csl, csl.GetMyTransform().position, clsInfo.fRange, clsInfo.fTotalSkillTime);
         }
 
         CUnitManager pUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
-        pUnitManager.ThePause(true, csl, csl.gct.cqc, csj.fys, csj.fyt);
+        pUnitManager.ThePause(true, csl, csl.GetMyTransform().position, clsInfo.fRange, clsInfo.fTotalSkillTime);
 
-        attackPos = csl.gct.cqc;
+        attackPos = csl.GetMyTransform().position;
 
         CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
-        pUIManager.AddDamageFX(csj.bsl, csl.gct.cqc, csj.fys, csj.fyt, false, true);
+        pUIManager.AddDamageFX(clsInfo.iDamageFx, csl.GetMyTransform().position, clsInfo.fRange, clsInfo.fTotalSkillTime, false, true);
     }
 }

@@ -336,7 +336,7 @@ public class CSimulationManager : CManager
 			pUIManager.UpdateHPBarLabel(pUnit, 0f); //게임 시작 시에는 한번도 변경된 바가 없으므로 변경량 없음
 			
 
-			if(pUnit.eUnitType == CUnit.E_UnitType.UNIT_TYPE_USER && pUnit.pUser.eFriendType == CUser.e_FriendType.play)
+			if(pUnit.eUnitType == CUnit.e_UnitType.user && pUnit.pUser.eFriendType == CUser.e_FriendType.play)
 			{
 				if(CSingleton<CClient>.Instance.pGameMode.GetMapType() != stMapInfo.e_Type.pvp)
 				{
