@@ -14,6 +14,12 @@ TABLES = {
     "D2_quests_table": "XOR_KEY_PLACEHOLDER",        # src/CQuestControl.cs
     "domong_dropitem_table": "TABLE_KEY_PLACEHOLDER",  # src/CItemControl.cs
     "shop_table": "calmetro",                        # src/CShopControl.cs via CControl.LoadTable
+    "map_table": "calmetro",                         # src/CMapControl.cs
+    "card_table": "calmetro",                        # src/CCardControl.cs
+    "character_table": "calmetro",                   # src/CCharacterControl.cs
+    "skill_table": "calmetro",                       # src/CSkillControl.cs
+    "missile_table": "calmetro",                     # src/CMissileManager.cs
+    "motion_sound_table": "calmetro",                # src/CSoundControl.cs
 }
 
 

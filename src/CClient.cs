@@ -10,6 +10,9 @@ public class CClient
     Dictionary<CControl.EControlID, CControl> m_dicControl = new Dictionary<CControl.EControlID, CControl>();
     Dictionary<CControl.EControlID, float> m_dicUpdateTime = new Dictionary<CControl.EControlID, float>();
     CUser m_pUser = new CUser();
+    CGameMode m_pGameMode = new CGameMode();
+    bool m_bLoadDefaultSetting = false;
+    bool m_bFileLoad = false;
 
     /// <summary>
     /// Creates the controls once, then runs Init and the table loading of each.
@@ -25,6 +28,12 @@ public class CClient
         AddControl(new CSoundControl(CControl.EControlID.CI_SOUND_CONTROL, 0f));
         AddControl(new CShopControl(CControl.EControlID.CI_SHOP_CONTROL, 0f));
         AddControl(new CTutorialControl(CControl.EControlID.CI_TUTORIAL_CONTROL, 0f));
+        AddControl(new CMapControl(CControl.EControlID.CI_START_INIT, 0f));
+        AddControl(new CUserControl(CControl.EControlID.CI_USER_CONTROL, 0f));
+        AddControl(new CCardControl(CControl.EControlID.CI_CARD_CONTROL, 0f));
+        AddControl(new CCharacterControl(CControl.EControlID.CI_CHARACTER_CONTROL, 0f));
+        AddControl(new CEventControl(CControl.EControlID.CI_EVENT_CONTROL, 0f));
+        AddControl(new CSkillControl(CControl.EControlID.CI_SKILL_CONTROL, 0f));
 
         foreach (CControl pControl in m_dicControl.Values)
         {
@@ -32,6 +41,25 @@ public class CClient
             RunLoad(pControl.LoadFromFile());
         }
         CSingleton<CFileControl>.Instance.LoadAccount();
+        m_bFileLoad = true;
+
+        // The options read from the account file take effect.
+        COptionControl pOption = (COptionControl)Control(CControl.EControlID.CI_OPTION_CONTROL);
+        pOption.SetGraphic();
+        pOption.SetSound();
+        pOption.SetFX();
+        pOption.SetLang();
+        m_bLoadDefaultSetting = true;
+    }
+
+    public bool IsLoadDefaultSettingComplete()
+    {
+        return m_bLoadDefaultSetting;
+    }
+
+    public bool IsFileLoadComplete()
+    {
+        return m_bFileLoad;
     }
 
     void AddControl(CControl pControl)
@@ -96,6 +124,13 @@ public class CClient
         }
         m_dicControl.Clear();
         m_dicUpdateTime.Clear();
+        m_bLoadDefaultSetting = false;
+        m_bFileLoad = false;
+    }
+
+    public CGameMode pGameMode
+    {
+        get { return m_pGameMode; }
     }
 
     public CUser pUser

@@ -22,6 +22,11 @@ public class CControl
         CI_SOUND_CONTROL,
         CI_SHOP_CONTROL,
         CI_TUTORIAL_CONTROL,
+        CI_USER_CONTROL,
+        CI_CARD_CONTROL,
+        CI_CHARACTER_CONTROL,
+        CI_EVENT_CONTROL,
+        CI_SKILL_CONTROL,
     }
 
     EControlID m_eControlID;
@@ -58,7 +63,7 @@ public class CControl
     /// Decrypts and parses a shipped table; its key is "calmetro" and the file name without its
     /// extension.
     /// </summary>
-    protected static XElement LoadTable(string strFileName)
+    public static XElement LoadTable(string strFileName)
     {
         string strFilePath = ResourceSwitcher.STREAMING_ASSETS_PATH + strFileName;
         Stream fs = new MemoryStream(CEncryptor.DecryptFileToByte(strFilePath, "calmetro" + Path.GetFileNameWithoutExtension(strFilePath)));

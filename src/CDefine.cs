@@ -18,6 +18,8 @@ public class CDefine
     public const string strSceneMain = "Main";
     public const string strSceneStatue = "Statue";
     public const string strSceneCharacter = "Character";
+    public const string GAMEINGAME = "GamePlay";
+    public const string strSceneResult = "ResultMuhan";
 
     /// <summary>
     /// The game servers' base address: GAME_SERVER_URL when set.
@@ -34,6 +36,35 @@ public class CDefine
     public static string GAME_URL { get { return SERVER_URL + "game.php"; } }
     public static string ACCOUNT_URL { get { return SERVER_URL + "account.php"; } }
     public static string API_URL { get { return SERVER_URL + "api.php"; } }
+
+    // Rune option values start from these offsets, like the anti-cheat ones.
+    public const float fNoRuneOption = 0f;
+    public const int noRuneOption = 0;
+
+    // Scratch values the skills share.
+    public static Vector3 v3Temp;
+    public static Vector3 v3CheckPosition;
+    public static float fMagnetAngle;
+    public static NavMeshHit navHit;
+
+    /// <summary>
+    /// The distance on the ground, height left out.
+    /// </summary>
+    public static float GetDistance2D(Vector3 vFrom, Vector3 vTo)
+    {
+        float fX = vTo.x - vFrom.x;
+        float fZ = vTo.z - vFrom.z;
+        return Mathf.Sqrt(fX * fX + fZ * fZ);
+    }
+
+    /// <summary>
+    /// The angle in degrees (0 to 360) of the direction from (fX1, fY1) to (fX2, fY2).
+    /// </summary>
+    public static float CalDegree(float fX1, float fY1, float fX2, float fY2)
+    {
+        float fDegree = Mathf.Atan2(fY2 - fY1, fX2 - fX1) * Mathf.Rad2Deg;
+        return fDegree < 0f ? fDegree + 360f : fDegree;
+    }
 
     public static void DebugLog(string strLog)
     {

@@ -14,6 +14,10 @@ public class CGlobalUI
 
     public string m_strThisScene = string.Empty;
     public string strPrevScene = string.Empty;
+    /// <summary>
+    /// Monsters killed in the match: card index to count.
+    /// </summary>
+    public System.Collections.Generic.Dictionary<int, int> dicHuntMonster = new System.Collections.Generic.Dictionary<int, int>();
 
     CUI m_pMainUI;
 

@@ -12,12 +12,20 @@ public class CManager
     public enum EManagerID
     {
         MI_START_INIT = 0,
+        MI_GAME_MAIN,
         MI_MAP_MANAGER,
+        MI_UNIT_MANAGER,
+        MI_MISSILE_MANAGER,
+        MI_ITEM_MANAGER,
+        MI_TRIGGER_MANAGER,
+        MI_CAMERA_MANAGER,
+        MI_UI_MANAGER,
+        MI_SOUND_MANAGER,
+        MI_SIMULATION_MANAGER,
     }
 
     EManagerID m_eManagerID;
     float m_fUpdateTime;
-    bool m_bLoadComplete = false;
 
     public CManager(EManagerID eManagerID, float fUpdateTime)
     {
@@ -33,8 +41,12 @@ public class CManager
     {
     }
 
+    /// <summary>
+    /// A manager that loads nothing reports itself loaded.
+    /// </summary>
     public virtual IEnumerator LoadFromFile()
     {
+        ((CGameMain)Manager(EManagerID.MI_GAME_MAIN)).AddManagerLoadComplete();
         yield break;
     }
 
@@ -58,11 +70,5 @@ public class CManager
     public float fUpdateTime
     {
         get { return m_fUpdateTime; }
-    }
-
-    public bool bLoadComplete
-    {
-        get { return m_bLoadComplete; }
-        set { m_bLoadComplete = value; }
     }
 }

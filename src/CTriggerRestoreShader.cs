@@ -26,6 +26,6 @@ public class CTriggerRestoreShader : CTrigger
     public override void Update()
     {
         CVisualManager visualMgr = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
-        visualMgr.RestoreShader(sVisualIndex);
+        visualMgr.RestoreShader((short)iIndex);
     }
 }

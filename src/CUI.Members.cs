@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System;
@@ -407,5 +408,32 @@ public partial class CUI
 	void onCheckNetworkStateFile(string strResult)
 	{
 		CDefine.DebugLog("network state : " + strResult);
+	}
+
+	public void EditUILabelText(string strName, int iTextCode)
+	{
+		CLanguageControl pLangControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
+		EditUILabelText(strName, pLangControl.GetText(iTextCode));
+	}
+
+	/// <summary>
+	/// Whether the named button is held down now.
+	/// </summary>
+	public bool GetUIButtonPressed(string strName)
+	{
+		return m_dicUIButton.ContainsKey(strName) && m_dicUIButton[strName].isPressed;
+	}
+
+	/// <summary>
+	/// After fDelay, the scene is left for strScene (goLoading shows meanwhile); this screen's
+	/// scene becomes the previous one.
+	/// </summary>
+	public IEnumerator LoadScene(string strScene, float fDelay, GameObject goLoading)
+	{
+		yield return new WaitForSeconds(fDelay);
+		if (goLoading != null) { goLoading.SetActive(true); }
+		CSingleton<CGlobalUI>.Instance.strPrevScene = m_strThisScene;
+		async = Application.LoadLevelAsync(strScene);
+		yield return async;
 	}
 }

@@ -15,6 +15,10 @@ public class CUnitInfo {
 	public bool						bDied;							// [SVR->Client]사망
 
 	public bool						bMotionStop;					// 모션 정지
+	public bool						bIsStun;						// 기절: skills end, no action
+	public bool						bIsAttack;						// 공격(스킬) 중
+	public bool						bIsStop;						// 정지: no action
+	public bool						bIsNotMove;						// 이동 불가
 	public bool						bRevival;						// [SVR->Client]부활
 	public bool						bRevivalIng;					// 부활 중
 

@@ -7,6 +7,17 @@ using System.Collections.Generic;
 public class CUserInfo
 {
     public int iCharacterIndex;
+    public int iCharacterSkin;
+    public string strName = string.Empty;
+    public CCharacter pMainPlayer = new CCharacter();
+    /// <summary>
+    /// The skill indexes the user put in the match's three skill slots.
+    /// </summary>
+    public List<int> lstSlotSkill = new List<int>();
+    public int iRoundNow;
+    public int iEvadeCount;
+    public int iSkillUseCount;
+    public int iHittedCount;
     public int iGold;
     public int iCash;
     public bool bOnAlarmEvent;
@@ -40,6 +51,26 @@ public class CUserInfo
             }
         }
         return new stEventInfo();
+    }
+
+    public CCharacter GetMainPlayer()
+    {
+        return pMainPlayer;
+    }
+
+    public void ResetEvadeCount()
+    {
+        iEvadeCount = 0;
+    }
+
+    public void ResetSkillUseCount()
+    {
+        iSkillUseCount = 0;
+    }
+
+    public void ResetHittedCount()
+    {
+        iHittedCount = 0;
     }
 
     public bool bCheckEvent()

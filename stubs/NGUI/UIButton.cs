@@ -8,6 +8,9 @@ public class UIButton : MonoBehaviour
 	// Time.time of the last press or click on this button.
 	public float fPressedTime;
 
+	// Held down now: between OnPress(true) and OnPress(false).
+	public bool isPressed;
+
 	// A disabled button takes no input.
 	public bool isEnabled
 	{
@@ -18,7 +21,8 @@ public class UIButton : MonoBehaviour
 	// Sent by NGUI's input to the pressed object.
 	public void OnPress(bool isPressed)
 	{
-		if (isPressed && isEnabled) { fPressedTime = Time.time; }
+		this.isPressed = isPressed && isEnabled;
+		if (this.isPressed) { fPressedTime = Time.time; }
 	}
 
 	// Sent by NGUI's input to the clicked object.

@@ -55,6 +55,10 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 
+    public class TrailRenderer : Renderer
+    {
+    }
+
     public class Shader : Object
     {
         static readonly Dictionary<string, Shader> known = new Dictionary<string, Shader>();

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// The scenes the host loads. A scene is not written: each builder makes only the root objects
+/// the game looks up by name or that the scene would hold.
+/// </summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        EngineHost.RegisterScene(CDefine.GAMEINGAME, BuildGamePlay);
+    }
+
+    /// <summary>
+    /// The in-game scene: its root with CGamePlay, the camera and its target, the sound root, the
+    /// pooled audio sources' parent, and the UI root with the HUD screen.
+    /// </summary>
+    public static void BuildGamePlay()
+    {
+        GameObject goCamera = new GameObject("Main Camera");
+        goCamera.tag = "MainCamera";
+        goCamera.AddComponent<Camera>();
+        new GameObject("CameraTarget");
+        new GameObject("AudioSource");
+
+        GameObject goHierarchy = new GameObject("Hierarchy");
+        CHierarchy pHierarchy = goHierarchy.AddComponent<CHierarchy>();
+        pHierarchy.obSoundRoot = new GameObject("SoundRoot");
+        pHierarchy.obSoundRoot.transform.parent = goHierarchy.transform;
+
+        GameObject goUIRoot = new GameObject("UI Root");
+        new GameObject("Anchor").transform.parent = goUIRoot.transform;
+        goUIRoot.AddComponent<CGamePlayUI>();
+
+        new GameObject(CDefine.GAMEINGAME).AddComponent<CGamePlay>();
+    }
+}

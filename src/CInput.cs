@@ -1,0 +1,16 @@
+/// <summary>
+/// The player's input modes.
+/// </summary>
+public class CInput
+{
+    public enum e_AutoFire
+    {
+        none,
+        auto,
+    }
+
+    /// <summary>
+    /// Whether the basic attack fires by itself; hits carry it to the damage process.
+    /// </summary>
+    public e_AutoFire eAutoFire = e_AutoFire.auto;
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Freyja's third skill: of it this program holds only the units it hit, which the collision checks so each unit
+/// is struck once a cast.
+/// </summary>
+public class CPlayerSkill_Freyja3_JudgementOfGod : CPlayerSkill
+{
+    List<int> m_lstHitMonster = new List<int>();
+
+    public bool IsHitMonster(int iUnitIndex)
+    {
+        return m_lstHitMonster.Contains(iUnitIndex);
+    }
+
+    public void AddHitMonster(int iUnitIndex)
+    {
+        m_lstHitMonster.Add(iUnitIndex);
+    }
+}

@@ -1,0 +1,72 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Xml.Linq;
+
+/// <summary>
+/// The skill table: one row per active skill.
+/// </summary>
+public class CSkillControl : CControl
+{
+    Dictionary<int, stSkillInfo> m_dicSkillInfo = new Dictionary<int, stSkillInfo>();
+
+    public CSkillControl(EControlID eControlID, float fUpdateTime) : base(eControlID, fUpdateTime)
+    {
+    }
+
+    static List<int> ParseList(string strValue)
+    {
+        List<int> lstValue = new List<int>();
+        foreach (string strItem in (strValue ?? string.Empty).Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            lstValue.Add(int.Parse(strItem));
+        }
+        return lstValue;
+    }
+
+    public override IEnumerator LoadFromFile()
+    {
+        if (GetLoadFromFileComplete()) { yield break; }
+        TryLoadFromFile();
+
+        foreach (XElement e in LoadTable("skill_table.lkt").Elements("skill"))
+        {
+            stSkillInfo sInfo = new stSkillInfo();
+            sInfo.iIndex = (int)e.Attribute("index");
+            sInfo.eType = (stSkillInfo.e_Type)(int)e.Attribute("type");
+            sInfo.fCoolTime = (float)e.Attribute("cool");
+            sInfo.fAnimationSpeed = (float)e.Attribute("anim_speed");
+            sInfo.fDistance = (float)e.Attribute("distance");
+            sInfo.fRange = (float)e.Attribute("range");
+            sInfo.fSwitchTime = (float)e.Attribute("switch_time");
+            sInfo.fToHitTime = (float)e.Attribute("hit_time");
+            sInfo.fTotalSkillTime = (float)e.Attribute("total_time");
+            sInfo.fAngleTargetting = (float)e.Attribute("angle");
+            sInfo.iTargetCount = (int)e.Attribute("target_count");
+            sInfo.iReference = (int)e.Attribute("reference");
+            sInfo.iReference2 = (int)e.Attribute("reference2");
+            sInfo.iRefinery = (int)e.Attribute("refinery");
+            sInfo.iDamageFx = (int)e.Attribute("damage_fx");
+            sInfo.iAreaFx = (int)e.Attribute("area_fx");
+            sInfo.iMagnetVfx = (int)e.Attribute("magnet_vfx");
+            sInfo.iSlotSkillOption = ParseList((string)e.Attribute("slot_option"));
+            sInfo.iSlotCountOption = ParseList((string)e.Attribute("slot_count"));
+            sInfo.iSlotSkiiOptSper = ParseList((string)e.Attribute("slot_percent"));
+            sInfo.ࡰ = (byte)(int)e.Attribute("volley");
+            sInfo.ࢀ = (float)e.Attribute("volley_time");
+            sInfo.ࢎ = (byte)(int)e.Attribute("bounce");
+            sInfo.fyr = (float)e.Attribute("bounce_range");
+            if (!m_dicSkillInfo.ContainsKey(sInfo.iIndex)) { m_dicSkillInfo.Add(sInfo.iIndex, sInfo); }
+        }
+        LoadFromFileComplete();
+    }
+
+    /// <summary>
+    /// The skill's row, or null when the table has none.
+    /// </summary>
+    public stSkillInfo GetSkillInfo(int iIndex)
+    {
+        stSkillInfo sInfo;
+        m_dicSkillInfo.TryGetValue(iIndex, out sInfo);
+        return sInfo;
+    }
+}
