@@ -160,7 +160,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
                     fNotMoveDamageTime = Time.time + (0.1f / clsInfo.fAnimationSpeed);
                 }
                 else
-                    csl.SetAnimState((int)CAnimatorController.e_State.S_Second3, false);
+                    csl.SetAnimState((int)CAnimatorController.e_State.S_Second1, false);
 
                 SturnProcess();
             }

@@ -9,6 +9,13 @@ public static class Scenes
     public static void Register()
     {
         EngineHost.RegisterScene(CDefine.GAMEINGAME, BuildGamePlay);
+
+        // The character's model is art this program does not have: a blank one with the bones the
+        // skills look up.
+        GameObject goModel = new GameObject("shura");
+        new GameObject("Bip01").transform.parent = goModel.transform;
+        new GameObject("ArrowSocket").transform.parent = goModel.transform;
+        EngineHost.RegisterResource("Prefabs/Character/shura", goModel);
     }
 
     /// <summary>

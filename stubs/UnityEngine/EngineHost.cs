@@ -68,6 +68,7 @@ namespace UnityEngine
                             if (!c.destroyed) c.EngineTick(Time.deltaTime);
                 foreach (MonoBehaviour mb in Behaviours(objects))
                     if (mb.live && mb.started && !mb.destroyed) CallMessage(mb, "LateUpdate");
+                ProcessTriggers();
                 ProcessDestroys();
                 if (pendingScene != null)
                 {
@@ -77,6 +78,36 @@ namespace UnityEngine
                 }
             }
             finally { inStep = false; }
+        }
+
+        static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
+
+        // Two enabled colliders of active objects, one of them a trigger, whose bounds start to
+        // overlap this frame: each object gets OnTriggerEnter with the other collider. (Unity also
+        // asks for a Rigidbody on one of them; this stand-in does not.)
+        static void ProcessTriggers()
+        {
+            List<Collider> colliders = new List<Collider>();
+            foreach (GameObject go in SceneSnapshot())
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (Component c in go.components)
+                        if (c is Collider col && col.enabled && !col.destroyed) colliders.Add(col);
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
+                    now.Add((a, b));
+                    if (!triggerPairs.Contains((a, b)) && !triggerPairs.Contains((b, a))) entered.Add((a, b));
+                }
+            triggerPairs = now;
+            foreach ((Collider a, Collider b) in entered)
+            {
+                if (a.enabled && b.enabled && !a.destroyed && !b.destroyed) a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+                if (a.enabled && b.enabled && !a.destroyed && !b.destroyed) b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         /// <summary>Steps frames of dt until `seconds` of game time have passed.</summary>
@@ -125,6 +156,7 @@ namespace UnityEngine
             foreach (GameObject go in SceneSnapshot())
                 if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             scene.Clear();
+            triggerPairs.Clear();
             coroutines.Clear();
             invokes.Clear();
             destroyQueue.Clear();
