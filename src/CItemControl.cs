@@ -1030,7 +1030,7 @@ public class CItemControl : CControl
     {
         if(m_dicEquipGold.ContainsKey(ePart))
         {
-            if( iLevel < m_dicEquipGold[ePart].Count )
+            if( 0 < iLevel && iLevel <= m_dicEquipGold[ePart].Count )
             {
                 // Level 1 reads position 0. Parts or levels outside the checked range return 0
                 // instead of throwing.
@@ -1051,7 +1051,7 @@ public class CItemControl : CControl
     {
         if(m_dicEquipRuby.ContainsKey(ePart))
         {
-            if( iLevel < m_dicEquipRuby[ePart].Count )
+            if( 0 < iLevel && iLevel <= m_dicEquipRuby[ePart].Count )
             {
                 return m_dicEquipRuby[ePart][iLevel - 1].value;
             }

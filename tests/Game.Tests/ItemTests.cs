@@ -28,6 +28,9 @@ public class ItemTests : GameTest
         Assert.Equal(200, pItem.GetEquipGold(CItem.e_ItemPart.weapon, 2));
         Assert.Equal(240, pItem.GetEquipGold(CItem.e_ItemPart.necklace, 2));
         Assert.Equal(9, pItem.GetEquipRuby(CItem.e_ItemPart.necklace, 2));
+        // The last level reads its own row and level 0 reads nothing.
+        Assert.Equal(800, pItem.GetEquipGold(CItem.e_ItemPart.weapon, 4));
+        Assert.Equal(0, pItem.GetEquipRuby(CItem.e_ItemPart.necklace, 0));
         Assert.Equal(125, pItem.dicDropItem[5].iPercent);
         Assert.Equal(stDropItem.e_ItemType.recoverHp, pItem.dicDropItem[3].eType);
         stUpgradeMaterial kLevel2 = pItem.GetUpgradeMaterial(205, 2);
