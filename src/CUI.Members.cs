@@ -244,6 +244,9 @@ public partial class CUI
 		cPopupUI pPopupUI = new cPopupUI();
 		pPopupUI.strName = strName;
 		pPopupUI.eChildID = eChildID;
+		// The object is kept, so a popup stacked on a same-named one can still be closed.
+		Component pComponent = GetUI(strName);
+		if (pComponent != null) { pPopupUI.goPopup = pComponent.gameObject; }
 		m_lstPopupUI.Add(pPopupUI);
 	}
 
@@ -273,11 +276,12 @@ public partial class CUI
 
 			cPopupUI pPopupUI = m_lstPopupUI[i];
 			m_lstPopupUI.RemoveAt(i);
-			Component pComponent = GetUI(strName);
-			if (pComponent != null)
+			GameObject goPopup = pPopupUI.goPopup;
+			if (goPopup == null && GetUI(strName) != null) { goPopup = GetUI(strName).gameObject; }
+			if (goPopup != null)
 			{
-				RemoveDynamicUI(pComponent.gameObject);
-				Destroy(pComponent.gameObject);
+				RemoveDynamicUI(goPopup);
+				Destroy(goPopup);
 			}
 			DestroyChildUI(pPopupUI.eChildID);
 			return;
@@ -308,13 +312,19 @@ public partial class CUI
 	public void SetAudioSourceMute(string strName, bool bMute)
 	{
 		if (m_dicAudioSource.ContainsKey(strName)) { m_dicAudioSource[strName].mute = bMute; }
+		// A same-named source that was not registered follows the name too.
+		if (m_goUIRoot == null) { return; }
+		foreach (AudioSource pAudioSource in m_goUIRoot.GetComponentsInChildren<AudioSource>(true))
+		{
+			if (pAudioSource.name == strName) { pAudioSource.mute = bMute; }
+		}
 	}
 
 	public void SetAllAudioSourceMute(bool bMute)
 	{
-		foreach (AudioSource pAudioSource in m_dicAudioSource.Values)
+		foreach (string strName in m_dicAudioSource.Keys)
 		{
-			pAudioSource.mute = bMute;
+			SetAudioSourceMute(strName, bMute);
 		}
 	}
 

@@ -17,4 +17,10 @@ public class UICheckbox : UnityEngine.MonoBehaviour
 			if (checkSprite != null) { checkSprite.alpha = value ? 1f : 0f; }
 		}
 	}
+
+	// Sent by NGUI's input to the clicked object: a click toggles the box.
+	public void OnClick()
+	{
+		isChecked = !isChecked;
+	}
 }
