@@ -65,7 +65,7 @@ public class CResultMuhanUI : CUI
 	{
 		m_eRenderMode = CDefine.RENDERMODE;
 		
-		CSingleton<CState>.Instance.GAME_STATE = CState.GAME_STATE.GAME_STATE_RESULT;
+		CSingleton<CState>.Instance.GameState = CState.E_GAME_STATES.GAME_STATE_RESULT;
 		CSingleton<CClient>.Instance.Init();
 		
 		InitUI();
@@ -119,21 +119,21 @@ public class CResultMuhanUI : CUI
 		EditButtonLinkScript("Btt_screenshot", this, UIButtonMessage.Trigger.OnClick);
 		EditButtonLinkFunction("Btt_screenshot", "EH_btn_ScreenShot", UIButtonMessage.Trigger.OnClick);
 
-		CUserInfo cUserInfo = CSingleton<CClient>.Instance.m_cUserInfo;
+		CUserInfo cUserInfo = CSingleton<CClient>.Instance.pUser.pUserInfo;
 		m_bLevelUp = cUserInfo.ResultLevelUp();
 
 		int iExp = cUserInfo.GetHunterExp();// 헌터 원래 경험치 
 		
-		CSingleton<CClient>.Instance.m_cGameMode.m_bFail = !CSingleton<CClient>.Instance.m_cGameMode.m_bClear;
+		CSingleton<CClient>.Instance.pGameMode.bLose = !CSingleton<CClient>.Instance.pGameMode.bWin;
 		
-		int iResultExp = cUserInfo.m_cCharacter.m_iExperience - iExp;// 획득 전 경험치
+		int iResultExp = cUserInfo.GetMainPlayer().m_iExperience - iExp;// 획득 전 경험치
 		short prevHunterLv = cUnitControl.ExpToLevel(iResultExp);//이전렙
 		int prevGainExp = cUnitControl.LevelToGainExp(iResultExp);//이전렙 총 경험치
 		int prevNeedExp = cUnitControl.LevelNeedExp(prevHunterLv);//그 레벨의 경험치
 		float fCurrentExpPer = CDefine.CalPercent(prevNeedExp, prevGainExp);
 		
-		short currHunterLv = cUnitControl.ExpToLevel(cUserInfo.m_cCharacter.m_iExperience);
-		int currGainExp = cUnitControl.LevelToGainExp(cUserInfo.m_cCharacter.m_iExperience);
+		short currHunterLv = cUnitControl.ExpToLevel(cUserInfo.GetMainPlayer().m_iExperience);
+		int currGainExp = cUnitControl.LevelToGainExp(cUserInfo.GetMainPlayer().m_iExperience);
 		int currNeedExp = cUnitControl.LevelNeedExp(currHunterLv);
 		float fResultExpPer = CDefine.CalPercent(currNeedExp, currGainExp);
 
@@ -157,38 +157,38 @@ public class CResultMuhanUI : CUI
 		}
 
 		//-----------------------------업적 달성-----------------------------
-		if(CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteAchieve ||
-		   CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteRanking ||
-		   CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteQuest)
+		if(CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteAchieve ||
+		   CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteRanking ||
+		   CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteQuest)
 		{
 			CAchieveControl cAchieveControl = (CAchieveControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_ACHIEVE_CONTROL);
 			//leveling
 			{
 				if(prevHunterLv != currHunterLv)
                 {
-					string sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.level, (byte)CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect, 0);
+					string sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.level, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, 0);
 					if(string.IsNullOrEmpty(sAchieveId_Rank) == false)
                     {
-						CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRanking = true;
-						CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRankingWait = true;
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRankingWait = true;
 						AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, (int)currHunterLv);
 					}
-					sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.totalLevel, (byte)CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect, 0);
+					sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.totalLevel, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, 0);
 					if(string.IsNullOrEmpty(sAchieveId_Rank) == false)
 					{
-						CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRanking = true;
-						CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRankingWait = true;
-						AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, CSingleton<CClient>.Instance.m_cUserInfo.GetTotalLevel() + 1);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRankingWait = true;
+						AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, CSingleton<CClient>.Instance.pUser.pUserInfo.GetTotalLevel() + 1);
 					}
 
-					int iTotalLevel = CSingleton<CClient>.Instance.m_cUserInfo.GetTotalLevel();
+					int iTotalLevel = CSingleton<CClient>.Instance.pUser.pUserInfo.GetTotalLevel();
 					for(int i = iTotalLevel - (int)(currHunterLv - prevHunterLv); i <= iTotalLevel; ++i)
 					{
-						string sAchieveId = cAchieveControl.GetAchieveID(stAchieve.e_Type.level, (byte)CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect, i);
+						string sAchieveId = cAchieveControl.GetAchieveID(stAchieve.e_Type.level, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, i);
 						if(string.IsNullOrEmpty(sAchieveId) == false)
 						{
-							CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRanking = true;
-							CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressAchieve = true;
+							CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
+							CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressAchieve = true;
 							AndroidManager.Instance.BranodorLoginSdk_CallRegisterAchievements(null, sAchieveId);
 						}
 					}
@@ -201,15 +201,15 @@ public class CResultMuhanUI : CUI
 		int iClearCount = 0;
 
 		//UI 처리
-		int iMapIndex = CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex;
-		int iClearMapIndex = CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex;
+		int iMapIndex = CSingleton<CClient>.Instance.pGameMode.m_iMapIndex;
+		int iClearMapIndex = CSingleton<CClient>.Instance.pGameMode.m_iMapIndex;
 		int iNextRound = cUserInfo.GetHunterGold();
 		int iMaxRound = cUserInfo.m_iGetDropItemCount;
 		byte HunterRank = cUserInfo.m_byHunterRank;
 		
 		cMapControl.GetLastZoneRound(ref m_byPlayZone, ref m_wPlayStage, ref m_wPlayRound, ref m_iPlayHighScore);
 		stMapInfo mapInfo = cMapControl.GetMapInfo(iMapIndex);
-		if(mapInfo.bMapType == stMapInfo.e_Type.infinity)
+		if(mapInfo.eType == stMapInfo.e_Type.infinity)
 		{
 			iMaxRound = m_iPlayHighScore = cMapControl.GetInfinityRound();
 			if(m_iPlayHighScore < cUserInfo.m_iGetDropItemCount)
@@ -270,21 +270,21 @@ public class CResultMuhanUI : CUI
 					{
 						stRuneInfo sRuneItemInfo = cItemControl.GetRuneInfo(infinityReward.nIndex);
                         
-						EditUISprite("get_item_rune" + sSlot, sRuneItemInfo.sSprite);
+						EditUISprite("get_item_rune" + sSlot, sRuneItemInfo.strIcon);
 					}
 					break;
 				case E_SystemItemInfoType.item_material:
 					{
 						stMaterialInfo sMaterialItemInfo = cItemControl.GetMaterialInfo(infinityReward.nIndex);
 
-						EditUISprite("get_item_material" + sSlot, sMaterialItemInfo.sItemIcon);
+						EditUISprite("get_item_material" + sSlot, sMaterialItemInfo.strIcon);
 					}
 					break;
 				case E_SystemItemInfoType.item_etc:
 					{
 						stEtcInfo sEtcItemInfo = cItemControl.GetEtcInfo(infinityReward.nIndex);
 
-						EditUISprite("get_item_etc" + sSlot, sEtcItemInfo.sSprite);
+						EditUISprite("get_item_etc" + sSlot, sEtcItemInfo.strIcon);
 					}
 					break;
 				}
@@ -295,24 +295,24 @@ public class CResultMuhanUI : CUI
 
 		stMapInfo mapInfoInfi = cMapControl.GetMapInfo(iClearMapIndex);
 
-		if(CSingleton<CClient>.Instance.m_cGameMode.m_bClear)
+		if(CSingleton<CClient>.Instance.pGameMode.bWin)
 		{
 			iClearCount++;
-			long llTime = (long)(Time.time - CSingleton<CClient>.Instance.m_cGameMode.m_fTimeStart) * 1000L;
+			long llTime = (long)(Time.time - CSingleton<CClient>.Instance.pGameMode.m_fTimeStart) * 1000L;
 			if(llTime < llClearTime)
 				llClearTime = llTime;
 		}
 
 		stClearMapInfo cCMap = new stClearMapInfo();
-		cCMap.m_iMapIndex = CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex;
-		cCMap.m_iCharacterIndex = CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect;
+		cCMap.m_iMapIndex = CSingleton<CClient>.Instance.pGameMode.m_iMapIndex;
+		cCMap.m_iCharacterIndex = CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex;
 		cCMap.m_iClearCount = iClearCount;
 		cCMap.m_iClearRound = iMaxRound;
-		cCMap.m_bMapClear = CSingleton<CClient>.Instance.m_cGameMode.m_bClear;
+		cCMap.m_bMapClear = CSingleton<CClient>.Instance.pGameMode.bWin;
 		cCMap.m_dtClearTime = DateTime.Now;
 		cCMap.m_llClearTime = llClearTime;
 
-		long llPlayTimeEnd = (long)(Time.time - CSingleton<CClient>.Instance.m_cGameMode.m_fTimeStart);
+		long llPlayTimeEnd = (long)(Time.time - CSingleton<CClient>.Instance.pGameMode.m_fTimeStart);
 		string sMin = (llPlayTimeEnd / 60).ToString();
 		if(sMin.Length == 1)
 			sMin = "0" + sMin;
@@ -322,21 +322,21 @@ public class CResultMuhanUI : CUI
 
 		//캐릭터 반짝임 처리
 		CCharacterControl cCharControl = (CCharacterControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_CHARACTER_CONTROL);
-		stCharacterInfo sCharList = cCharControl.GetCharacterInfo(CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect);
-		ActiveUI("sprite_char_bg1", "sprite_char_bg1" == sCharList.sSpriteBG, true);
-		if("sprite_char_bg1" == sCharList.sSpriteBG)
+		stCharacterInfo sCharList = cCharControl.GetCharacterInfo(CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex);
+		ActiveUI("sprite_char_bg1", "sprite_char_bg1" == sCharList.strBGSprite, true);
+		if("sprite_char_bg1" == sCharList.strBGSprite)
 		{
 			EditUISprite("sprite_char_bg1", sCharList.sSpriteEffectBG);
 		}
 
-		ActiveUI("sprite_char_bg2", "sprite_char_bg2" == sCharList.sSpriteBG, true);
-		if("sprite_char_bg2" == sCharList.sSpriteBG)
+		ActiveUI("sprite_char_bg2", "sprite_char_bg2" == sCharList.strBGSprite, true);
+		if("sprite_char_bg2" == sCharList.strBGSprite)
 		{
 			EditUISprite("sprite_char_bg2", sCharList.sSpriteEffectBG);
 		}
 
-		ActiveUI("sprite_char_bg3", "sprite_char_bg3" == sCharList.sSpriteBG, true);
-		if("sprite_char_bg3" == sCharList.sSpriteBG)
+		ActiveUI("sprite_char_bg3", "sprite_char_bg3" == sCharList.strBGSprite, true);
+		if("sprite_char_bg3" == sCharList.strBGSprite)
 		{
 			EditUISprite("sprite_char_bg3", sCharList.sSpriteEffectBG);
 		}
@@ -346,7 +346,7 @@ public class CResultMuhanUI : CUI
 
 		cCMap.m_byClearResult = CUserInfo.e_MapResult.F;
 
-		float fGoldUpItem = CSingleton<CClient>.Instance.m_cUserInfo.GoldUpItem();
+		float fGoldUpItem = CSingleton<CClient>.Instance.pUser.pUserInfo.GoldUpItem();
 		if(fGoldUpItem > 0)
 		{
 			iNextRound = Mathf.FloorToInt(iNextRound * (1f + fGoldUpItem));
@@ -355,7 +355,7 @@ public class CResultMuhanUI : CUI
 			EditUILabelText("gold_up_label", "+ " + Mathf.FloorToInt(fGoldUpItem * 10) * 10 + "% UP");
 		}
 
-		float fExpUpItem = CSingleton<CClient>.Instance.m_cUserInfo.ExpUpItem();
+		float fExpUpItem = CSingleton<CClient>.Instance.pUser.pUserInfo.ExpUpItem();
 		if(fExpUpItem > 0)
 		{
 			iExp = Mathf.FloorToInt(iExp * (1f + fExpUpItem));
@@ -407,7 +407,7 @@ public class CResultMuhanUI : CUI
 		EditUILabelText("txt_result08", stbClear.ToString());//스테이지
 		ActiveUI("txt_result08", true, true, 3.2f);
 
-		AddEditUILabelTextNumber("txt_result06", 2.2f, 1, prevHunterLv, cUserInfo.m_cCharacter.m_byLevel, 0, string.Empty, string.Empty);
+		AddEditUILabelTextNumber("txt_result06", 2.2f, 1, prevHunterLv, cUserInfo.GetMainPlayer().m_byLevel, 0, string.Empty, string.Empty);
 
 		m_bExpBar = true;
 
@@ -416,8 +416,8 @@ public class CResultMuhanUI : CUI
 		m_fEndTime = Time.time + 3.2f;
 
 		m_iExpCurrentLevel = iResultExp;
-		m_iNextExpCurrentLevel = cUserInfo.m_cCharacter.m_iExperience;
-		CSingleton<CClient>.Instance.m_cUserInfo.m_iGold += iNextRound;
+		m_iNextExpCurrentLevel = cUserInfo.GetMainPlayer().m_iExperience;
+		CSingleton<CClient>.Instance.pUser.pUserInfo.iGold += iNextRound;
 
 		ActiveUI("ui_txt_scale", false, true);
 		ActiveUI("txt_help", false, true);
@@ -444,7 +444,7 @@ public class CResultMuhanUI : CUI
 
 		WWWForm cForm = new WWWForm();
 		cForm.AddField("cmd", "clearmap");
-		cForm.AddField("userseq", CSingleton<CClient>.Instance.m_cUserInfo.m_iUserSeq.ToString());
+		cForm.AddField("userseq", CSingleton<CClient>.Instance.pUser.lUserSeq.ToString());
 		cForm.AddField("characterindex", a_clearMapInfo.m_iCharacterIndex);
 		cForm.AddField("mapindex", a_clearMapInfo.m_iMapIndex);
 		cForm.AddField("score", a_clearMapInfo.m_iRankingHighScore);
@@ -456,11 +456,11 @@ public class CResultMuhanUI : CUI
 		cForm.AddField("experience", iExp);
 		cForm.AddField("gold", iGold);
 		cForm.AddField("newcharacter", iNewCharacter);
-		cForm.AddField("level", (int)CSingleton<CClient>.Instance.m_cUserInfo.m_cCharacter.m_byLevel);
+		cForm.AddField("level", (int)CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().m_byLevel);
 
 		CItemControl cItemControl = (CItemControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_ITEM_CONTROL);
 
-		Dictionary<int, int> dropItemList = CSingleton<CClient>.Instance.m_cUserInfo.m_cCharacter.GetDropItem ();
+		Dictionary<int, int> dropItemList = CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().GetDropItem ();
 
 		byte byDropItemCount = 1;
 
@@ -535,9 +535,9 @@ public class CResultMuhanUI : CUI
 
 					if(iResultCode == 1)
 					{
-						byte byOldHunterRank = CSingleton<CClient>.Instance.m_cUserInfo.m_byHunterRank;
-						CSingleton<CClient>.Instance.m_cUserInfo.m_byHunterRank = byte.Parse(N[i][j]["btHunterRank"]);//헌터 랭크
-						EditUILabelText("txt_result03", (int)CSingleton<CClient>.Instance.m_cUserInfo.m_byHunterRank);
+						byte byOldHunterRank = CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank;
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank = byte.Parse(N[i][j]["btHunterRank"]);//헌터 랭크
+						EditUILabelText("txt_result03", (int)CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank);
 
 						AddGold = int.Parse(N[i][j]["iResultGold"]);//얻은 골드
 						AddRate = int.Parse(N[i][j]["iResultCash"]);//얻은 캐시
@@ -559,29 +559,29 @@ public class CResultMuhanUI : CUI
 							int dropitemIndex = int.Parse(N[i][j]["iDropItem" + y]);
 							int dropitemcount = int.Parse(N[i][j]["btDropCount" + y]);
 
-							CSingleton<CClient>.Instance.m_cUserInfo.AddItem(dropitemIndex, dropitemcount);
+							CSingleton<CClient>.Instance.pUser.pUserInfo.AddItem(dropitemIndex, dropitemcount);
 
 							byte byType = cItemControl.GetItemType(dropitemIndex);
 
-							CSingleton<CClient>.Instance.m_cUserInfo.QuestProcess(CQuestControl.e_Action.getItem, dropitemcount, 0, dropitemIndex, byType, 0);
+							CSingleton<CClient>.Instance.pUser.pUserInfo.QuestProcess(CQuestControl.e_Action.getItem, dropitemcount, 0, dropitemIndex, byType, 0);
 						}
 
-						if(byOldHunterRank != CSingleton<CClient>.Instance.m_cUserInfo.m_byHunterRank)
+						if(byOldHunterRank != CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank)
 						{
 							//------------------------------업적 달성------------------------------
-							if(CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteAchieve ||
-							   CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteRanking ||
-							   CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteQuest)
+							if(CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteAchieve ||
+							   CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteRanking ||
+							   CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteQuest)
 							{
 								CAchieveControl cAchieveControl = (CAchieveControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_ACHIEVE_CONTROL);
 								//hunter Rank
 								{
-									string sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.hunterRank, (byte)CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect, 0);
+									string sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.hunterRank, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, 0);
 									if(string.IsNullOrEmpty(sAchieveId_Rank) == false)
 									{
-										CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRanking = true;
-										CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRankingWait = true;
-										AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, (int)CSingleton<CClient>.Instance.m_cUserInfo.m_byHunterRank);
+										CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
+										CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRankingWait = true;
+										AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, (int)CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank);
 									}
 								}
 							}
@@ -602,18 +602,18 @@ public class CResultMuhanUI : CUI
 							AddImpactUI("new_record02", 0, 0.5f, 1, ImpactTime.UpDown, true, false);
 
 							//------------------------------업적 달성------------------------------
-							if(CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteAchieve ||
-							   CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteRanking ||
-							   CSingleton<CClient>.Instance.m_cUserInfo.m_bCompleteQuest)
+							if(CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteAchieve ||
+							   CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteRanking ||
+							   CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCompleteQuest)
 							{
 								CAchieveControl cAchieveControl = (CAchieveControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_ACHIEVE_CONTROL);
 								//infinity
 								{
-									string sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.infinity, (byte)CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect, 0);
+									string sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.infinity, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, 0);
 									if(string.IsNullOrEmpty(sAchieveId_Rank) == false)
 									{
-										CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRanking = true;
-										CSingleton<CClient>.Instance.m_cUserInfo.m_bProgressRankingWait = true;
+										CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
+										CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRankingWait = true;
 										AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, infinityRound);
 									}
 								}
@@ -630,12 +630,12 @@ public class CResultMuhanUI : CUI
 						characterInfo.m_bSelected = byte.Parse(N[i][j]["bSelected"]) == 1;
 						characterInfo.m_iSkin = int.Parse(N[i][j]["iSkin"]);
 
-						CSingleton<CClient>.Instance.m_cUserInfo.AddCharacter(characterInfo, false);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.AddCharacter(characterInfo, false);
 
 						//첫 스테이지 시작 컷 돌리기 체크
-						if (CSingleton<CClient>.Instance.m_cUserInfo.m_bCutPlay == false)
+						if (CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCutPlay == false)
 						{
-							CSingleton<CClient>.Instance.m_cUserInfo.m_bCutPlay = true;
+							CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCutPlay = true;
 							CSingleton<CFileControl>.Instance.SaveAccount();
 						}
 					}
@@ -643,7 +643,7 @@ public class CResultMuhanUI : CUI
 				case 2:
 					{
 						int nCharacterIndex = int.Parse(N[i][j]["iCharacterIndex"]);
-						if(CSingleton<CClient>.Instance.m_cUserInfo.CheckCharacter(nCharacterIndex))
+						if(CSingleton<CClient>.Instance.pUser.pUserInfo.CheckCharacter(nCharacterIndex))
 						{
 							CCharacter.cSkillInfo cNewSkill = new CCharacter.cSkillInfo();
 							cNewSkill.m_iSkillIndex = int.Parse(N[i][j]["iSkillIndex"]);
@@ -651,7 +651,7 @@ public class CResultMuhanUI : CUI
 							cNewSkill.m_byKeyIndex = byte.Parse(N[i][j]["btSkillSlot"]);
 							cNewSkill.m_bActived = byte.Parse(N[i][j]["bEquipSkill"]) == 1;
 
-							CSingleton<CClient>.Instance.m_cUserInfo.SetSkillActive(nCharacterIndex, cNewSkill);
+							CSingleton<CClient>.Instance.pUser.pUserInfo.SetSkillActive(nCharacterIndex, cNewSkill);
 						}
 					}
 					break;
@@ -665,8 +665,8 @@ public class CResultMuhanUI : CUI
 						int iOptionIndex3 = int.Parse(N[i][j]["iOptionIndex3"]);
 						int iOptionIndex4 = int.Parse(N[i][j]["iOptionIndex4"]);
 						int iOptionIndex5 = int.Parse(N[i][j]["iOptionIndex5"]);
-						CSingleton<CClient>.Instance.m_cUserInfo.SetItemUpgrade(iCharacterIndex, iItemIndex, byLv, 0);
-						CCharacter.cItemUpgrade cUpStat = CSingleton<CClient>.Instance.m_cUserInfo.GetItemUpgrade(iCharacterIndex, iItemIndex);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.SetItemUpgrade(iCharacterIndex, iItemIndex, byLv, 0);
+						CCharacter.cItemUpgrade cUpStat = CSingleton<CClient>.Instance.pUser.pUserInfo.GetItemUpgrade(iCharacterIndex, iItemIndex);
 						if(cUpStat != null)
 						{
 							cUpStat.SetRuneInfo(1, iOptionIndex1);
@@ -680,20 +680,20 @@ public class CResultMuhanUI : CUI
 				case 4:
 					{
 						int nCharacterIndex = int.Parse(N[i][j]["iCharacterIndex"]);
-						if(CSingleton<CClient>.Instance.m_cUserInfo.CheckCharacter(nCharacterIndex))
+						if(CSingleton<CClient>.Instance.pUser.pUserInfo.CheckCharacter(nCharacterIndex))
 						{
 							int nSkinIndex = int.Parse(N[i][j]["iSkinIndex"]);
-							CSingleton<CClient>.Instance.m_cUserInfo.AddSkin(nCharacterIndex, nSkinIndex);
+							CSingleton<CClient>.Instance.pUser.pUserInfo.AddSkin(nCharacterIndex, nSkinIndex);
 						}
 					}
 					break;
 				case 5:
 					{
 						int nCharacterIndex = int.Parse(N[i][j]["iCharacterIndex"]);
-						if(CSingleton<CClient>.Instance.m_cUserInfo.CheckCharacter(nCharacterIndex))
+						if(CSingleton<CClient>.Instance.pUser.pUserInfo.CheckCharacter(nCharacterIndex))
 						{
 							int nSkillIndex = int.Parse(N[i][j]["iSkillIndex"]);
-							CSingleton<CClient>.Instance.m_cUserInfo.AddSkillPassive(nCharacterIndex, nSkillIndex);
+							CSingleton<CClient>.Instance.pUser.pUserInfo.AddSkillPassive(nCharacterIndex, nSkillIndex);
 							bGetUP = true;
 
 							//패시브 스킬 획득창 띄우기
@@ -705,7 +705,7 @@ public class CResultMuhanUI : CUI
 					{
 						int iItemIndex = int.Parse(N[i][j]["iItemIndex"]);
 						int iCount = int.Parse(N[i][j]["iItemCount"]);
-						CSingleton<CClient>.Instance.m_cUserInfo.SetItemCount(iItemIndex, iCount);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.SetItemCount(iItemIndex, iCount);
 					}
 					break;
 				}
@@ -715,29 +715,29 @@ public class CResultMuhanUI : CUI
 		//1이면 맵클리어 성공
 		if(iResultCode == 1)
 		{
-			CSingleton<CClient>.Instance.m_cUserInfo.m_iGold2 = AddRate;
-			CSingleton<CClient>.Instance.m_cUserInfo.m_iGold = AddGold;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = AddRate;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = AddGold;
 
 			stMapInfo mapInfo = cMapControl.GetMapInfo(entersGameReceive.m_iMapIndex);
 			//퀘스트 클리어 로그 처리
-			CSingleton<CClient>.Instance.m_cUserInfo.QuestProcess(CQuestControl.e_Action.characterPlay, 1, entersGameReceive.m_iMapIndex, entersGameReceive.m_iCharacterIndex + 1000, 0, 0);
-			CSingleton<CClient>.Instance.m_cUserInfo.QuestProcessHuntMonster();
+			CSingleton<CClient>.Instance.pUser.pUserInfo.QuestProcess(CQuestControl.e_Action.characterPlay, 1, entersGameReceive.m_iMapIndex, entersGameReceive.m_iCharacterIndex + 1000, 0, 0);
+			CSingleton<CClient>.Instance.pUser.pUserInfo.QuestProcessHuntMonster();
 			if(m_bLevelUp == true)
 			{
-				CSingleton<CClient>.Instance.m_cUserInfo.QuestProcess(CQuestControl.e_Action.levelupCharacter, 1, 0, entersGameReceive.m_iCharacterIndex + 1000, 0, 0);
+				CSingleton<CClient>.Instance.pUser.pUserInfo.QuestProcess(CQuestControl.e_Action.levelupCharacter, 1, 0, entersGameReceive.m_iCharacterIndex + 1000, 0, 0);
 			}
 			if(mapInfo.bIsLast == true)
 			{
-				CSingleton<CClient>.Instance.m_cUserInfo.QuestProcess(CQuestControl.e_Action.levelupHunter, 1, 0, 0, 0, 0);
+				CSingleton<CClient>.Instance.pUser.pUserInfo.QuestProcess(CQuestControl.e_Action.levelupHunter, 1, 0, 0, 0, 0);
 			}
 
 			//인피니티 맵 서버 통신
 			WWWForm cForm = new WWWForm();
 			cForm.AddField("cmd", "infinitymap");
-			cForm.AddField("userseq", CSingleton<CClient>.Instance.m_cUserInfo.m_iUserSeq.ToString());
+			cForm.AddField("userseq", CSingleton<CClient>.Instance.pUser.lUserSeq.ToString());
 			cForm.AddField("characterindex", entersGameReceive.m_iCharacterIndex);
 			cForm.AddField("mapindex", entersGameReceive.m_iMapIndex);
-			cForm.AddField("roundnow", CSingleton<CClient>.Instance.m_cUserInfo.m_iGetDropItemCount);
+			cForm.AddField("roundnow", CSingleton<CClient>.Instance.pUser.pUserInfo.m_iGetDropItemCount);
 			cForm.AddField("roundmax", entersGameReceive.m_iClearRound);
 
 			for(int k = 0; k < m_lInfiReward.Count; ++k)
@@ -800,7 +800,7 @@ public class CResultMuhanUI : CUI
 				{
 					int iItemIndex = int.Parse(N[i][j]["iItemIndex"]);
 					int iCount = int.Parse(N[i][j]["iItemCount"]);
-					CSingleton<CClient>.Instance.m_cUserInfo.SetItemCount(iItemIndex, iCount);
+					CSingleton<CClient>.Instance.pUser.pUserInfo.SetItemCount(iItemIndex, iCount);
 				}
 					break;
 				}
@@ -809,8 +809,8 @@ public class CResultMuhanUI : CUI
 
 		if(iResultCode == 1)
 		{
-			CSingleton<CClient>.Instance.m_cUserInfo.m_iGold2 = AddRate;
-			CSingleton<CClient>.Instance.m_cUserInfo.m_iGold = AddGold;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = AddRate;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = AddGold;
 		}
 	}
 
@@ -886,16 +886,16 @@ public class CResultMuhanUI : CUI
 			CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
 
 			//히든 스테이지는 다시하기 비활성화
-			stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex);
-			if(mapInfo.bMapType == stMapInfo.e_Type.hidden)
+			stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+			if(mapInfo.eType == stMapInfo.e_Type.hidden)
 			{
-				ActiveUI("Btt_reward_onemore", CSingleton<CClient>.Instance.m_cUserInfo.CheckHiddenMapOpen(mapInfo.nMapOrder), true);
+				ActiveUI("Btt_reward_onemore", CSingleton<CClient>.Instance.pUser.pUserInfo.CheckHiddenMapOpen(mapInfo.iIndex), true);
 			}
 
 			m_bMovedBtt = true;
 
 			//광고
-			if(cMapControl.CheckStageClearCharacter(10020) && CSingleton<CClient>.Instance.m_cUserInfo.LimitAdTime() <= 0)
+			if(cMapControl.CheckStageClearCharacter(10020) && CSingleton<CClient>.Instance.pUser.pUserInfo.LimitAdTime() <= 0)
 			{
 				COptionControl option = (COptionControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_OPTION_CONTROL);
 				if(option.CanSelectVideoAds() == true)
@@ -903,9 +903,9 @@ public class CResultMuhanUI : CUI
 					ActiveUI("Btt_movie_ad", true, true);
 					EditButtonLinkScript("Btt_movie_ad", this, UIButtonMessage.Trigger.OnClick);
 					EditButtonLinkFunction("Btt_movie_ad", "EH_btn_Movie_Ad", UIButtonMessage.Trigger.OnClick);
-					SetUIButtonEnabled("Btt_movie_ad", CSingleton<CClient>.Instance.m_cUserInfo.LimitAdTime() <= 0, true);
+					SetUIButtonEnabled("Btt_movie_ad", CSingleton<CClient>.Instance.pUser.pUserInfo.LimitAdTime() <= 0, true);
 
-					int goldFinish = 300 + (CSingleton<CClient>.Instance.m_cUserInfo.m_byHunterRank * 100);
+					int goldFinish = 300 + (CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank * 100);
 					EditUILabelText("Label_movie_ad_gold", "+" + InsertComma(goldFinish.ToString()));
 				}
 			}
@@ -934,12 +934,12 @@ public class CResultMuhanUI : CUI
 		if(pause == false)
 		{
 			//리뷰 처리
-			if(m_eReview == CUI.e_Review.review)
+			if(m_eReview == CUI.e_Review.store)
 			{
 				m_eReview = CUI.e_Review.none;
 				EH_btn_popup_empty();
 
-				CSingleton<CClient>.Instance.m_cUserInfo.m_bReviewCheck = true;
+				CSingleton<CClient>.Instance.pUser.pUserInfo.m_bReviewCheck = true;
 				CSingleton<CFileControl>.Instance.SaveFile(false);
 			}
 			else if(m_eReview == CUI.e_Review.ad)
@@ -963,7 +963,7 @@ public class CResultMuhanUI : CUI
 			
 			WWWForm cForm = new WWWForm();
 			cForm.AddField("cmd", "admovie");
-			cForm.AddField("userseq", CSingleton<CClient>.Instance.m_cUserInfo.m_iUserSeq.ToString());
+			cForm.AddField("userseq", CSingleton<CClient>.Instance.pUser.lUserSeq.ToString());
 			cForm.AddField("type", type);
 
 			CSingletonMono<CWebManager>.Instance.StartCoroutine(CSingletonMono<CWebManager>.Instance.Send(CDefine.API_URL, cForm.data, ResponseWatchAdMovie, false, 20100));
@@ -1010,17 +1010,17 @@ public class CResultMuhanUI : CUI
 					{
 					case 0:
 					{
-						CSingleton<CClient>.Instance.m_cUserInfo.m_dtWatchDate = DateTime.Parse(N[i][j]["dtWatchDate"]);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_dtWatchDate = DateTime.Parse(N[i][j]["dtWatchDate"]);
 						DateTime dtNextWatch = DateTime.Parse(N[i][j]["dtNextWatch"]);
 						DateTime dtServer = DateTime.Parse(N[i][j]["dtServerDate"]);
 
-						CSingleton<CClient>.Instance.m_cUserInfo.InitAdTime(dtNextWatch, dtServer);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.InitAdTime(dtNextWatch, dtServer);
 					}
 						break;
 					case 1:
 					{
-						CSingleton<CClient>.Instance.m_cUserInfo.m_iGold2 = int.Parse(N[i][j]["iCash"]);
-						CSingleton<CClient>.Instance.m_cUserInfo.m_iGold = int.Parse(N[i][j]["iGold"]);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = int.Parse(N[i][j]["iCash"]);
+						CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = int.Parse(N[i][j]["iGold"]);
 						byCurrencyType = byte.Parse(N[i][j]["btType"]);
 						iCurrencyValue = int.Parse(N[i][j]["iValue"]);
 					}
@@ -1045,7 +1045,7 @@ public class CResultMuhanUI : CUI
 					
 					AddPopupUI(ruby.name, CChildUI.EChildID.none);
 				}
-				CSingleton<CClient>.Instance.m_cUserInfo.m_bHiddenCutAd = false;
+				CSingleton<CClient>.Instance.pUser.pUserInfo.m_bHiddenCutAd = false;
 				CSoundControl cSoundControl = (CSoundControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_SOUND_CONTROL);
                 cSoundControl.Play("fx_Get_item");
 			}
@@ -1121,11 +1121,6 @@ public class CResultMuhanUI : CUI
 
 		}
 			break;
-		case COptionControl.e_SelectVideoAds.tapjoy:
-		{
-			CSingletonMono<TapjoyManager>.Instance.ShowContent(TapjoyManager.e_TapjoyMenu.AutoPlayVideo);
-		}
-			break;
 		}
 	}
 
@@ -1142,23 +1137,23 @@ public class CResultMuhanUI : CUI
 	protected void EH_btn_TryPopupFailYesOrNoNext()
 	{
 		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
-		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex);
-		if(mapInfo.nMapOrder == 0)
+		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+		if(mapInfo.iIndex == 0)
 		{
 			EH_btn_GoMain();
 			return;
 		}
 
 		// 무한 미로일 경우
-		if(mapInfo.bMapType == stMapInfo.e_Type.infinity)
+		if(mapInfo.eType == stMapInfo.e_Type.infinity)
 		{
 			EH_btn_GoMain();
 			return;
 		}
 
-		int iNextStage = cMapControl.GetNextStageIndex(CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex);
+		int iNextStage = cMapControl.GetNextStageIndex(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
 		stMapInfo mapInfoNext = cMapControl.GetMapInfo(iNextStage);
-		if(mapInfo.nChapter != mapInfoNext.nChapter)
+		if(mapInfo.usZoneNo != mapInfoNext.usZoneNo)
 		{
 			EH_btn_GoMain();
 			return;
@@ -1167,26 +1162,26 @@ public class CResultMuhanUI : CUI
 		EH_btn_GoMain();
 
 		CSingleton<CGlobalUI>.Instance.m_bInfiSelect = true;
-		CSingleton<CGlobalUI>.Instance.m_iInfiSelectMapIndex = mapInfoNext.nMapOrder;
+		CSingleton<CGlobalUI>.Instance.m_iInfiSelectMapIndex = mapInfoNext.iIndex;
 	}
 
 	void OneMore()
 	{
 		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
-		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex);
-		if(mapInfo.nMapOrder == 0)
+		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+		if(mapInfo.iIndex == 0)
 		{
 			EH_btn_GoMain();
 			return;
 		}
 
-		CSingleton<CClient>.Instance.m_cGameMode.m_fTimeStart = Time.time;
-		CSingleton<CClient>.Instance.m_cUserInfo.ResetExperience();
+		CSingleton<CClient>.Instance.pGameMode.m_fTimeStart = Time.time;
+		CSingleton<CClient>.Instance.pUser.pUserInfo.ResetExperience();
 
-		CSingleton<CClient>.Instance.m_cGameMode.SetMapType(mapInfo.bMapType, false);
-		int safeMap = mapInfo.nMapOrder;
+		CSingleton<CClient>.Instance.pGameMode.SetMapType(mapInfo.eType, false);
+		int safeMap = mapInfo.iIndex;
 		CSingleton<CGlobalUI>.Instance.m_iPrevMapOrder = safeMap;
-		CSingleton<CClient>.Instance.m_cGameMode.m_iMapIndex = safeMap;
+		CSingleton<CClient>.Instance.pGameMode.m_iMapIndex = safeMap;
 		CSingleton<CGlobalUI>.Instance.m_listActiveMiniMap.Clear();
 		CSingleton<CGlobalUI>.Instance.SetMainUI(this);
 		StartCoroutine (LoadScene (CDefine.GAMEINGAME, 0, null));
@@ -1336,7 +1331,7 @@ public class CResultMuhanUI : CUI
 		ActiveUI("skill_point_image", false, true);
 		ActiveUI("ability_get_image", true, true);
 
-		EditUISprite("ability_get_image", passiveInfo.sSprite);
+		EditUISprite("ability_get_image", passiveInfo.strIcon);
 		EditUILabelText("txt_skill_get_name", passiveInfo.m_sNameText);
 
 		EditButtonLinkScript("skill_get_bg02", this, UIButtonMessage.Trigger.OnClick);
@@ -1359,7 +1354,7 @@ public class CResultMuhanUI : CUI
 		RemovePopupUI();
 
 		//캐릭터 히든 스킬 획득만
-		int _lv = Mathf.FloorToInt(CSingleton<CClient>.Instance.m_cUserInfo.m_cCharacter.m_byLevel / 10);
+		int _lv = Mathf.FloorToInt(CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().m_byLevel / 10);
 		if(_lv > 0)
 		{
 			GameObject goGetSkill = (GameObject)Instantiate(ResourceSwitcher.Load("Prefabs/FX/skill_get_set"));
@@ -1367,7 +1362,7 @@ public class CResultMuhanUI : CUI
 			AddPopupUI(goGetSkill.name, CChildUI.EChildID.none);
 
 			CCharacterControl characterConrol = (CCharacterControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_CHARACTER_CONTROL);
-			stCharacterInfo stCharacter = characterConrol.GetCharacterInfo(CSingleton<CClient>.Instance.m_cUserInfo.m_byCharacterSelect);
+			stCharacterInfo stCharacter = characterConrol.GetCharacterInfo(CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex);
 			
 			CSkillControl cSkillControl = (CSkillControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_SKILL_CONTROL);
 
@@ -1392,10 +1387,10 @@ public class CResultMuhanUI : CUI
 					EditUILabelText("txt_skill_get", 10010746);
 
 					//잠금해제는 최초 1회로 설정
-					if(!CSingleton<CClient>.Instance.m_cUserInfo.m_bIgnisFirstClear || CSingleton<CClient>.Instance.m_cUserInfo.m_bCutPlay == false)
+					if(!CSingleton<CClient>.Instance.pUser.pUserInfo.m_bIgnisFirstClear || CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCutPlay == false)
 					{
-						CSingleton<CClient>.Instance.m_cUserInfo.m_bIgnisFirstClear = true;
-						CSingleton<CClient>.Instance.m_cUserInfo.m_bCutPlay = true;
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bIgnisFirstClear = true;
+						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bCutPlay = true;
 						CSingleton<CFileControl>.Instance.SaveAccount();
 					}
 				}

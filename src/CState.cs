@@ -18,6 +18,17 @@ public class CState
         ESTATE_END_GAME,
     }
 
+    /// <summary>
+    /// Which part of the game runs: the result screen sets GAME_STATE_RESULT.
+    /// </summary>
+    public enum E_GAME_STATES
+    {
+        GAME_STATE_NONE = 0,
+        GAME_STATE_RESULT,
+    }
+
+    public E_GAME_STATES GameState { get; set; }
+
     E_EVENT_STATES m_eEventState = E_EVENT_STATES.ESTATE_NONE;
     E_EVENT_STATES m_eNextEventState = E_EVENT_STATES.ESTATE_NONE;
     float m_fChangeTime = 0f;
