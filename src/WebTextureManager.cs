@@ -110,9 +110,10 @@ public class WebTextureManager : MonoBehaviour
 				for (int k = 0; k < strUrl.Length; k++) 
 				{
 					// Each segment is escaped on its own so the '/' separators survive; '+' from
-					// escaped spaces becomes %20 because a path takes no '+'. Example: "a b/c.png"
-					// becomes "a%20b/c.png/", and the trailing slash is cut below.
-					pQuit.strUrl += WWW.EscapeURL (strUrl [k]).Replace ("+", "%20") + "/";
+					// escaped spaces becomes %20 because a path takes no '+'. The first segment is
+					// the host, kept as it is so a port's ':' stays. Example: "host:80/a b/c.png"
+					// becomes "host:80/a%20b/c.png/", and the trailing slash is cut below.
+					pQuit.strUrl += (k == 0 ? strUrl [k] : WWW.EscapeURL (strUrl [k]).Replace ("+", "%20")) + "/";
 				}
 
 				// The scheme was stripped before escaping so its ':' and '//' are not encoded; it

@@ -138,6 +138,7 @@ public class GameServer
             {
             case "joinzpt":
                 if (!okSeq || string.IsNullOrEmpty(id)) code = 2;
+                else if (u.RefuseCode != 0) code = u.RefuseCode;
                 else if ((Links.TryGetValue(id, out long other) && other != seq) || (u.JoinId != null && u.JoinId != id)) code = 9;
                 else { Links[id] = seq; u.JoinId = id; }
                 return J(new[] { O("iResultCode", code) });
@@ -149,6 +150,7 @@ public class GameServer
             case "tapjoy":
             {
                 if (!okSeq || !Int(f, "balance", out int got) || got <= 0) { code = 2; got = 0; }
+                else if (u.RefuseCode != 0) { code = u.RefuseCode; got = 0; }
                 if (code == 1) u.Cash += got;
                 return J(new[] { O("iResultCode", code, "iGetCash", got, "iCash", u?.Cash ?? 0) });
             }

@@ -1,7 +1,9 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): banner and interstitial ads.
-// Ads load at once when asked and report it through their events.
+// Ads load when asked and report it through their events on the next frame, as the SDK's answer
+// comes back later.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 // Events the SDK raises only on outside happenings (failures, user leaving the app) are never raised here.
 #pragma warning disable 0067
@@ -115,6 +117,9 @@ namespace GoogleMobileAds.Api
 	/// </summary>
 	public class BannerView
 	{
+		// Every banner made, oldest first: what the device would have on screen.
+		public static readonly List<BannerView> Created = new List<BannerView>();
+
 		public readonly string AdUnitId;
 		public readonly AdSize Size;
 		public readonly AdPosition Position;
@@ -136,15 +141,20 @@ namespace GoogleMobileAds.Api
 			AdUnitId = adUnitId;
 			Size = adSize;
 			Position = position;
+			Created.Add(this);
 		}
 
 		public void LoadAd(AdRequest request)
 		{
 			if (IsDestroyed) { return; }
 			LastRequest = request;
-			IsLoaded = true;
-			IsShown = true;
-			if (AdLoaded != null) { AdLoaded(this, EventArgs.Empty); }
+			AdResponse.Next(() =>
+			{
+				if (IsDestroyed) { return; }
+				IsLoaded = true;
+				IsShown = true;
+				if (AdLoaded != null) { AdLoaded(this, EventArgs.Empty); }
+			});
 		}
 
 		public void Show()
@@ -167,11 +177,14 @@ namespace GoogleMobileAds.Api
 	}
 
 	/// <summary>
-	/// A full-screen ad. It is loaded after LoadAd; Show opens it and the user closes it at once,
+	/// A full-screen ad. It is loaded the frame after LoadAd; Show opens it and the user closes it at once,
 	/// after which it must be loaded again before it can show.
 	/// </summary>
 	public class InterstitialAd
 	{
+		// Every full-screen ad made, oldest first.
+		public static readonly List<InterstitialAd> Created = new List<InterstitialAd>();
+
 		public readonly string AdUnitId;
 
 		public bool IsDestroyed;
@@ -190,14 +203,19 @@ namespace GoogleMobileAds.Api
 		public InterstitialAd(string adUnitId)
 		{
 			AdUnitId = adUnitId;
+			Created.Add(this);
 		}
 
 		public void LoadAd(AdRequest request)
 		{
 			if (IsDestroyed) { return; }
 			LastRequest = request;
-			m_bLoaded = true;
-			if (AdLoaded != null) { AdLoaded(this, EventArgs.Empty); }
+			AdResponse.Next(() =>
+			{
+				if (IsDestroyed) { return; }
+				m_bLoaded = true;
+				if (AdLoaded != null) { AdLoaded(this, EventArgs.Empty); }
+			});
 		}
 
 		public bool IsLoaded()
@@ -219,6 +237,25 @@ namespace GoogleMobileAds.Api
 		{
 			IsDestroyed = true;
 			m_bLoaded = false;
+		}
+	}
+
+	// The SDK's answer to a load, arriving on the next frame after the call that asked for it.
+	internal class AdResponse : MonoBehaviour
+	{
+		Action m_onArrive;
+
+		internal static void Next(Action onArrive)
+		{
+			GameObject go = new GameObject("AdResponse");
+			DontDestroyOnLoad(go);
+			go.AddComponent<AdResponse>().m_onArrive = onArrive;
+		}
+
+		void Update()
+		{
+			Destroy(gameObject);
+			m_onArrive();
 		}
 	}
 }

@@ -32,6 +32,9 @@ public class AndroidManager : MonoBehaviour
 	// Each request and SDK call, its name and arguments joined with '|', e.g. "requestVibrate|300".
 	public List<string> lstRequest = new List<string>();
 
+	// The CODE the sign-in SDK's logout answers: 0 (success) unless a test sets a failure.
+	public int iLogoutCode = 0;
+
 	// Where the device's answers go; each gets the answer text.
 	public Action<string> onCheckAppEvent;
 	public Action<string> onCheckTimeEvent;
@@ -131,7 +134,7 @@ public class AndroidManager : MonoBehaviour
 	public void BranodorLoginSdk_CallLogout(Action<string> callback)
 	{
 		Record("BranodorLoginSdk_CallLogout");
-		AnswerSuccess(callback);
+		Answer(callback, new Dictionary<string, object> { { "CODE", iLogoutCode } });
 	}
 
 	public void BranodorLoginSdk_CallGoogleLogOut(Action<string> callback)

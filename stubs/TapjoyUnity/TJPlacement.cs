@@ -1,7 +1,8 @@
 // Stand-in for the Tapjoy SDK's placements (TapjoyUnity.TJPlacement) and action requests
 // (TapjoyUnity.TJActionRequest). Every placement gets content when it asks; shown content is
-// dismissed at once and must be requested again.
+// dismissed on the next frame and must be requested again.
 using System;
+using UnityEngine;
 
 // The purchase and reward requests come only from content the user acts on, so they are never raised here.
 #pragma warning disable 0067
@@ -75,8 +76,9 @@ namespace TapjoyUnity
 		}
 
 		/// <summary>
-		/// Shows ready content (OnContentShow) and the user dismisses it (OnContentDismiss); the
-		/// content is used up. Does nothing when no content is ready.
+		/// Shows ready content (OnContentShow); the content is used up. As with the SDK's own view,
+		/// the user dismisses it later (OnContentDismiss on the next frame), not inside this call.
+		/// Does nothing when no content is ready.
 		/// </summary>
 		public void ShowContent()
 		{
@@ -85,7 +87,29 @@ namespace TapjoyUnity
 			m_bContentReady = false;
 			m_bContentAvailable = false;
 			if (OnContentShow != null) { OnContentShow(this); }
+			new GameObject("TJContentView").AddComponent<TJContentView>().placement = this;
+		}
+
+		internal void Dismiss()
+		{
 			if (OnContentDismiss != null) { OnContentDismiss(this); }
+		}
+	}
+
+	// The SDK's view of shown content, over every scene; the user closes it on its first frame.
+	internal class TJContentView : MonoBehaviour
+	{
+		internal TJPlacement placement;
+
+		void Awake()
+		{
+			DontDestroyOnLoad(gameObject);
+		}
+
+		void Update()
+		{
+			Destroy(gameObject);
+			placement.Dismiss();
 		}
 	}
 }

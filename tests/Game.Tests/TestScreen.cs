@@ -10,10 +10,11 @@ public class TestScreen : CUI
 {
     public const string SCENE = "TestScene";
     public readonly List<object> lstOk = new List<object>();
+    string m_strScene = SCENE;
 
     void Awake()
     {
-        m_strThisScene = SCENE;
+        m_strThisScene = m_strScene;
         InitUI();
         Init3DUI();
     }
@@ -29,7 +30,7 @@ public class TestScreen : CUI
     }
 
     /// <summary>Opens the screen on a root with an Anchor holding the named widgets.</summary>
-    public static TestScreen Open(GameObject go3DRoot = null)
+    public static TestScreen Open(GameObject go3DRoot = null, string strScene = SCENE)
     {
         GameObject goRoot = new GameObject("UI Root");
         goRoot.AddComponent<UIPanel>();
@@ -39,10 +40,13 @@ public class TestScreen : CUI
         Add<UILabel>(tfAnchor, "txt_popup");
         Add<UILabel>(tfAnchor, "txt_version");
         Add<UISprite>(tfAnchor, "flag");
+        Add<UILabel>(tfAnchor, "shop_gold_count");
+        Add<UILabel>(tfAnchor, "shop_ruby_count");
+        Add<UITexture>(tfAnchor, "texture_banner");
         Add<AudioSource>(tfAnchor, "snd_click");
         Add<AudioSource>(Add<Transform>(tfAnchor, "panel_sub").transform, "snd_click");
         new GameObject("ChatSystem").transform.parent = tfAnchor;
-        foreach (string strName in new[] { "Btt_test", "Btt_ok", "Btt_no", "Btt_chat", "Btt_close", "Btt_langage" })
+        foreach (string strName in new[] { "Btt_test", "Btt_ok", "Btt_no", "Btt_chat", "Btt_close", "Btt_langage", "Btt_QA", "Btt_coupon", "Btt_google_logout", "Btt_restore" })
         {
             Button(tfAnchor, strName);
         }
@@ -56,6 +60,7 @@ public class TestScreen : CUI
         GameObject goScreen = new GameObject("Screen");
         goScreen.SetActive(false);
         TestScreen pScreen = goScreen.AddComponent<TestScreen>();
+        pScreen.m_strScene = strScene;
         pScreen.m_goUIRoot = goRoot;
         pScreen.m_go3DUIRoot = go3DRoot;
         goScreen.SetActive(true);
@@ -85,6 +90,12 @@ public class TestScreen : CUI
     public void Click(string strName)
     {
         GetUI(strName).gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>The text of the popup shown last.</summary>
+    public string PopupText
+    {
+        get { return ((UILabel)GetUI("txt_popup")).text; }
     }
 
     /// <summary>The language popup's prefab: a button a language and a close button.</summary>
