@@ -20,6 +20,8 @@ TABLES = {
     "skill_table": "calmetro",                       # src/CSkillControl.cs
     "missile_table": "calmetro",                     # src/CMissileManager.cs
     "motion_sound_table": "calmetro",                # src/CSoundControl.cs
+    "unit_exp_table": "calmetro",                    # src/CUnitControl.cs
+    "achieve_table": "calmetro",                     # src/CAchieveControl.cs
 }
 
 

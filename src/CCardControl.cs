@@ -32,6 +32,9 @@ public class CCardControl : CControl
             sCardInfo.fAttackRange = (float)e.Attribute("range");
             sCardInfo.fModelSize = (float)e.Attribute("size");
             sCardInfo.iExperience = (int)e.Attribute("exp");
+            sCardInfo.btGoldPer = (byte)(int)e.Attribute("gold_per");
+            sCardInfo.sGoldMin = (short)(int)e.Attribute("gold_min");
+            sCardInfo.sGoldMax = (short)(int)e.Attribute("gold_max");
             sCardInfo.bBodyHit = (bool)e.Attribute("bodyhit");
             sCardInfo.bRushSkillPass = (bool)e.Attribute("rushpass");
             sCardInfo.strDieEffect = (string)e.Attribute("die_effect");

@@ -26,6 +26,12 @@ public class CCharacterControl : CControl
             sInfo.eCharacter = (stCharacterInfo.e_Character)(int)e.Attribute("character");
             sInfo.iCodeName = (int)e.Attribute("codename");
             sInfo.strBGSprite = (string)e.Attribute("bg_sprite");
+            sInfo.sSpriteEffectBG = (string)e.Attribute("effect_bg");
+            sInfo.m_byHiddenSkill = new List<int>();
+            foreach (string strSkill in ((string)e.Attribute("hidden")).Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                sInfo.m_byHiddenSkill.Add(int.Parse(strSkill));
+            }
             sInfo.lstSkillActive = new List<int>();
             foreach (string strSkill in ((string)e.Attribute("skills")).Split(','))
             {

@@ -489,6 +489,8 @@ public class stCharacterInfo
     public Dictionary<byte, stStatus>   dicStatus;
     public string                       strBGAtlas;             // 캐릭터 선택시 배경 Atlas
     public string                       strBGSprite;            // 캐릭터 선택시 배경 Atlas의 Key
+    public string                       sSpriteEffectBG;        // 결과 화면 배경 반짝임 sprite
+    public List<int>                    m_byHiddenSkill;        // 히든 스킬 (10 레벨마다)
     public int                          iCodeName;              // 캐릭터 이름 코드
     public int                          iCodeCaption;           // 캐릭터 특성 소개 코드
     public float                        fShadowScale;           // 그림자의 스케일
@@ -636,6 +638,7 @@ public class stMapInfo
     public int                  iRewardGoldMax { get { return m_iRewardGoldMax - CDefine.ANTI_CHEAT_I; } set { m_iRewardGoldMax = CDefine.ANTI_CHEAT_I + value; } }
 
     public bool                 bBossStage;
+    public bool                 bIsLast;                                        // 지역의 마지막 스테이지
     public bool                 bHunterRank;
     public bool                 bEventMonster;
     public bool                 bRelic;

@@ -34,6 +34,9 @@ public class CClient
         AddControl(new CCharacterControl(CControl.EControlID.CI_CHARACTER_CONTROL, 0f));
         AddControl(new CEventControl(CControl.EControlID.CI_EVENT_CONTROL, 0f));
         AddControl(new CSkillControl(CControl.EControlID.CI_SKILL_CONTROL, 0f));
+        AddControl(new CUnitControl(CControl.EControlID.CI_UNIT_CONTROL, 0f));
+        AddControl(new CAchieveControl(CControl.EControlID.CI_ACHIEVE_CONTROL, 0f));
+        AddControl(new CSystemMessageControl(CControl.EControlID.CI_SYSTEM_MESSAGE_CONTROL, 0f));
 
         foreach (CControl pControl in m_dicControl.Values)
         {
@@ -124,6 +127,7 @@ public class CClient
         }
         m_dicControl.Clear();
         m_dicUpdateTime.Clear();
+        m_pGameMode = new CGameMode();
         m_bLoadDefaultSetting = false;
         m_bFileLoad = false;
     }

@@ -27,6 +27,9 @@ public class CControl
         CI_CHARACTER_CONTROL,
         CI_EVENT_CONTROL,
         CI_SKILL_CONTROL,
+        CI_UNIT_CONTROL,
+        CI_ACHIEVE_CONTROL,
+        CI_SYSTEM_MESSAGE_CONTROL,
     }
 
     EControlID m_eControlID;

@@ -66,6 +66,30 @@ public class CDefine
         return fDegree < 0f ? fDegree + 360f : fDegree;
     }
 
+    public enum E_RENDERMODE
+    {
+        NORMAL,
+    }
+
+    public const E_RENDERMODE RENDERMODE = E_RENDERMODE.NORMAL;
+
+    /// <summary>
+    /// fPart as a share of fTotal (0 when fTotal is 0).
+    /// </summary>
+    public static float CalPercent(float fTotal, float fPart)
+    {
+        return fTotal == 0f ? 0f : fPart / fTotal;
+    }
+
+    /// <summary>
+    /// fValue cut down to iDigits decimals.
+    /// </summary>
+    public static float FloorPoint(float fValue, int iDigits)
+    {
+        float fScale = Mathf.Pow(10f, iDigits);
+        return Mathf.Floor(fValue * fScale) / fScale;
+    }
+
     public static void DebugLog(string strLog)
     {
         Debug.Log(strLog);

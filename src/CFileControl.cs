@@ -97,7 +97,7 @@ public class CFileControl
     /// <summary>
     /// Writes the user's gold and cash; bSaveAccount writes the account file too.
     /// </summary>
-    public void SaveFile(bool bSaveAccount, bool bLog)
+    public void SaveFile(bool bSaveAccount, bool bLog = false)
     {
         CUserInfo pUserInfo = CSingleton<CClient>.Instance.pUser.pUserInfo;
         File.WriteAllLines(strSavePath, new string[] { "gold=" + pUserInfo.iGold, "cash=" + pUserInfo.iCash });

@@ -10,7 +10,16 @@ public class CGameMode
     public bool bWin;
     public bool bLose;
     public bool bEnd;
-    public byte btContinue = 1;
+    public byte btContinue = btStartContinue;
+    /// <summary>
+    /// Continues a match starts with.
+    /// </summary>
+    public const byte btStartContinue = 1;
+    public stMapInfo.e_Type eMapType;
+    /// <summary>
+    /// When the match started.
+    /// </summary>
+    public float m_fTimeStart;
 
     public stMapInfo GetMapInfo()
     {
@@ -28,9 +37,20 @@ public class CGameMode
     /// </summary>
     public void ClearMode()
     {
+        m_fTimeStart = UnityEngine.Time.time;
         bWin = false;
         bLose = false;
         bEnd = false;
+    }
+
+    /// <summary>
+    /// The kind of map the next match is on; a new match (not a continued one) gets its continues
+    /// back.
+    /// </summary>
+    public void SetMapType(stMapInfo.e_Type eType, bool bContinue)
+    {
+        eMapType = eType;
+        if (!bContinue) { btContinue = btStartContinue; }
     }
 
     /// <summary>

@@ -53,6 +53,10 @@ public class CGamePlayUI : CUI
         pUser.pUnitInfo.fHP = pUser.pUnitInfo.fMaxHP;
         pUser.EnableCollision(CCollisionProcess.e_CollisionPart.BODY, true);
         pUser.Idle(true);
+        foreach (CUnit pUnit in pUnitManager.Unit)
+        {
+            if (pUnit != pUser) { pUnit.pUnitInfo.bIsStop = false; }
+        }
 
         CSingleton<CState>.Instance.ChangeEventState(CState.E_EVENT_STATES.ESTATE_PLAYING);
         CSingleton<CState>.Instance.AddEventStateChangeTime(0f, true);

@@ -15,6 +15,16 @@ public class CGlobalUI
     public string m_strThisScene = string.Empty;
     public string strPrevScene = string.Empty;
     /// <summary>
+    /// The map the main screen selects when it opens (after "next"), and the map played last.
+    /// </summary>
+    public bool m_bInfiSelect;
+    public int m_iInfiSelectMapIndex;
+    public int m_iPrevMapOrder;
+    /// <summary>
+    /// The mini-map parts shown in the match.
+    /// </summary>
+    public System.Collections.Generic.List<int> m_listActiveMiniMap = new System.Collections.Generic.List<int>();
+    /// <summary>
     /// Monsters killed in the match: card index to count.
     /// </summary>
     public System.Collections.Generic.Dictionary<int, int> dicHuntMonster = new System.Collections.Generic.Dictionary<int, int>();

@@ -13,6 +13,8 @@ public class CItemControl : CControl
 {
     // 드랍보스테이블 : 인덱스, 데이터 
     private Dictionary<int, stDropBoss> m_dicDropBoss = new Dictionary<int, stDropBoss>();
+    // 무한 모드 라운드 보상
+    private Dictionary<int, stInfinityReward> m_dicInfiReward = new Dictionary<int, stInfinityReward>();
 
     // 드랍아이템테이블 : 인덱스, 데이터 
     private Dictionary<int, stDropItem> m_dicDropItem = new Dictionary<int, stDropItem>();
@@ -716,6 +718,22 @@ public class CItemControl : CControl
                     }
                     break;
 
+                case "infinity_reward":
+                    foreach (XElement rewardElement in element.Elements())
+                    {
+                        stInfinityReward kReward = new stInfinityReward();
+                        kReward.nRound = int.Parse(rewardElement.Attribute("round").Value);
+                        kReward.nIndex = int.Parse(rewardElement.Attribute("item").Value);
+                        kReward.nCount = int.Parse(rewardElement.Attribute("count").Value);
+                        kReward.itemType = GetItemType(kReward.nIndex);
+
+                        if (!m_dicInfiReward.ContainsKey(kReward.nRound))
+                        {
+                            m_dicInfiReward.Add(kReward.nRound, kReward);
+                        }
+                    }
+                    break;
+
             }
         }
 
@@ -1117,6 +1135,17 @@ public class CItemControl : CControl
                 m_dicDropItem.Remove(lstIndex[i]);
             }
         }
+    }
+
+    /// <summary>
+    /// 무한 모드 라운드 보상: an empty one (nRound 0) when the round has none.
+    /// </summary>
+    public stInfinityReward GetInfiReward(int iRound)
+    {
+        if (m_dicInfiReward.ContainsKey(iRound))
+            return m_dicInfiReward[iRound];
+
+        return new stInfinityReward();
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ public class CItemManager : CManager
             pDropItem.sDropItem = sDropItem;
             m_lstDropItem.Add(pDropItem);
             CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().AddDropItem(sDropItem.iItemIndex);
+            CSingleton<CClient>.Instance.pUser.pUserInfo.m_iGetDropItemCount++;
         }
     }
 

@@ -21,6 +21,8 @@ public class CMapControl : CControl
     Dictionary<int, stMapInfo> m_dicMapInfo = new Dictionary<int, stMapInfo>();
     Dictionary<int, Dictionary<string, Vector3>> m_dicRegen = new Dictionary<int, Dictionary<string, Vector3>>();
     Dictionary<int, List<List<cWaveMonster>>> m_dicWave = new Dictionary<int, List<List<cWaveMonster>>>();
+    Dictionary<int, stClearMapInfo> m_dicClearMap = new Dictionary<int, stClearMapInfo>();
+    stClearMapInfo m_sLastClearMap;
 
     public CMapControl(EControlID eControlID, float fUpdateTime) : base(eControlID, fUpdateTime)
     {
@@ -42,6 +44,7 @@ public class CMapControl : CControl
             sMapInfo.usSubNo = (ushort)(int)e.Attribute("sub");
             sMapInfo.strMapFile = (string)e.Attribute("file");
             sMapInfo.iOpenMap = (int)e.Attribute("open");
+            sMapInfo.bIsLast = (bool)e.Attribute("last");
             sMapInfo.lstBGM = new List<string>(((string)e.Attribute("bgm")).Split(','));
             if (m_dicMapInfo.ContainsKey(sMapInfo.iIndex)) { continue; }
 
@@ -93,5 +96,68 @@ public class CMapControl : CControl
     public GameObject GetGamePlayScene()
     {
         return CSingletonMono<CGamePlay>.Instance.gameObject;
+    }
+
+    /// <summary>
+    /// The server's clear record of a map becomes the map's record and the last one played.
+    /// </summary>
+    public void SetClearMap(stClearMapInfo sClearMapInfo)
+    {
+        m_dicClearMap[sClearMapInfo.m_iMapIndex] = sClearMapInfo;
+        m_sLastClearMap = sClearMapInfo;
+    }
+
+    /// <summary>
+    /// Zone, stage and round of the map played last, and its best score.
+    /// </summary>
+    public void GetLastZoneRound(ref ushort usZone, ref ushort usStage, ref ushort usRound, ref int iHighScore)
+    {
+        if (m_sLastClearMap == null) { return; }
+        stMapInfo sMapInfo = GetMapInfo(m_sLastClearMap.m_iMapIndex);
+        usZone = sMapInfo.usZoneNo;
+        usStage = sMapInfo.usMapNo;
+        usRound = (ushort)m_sLastClearMap.m_iClearRound;
+        iHighScore = m_sLastClearMap.m_iRankingHighScore;
+    }
+
+    /// <summary>
+    /// The best round reached on an infinite-mode map.
+    /// </summary>
+    public int GetInfinityRound()
+    {
+        int iRound = 0;
+        foreach (stClearMapInfo sClear in m_dicClearMap.Values)
+        {
+            if (GetMapInfo(sClear.m_iMapIndex).eType == stMapInfo.e_Type.infinity && sClear.m_iClearRound > iRound) { iRound = sClear.m_iClearRound; }
+        }
+        return iRound;
+    }
+
+    /// <summary>
+    /// Whether the map has been cleared.
+    /// </summary>
+    public bool CheckStageClearCharacter(int iMapIndex)
+    {
+        return m_dicClearMap.ContainsKey(iMapIndex) && m_dicClearMap[iMapIndex].m_bMapClear;
+    }
+
+    /// <summary>
+    /// The map a clear of this one opens.
+    /// </summary>
+    public int GetNextStageIndex(int iMapIndex)
+    {
+        return GetMapInfo(iMapIndex).iOpenMap;
+    }
+
+    /// <summary>
+    /// Whether a cleared map opens this one.
+    /// </summary>
+    public bool IsOpenedBy(int iMapIndex)
+    {
+        foreach (stMapInfo sMapInfo in m_dicMapInfo.Values)
+        {
+            if (sMapInfo.iOpenMap == iMapIndex && CheckStageClearCharacter(sMapInfo.iIndex)) { return true; }
+        }
+        return false;
     }
 }

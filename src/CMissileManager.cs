@@ -99,7 +99,9 @@ public class CMissileManager : CManager
 
 	public int CreateMissile(CUnit pUnit, CUnit pTarget, Vector3 vTargetPos, int iCode, float fSpeed, CPlayerSkill.cAttack clsAttack, float fToHitTime)
 	{
-		return CreateMissile(pUnit, pTarget, vTargetPos, iCode, fSpeed, clsAttack, fToHitTime, string.Empty, Vector3.zero, pUnit.GetMyTransform().position, pUnit.eUnitType, Vector3.zero, false, pTarget == null ? 0 : pTarget.iIndex);
+		// A missile that does not fly stands at the point; one that flies leaves from the unit.
+		Vector3 vStartPos = fSpeed == 0f ? vTargetPos : pUnit.GetMyTransform().position;
+		return CreateMissile(pUnit, pTarget, vTargetPos, iCode, fSpeed, clsAttack, fToHitTime, string.Empty, Vector3.zero, vStartPos, pUnit.eUnitType, Vector3.zero, false, pTarget == null ? 0 : pTarget.iIndex);
 	}
 
 	/// <summary>
@@ -140,7 +142,7 @@ public class CMissileManager : CManager
 		if (pCollision == null) { pCollision = pMissile.pVisual.pGameObject.AddComponent<CCollisionProcess>(); }
 		pCollision.SetUnit(pUnit);
 		pCollision.SetMissile(pMissile);
-		pCollision.EnableCollider(true);
+		pCollision.EnableCollider(Time.time >= fToHitTime);
 
 		m_lstMissile.Add(pMissile);
 		return pMissile.iIndex;
@@ -218,11 +220,14 @@ public class CMissileManager : CManager
 		CUnitManager pUnitManager = (CUnitManager)Manager(EManagerID.MI_UNIT_MANAGER);
 		foreach (CMissile pMissile in m_lstMissile.ToArray())
 		{
-			if (Time.time >= pMissile.fDestroyTime)
+			if (Time.time > pMissile.fDestroyTime)
 			{
 				RemoveMissile(pMissile.iIndex);
 				continue;
 			}
+			// The missile strikes from its hit time on.
+			CCollisionProcess pCollision = pMissile.pVisual.pGameObject.GetComponent<CCollisionProcess>();
+			if (Time.time >= pMissile.fToHitTime && !pCollision.IsEnableCollider()) { pCollision.EnableCollider(true); }
 			if (Time.time < pMissile.fPauseEndTime) { continue; }
 
 			CUnit pTarget = pMissile.iTargetIndex == 0 ? null : pUnitManager.GetUnit(pMissile.iTargetIndex);

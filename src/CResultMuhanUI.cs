@@ -201,8 +201,8 @@ public class CResultMuhanUI : CUI
 		int iClearCount = 0;
 
 		//UI 처리
-		int iMapIndex = CSingleton<CClient>.Instance.pGameMode.m_iMapIndex;
-		int iClearMapIndex = CSingleton<CClient>.Instance.pGameMode.m_iMapIndex;
+		int iMapIndex = CSingleton<CClient>.Instance.pGameMode.iMapIndex;
+		int iClearMapIndex = CSingleton<CClient>.Instance.pGameMode.iMapIndex;
 		int iNextRound = cUserInfo.GetHunterGold();
 		int iMaxRound = cUserInfo.m_iGetDropItemCount;
 		byte HunterRank = cUserInfo.m_byHunterRank;
@@ -304,7 +304,7 @@ public class CResultMuhanUI : CUI
 		}
 
 		stClearMapInfo cCMap = new stClearMapInfo();
-		cCMap.m_iMapIndex = CSingleton<CClient>.Instance.pGameMode.m_iMapIndex;
+		cCMap.m_iMapIndex = CSingleton<CClient>.Instance.pGameMode.iMapIndex;
 		cCMap.m_iCharacterIndex = CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex;
 		cCMap.m_iClearCount = iClearCount;
 		cCMap.m_iClearRound = iMaxRound;
@@ -886,7 +886,7 @@ public class CResultMuhanUI : CUI
 			CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
 
 			//히든 스테이지는 다시하기 비활성화
-			stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+			stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
 			if(mapInfo.eType == stMapInfo.e_Type.hidden)
 			{
 				ActiveUI("Btt_reward_onemore", CSingleton<CClient>.Instance.pUser.pUserInfo.CheckHiddenMapOpen(mapInfo.iIndex), true);
@@ -1137,7 +1137,7 @@ public class CResultMuhanUI : CUI
 	protected void EH_btn_TryPopupFailYesOrNoNext()
 	{
 		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
-		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
 		if(mapInfo.iIndex == 0)
 		{
 			EH_btn_GoMain();
@@ -1151,7 +1151,7 @@ public class CResultMuhanUI : CUI
 			return;
 		}
 
-		int iNextStage = cMapControl.GetNextStageIndex(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+		int iNextStage = cMapControl.GetNextStageIndex(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
 		stMapInfo mapInfoNext = cMapControl.GetMapInfo(iNextStage);
 		if(mapInfo.usZoneNo != mapInfoNext.usZoneNo)
 		{
@@ -1168,7 +1168,7 @@ public class CResultMuhanUI : CUI
 	void OneMore()
 	{
 		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
-		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.m_iMapIndex);
+		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
 		if(mapInfo.iIndex == 0)
 		{
 			EH_btn_GoMain();
@@ -1181,7 +1181,7 @@ public class CResultMuhanUI : CUI
 		CSingleton<CClient>.Instance.pGameMode.SetMapType(mapInfo.eType, false);
 		int safeMap = mapInfo.iIndex;
 		CSingleton<CGlobalUI>.Instance.m_iPrevMapOrder = safeMap;
-		CSingleton<CClient>.Instance.pGameMode.m_iMapIndex = safeMap;
+		CSingleton<CClient>.Instance.pGameMode.iMapIndex = safeMap;
 		CSingleton<CGlobalUI>.Instance.m_listActiveMiniMap.Clear();
 		CSingleton<CGlobalUI>.Instance.SetMainUI(this);
 		StartCoroutine (LoadScene (CDefine.GAMEINGAME, 0, null));

@@ -8,6 +8,7 @@ using System.Xml.Linq;
 public class CSkillControl : CControl
 {
     Dictionary<int, stSkillInfo> m_dicSkillInfo = new Dictionary<int, stSkillInfo>();
+    Dictionary<int, stSkillPassive> m_dicSkillPassive = new Dictionary<int, stSkillPassive>();
 
     public CSkillControl(EControlID eControlID, float fUpdateTime) : base(eControlID, fUpdateTime)
     {
@@ -28,10 +29,21 @@ public class CSkillControl : CControl
         if (GetLoadFromFileComplete()) { yield break; }
         TryLoadFromFile();
 
-        foreach (XElement e in LoadTable("skill_table.lkt").Elements("skill"))
+        XElement xTable = LoadTable("skill_table.lkt");
+        foreach (XElement e in xTable.Elements("passive"))
+        {
+            stSkillPassive sPassive = new stSkillPassive();
+            sPassive.iIndex = (int)e.Attribute("index");
+            sPassive.strIcon = (string)e.Attribute("icon");
+            sPassive.m_sNameText = (string)e.Attribute("name");
+            if (!m_dicSkillPassive.ContainsKey(sPassive.iIndex)) { m_dicSkillPassive.Add(sPassive.iIndex, sPassive); }
+        }
+        foreach (XElement e in xTable.Elements("skill"))
         {
             stSkillInfo sInfo = new stSkillInfo();
             sInfo.iIndex = (int)e.Attribute("index");
+            sInfo.m_sNameText = (string)e.Attribute("name");
+            sInfo.sFullSpriteIcon = (string)e.Attribute("icon");
             sInfo.eType = (stSkillInfo.e_Type)(int)e.Attribute("type");
             sInfo.fCoolTime = (float)e.Attribute("cool");
             sInfo.fAnimationSpeed = (float)e.Attribute("anim_speed");
@@ -58,6 +70,14 @@ public class CSkillControl : CControl
             if (!m_dicSkillInfo.ContainsKey(sInfo.iIndex)) { m_dicSkillInfo.Add(sInfo.iIndex, sInfo); }
         }
         LoadFromFileComplete();
+    }
+
+    /// <summary>
+    /// The passive skill's row, or an empty one.
+    /// </summary>
+    public stSkillPassive GetSkillPassive(int iIndex)
+    {
+        return m_dicSkillPassive.ContainsKey(iIndex) ? m_dicSkillPassive[iIndex] : new stSkillPassive();
     }
 
     /// <summary>

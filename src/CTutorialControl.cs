@@ -14,11 +14,16 @@ public class CTutorialControl : CControl
     }
 
     /// <summary>
-    /// After fDelay, the screen whose UI root is named strUIRoot becomes the tutorial's screen.
+    /// After fDelay (or at once, Direct), the screen whose UI root is named strUIRoot becomes the tutorial's screen.
     /// </summary>
     public IEnumerator CheckTutorialEvent(float fDelay, string strUIRoot)
     {
         yield return new WaitForSeconds(fDelay);
+        DirectCheckTutorialEvent(strUIRoot);
+    }
+
+    public void DirectCheckTutorialEvent(string strUIRoot)
+    {
         m_strUIRoot = strUIRoot;
     }
 

@@ -446,4 +446,127 @@ public partial class CUI
 		async = Application.LoadLevelAsync(strScene);
 		yield return async;
 	}
+
+	protected CDefine.E_RENDERMODE m_eRenderMode;
+
+	public void EditUISpriteFillAmount(string strName, float fFillAmount)
+	{
+		UISprite pSprite = GetUIComponent<UISprite>(strName);
+		if (pSprite != null) { pSprite.fillAmount = fFillAmount; }
+	}
+
+	public void SetUIButtonEnabled(string strName, bool bEnabled, bool bDim)
+	{
+		UIButton pButton = GetUIComponent<UIButton>(strName);
+		if (pButton == null) { return; }
+		pButton.isEnabled = bEnabled;
+		if (!bDim) { return; }
+		foreach (UIWidget pWidget in pButton.GetComponentsInChildren<UIWidget>(true))
+		{
+			pWidget.alpha = bEnabled ? 1f : 0.5f;
+		}
+	}
+
+	/// <summary>
+	/// After fDelay the label counts from iFrom to iTo over fTime seconds.
+	/// </summary>
+	public void AddEditUILabelTextNumber(string strName, float fDelay, float fTime, int iFrom, int iTo, int iFormat, string strPrefix, string strSuffix)
+	{
+		CEditUILabelTextNumber pNumber = new CEditUILabelTextNumber();
+		pNumber.fStartTime = Time.time + fDelay;
+		pNumber.fTime = fTime;
+		pNumber.iFrom = iFrom;
+		pNumber.iTo = iTo;
+		pNumber.iFormat = iFormat;
+		pNumber.strPrefix = strPrefix;
+		pNumber.strSuffix = strSuffix;
+		m_dicEditUILabelTextNumber[strName] = pNumber;
+	}
+
+	public void AddImpactUI(string strName, float fDelay, float fTime, float fPower = 0.5f, ImpactTime eImpactTime = ImpactTime.Once, bool bLoop = false, bool bHide = false)
+	{
+		Component pComponent = GetUI(strName);
+		if (pComponent == null) { return; }
+		CImpactUI pImpact = new CImpactUI();
+		pImpact.fStartTime = Time.time + fDelay;
+		pImpact.fTime = fTime;
+		pImpact.fPower = fPower;
+		pImpact.eImpactTime = eImpactTime;
+		pImpact.bLoop = bLoop;
+		pImpact.bHide = bHide;
+		pImpact.v3Scale = m_dicImpactUI.ContainsKey(strName) ? m_dicImpactUI[strName].v3Scale : pComponent.transform.localScale;
+		pImpact.v3Position = m_dicImpactUI.ContainsKey(strName) ? m_dicImpactUI[strName].v3Position : pComponent.transform.localPosition;
+		m_dicImpactUI[strName] = pImpact;
+	}
+
+	/// <summary>
+	/// Runs the screen's timed UI: delayed shows and hides, counting labels and impacts.
+	/// </summary>
+	public void UpdateUI()
+	{
+		foreach (string strName in new List<string>(m_dicActiveUI.Keys))
+		{
+			if (Time.time < m_dicActiveUI[strName].fActiveTime) { continue; }
+			bool bActive = m_dicActiveUI[strName].bActive;
+			m_dicActiveUI.Remove(strName);
+			ActiveUI(strName, bActive, true);
+		}
+
+		foreach (string strName in new List<string>(m_dicEditUILabelTextNumber.Keys))
+		{
+			CEditUILabelTextNumber pNumber = m_dicEditUILabelTextNumber[strName];
+			if (Time.time < pNumber.fStartTime) { continue; }
+			float fRate = pNumber.fTime <= 0f ? 1f : Mathf.Clamp01((Time.time - pNumber.fStartTime) / pNumber.fTime);
+			int iNumber = pNumber.iFrom + Mathf.RoundToInt((pNumber.iTo - pNumber.iFrom) * fRate);
+			string strNumber = pNumber.iFormat == 1 ? InsertComma(iNumber.ToString()) : iNumber.ToString();
+			EditUILabelText(strName, pNumber.strPrefix + strNumber + pNumber.strSuffix);
+			if (fRate >= 1f) { m_dicEditUILabelTextNumber.Remove(strName); }
+		}
+
+		foreach (string strName in new List<string>(m_dicImpactUI.Keys))
+		{
+			CImpactUI pImpact = m_dicImpactUI[strName];
+			Component pComponent = GetUI(strName);
+			if (pComponent == null) { m_dicImpactUI.Remove(strName); continue; }
+			if (Time.time < pImpact.fStartTime) { continue; }
+			float fRate = pImpact.fTime <= 0f ? 1f : (Time.time - pImpact.fStartTime) / pImpact.fTime;
+			if (fRate >= 1f && pImpact.bLoop) { pImpact.fStartTime += pImpact.fTime; fRate -= 1f; }
+			float fWave = Mathf.Sin(Mathf.Clamp01(fRate) * Mathf.PI) * pImpact.fPower;
+			if (pImpact.eImpactTime == ImpactTime.UpDown) { pComponent.transform.localPosition = pImpact.v3Position + new Vector3(0f, fWave * 10f, 0f); }
+			else { pComponent.transform.localScale = pImpact.v3Scale * (1f + fWave); }
+			if (fRate < 1f) { continue; }
+			pComponent.transform.localScale = pImpact.v3Scale;
+			pComponent.transform.localPosition = pImpact.v3Position;
+			if (pImpact.bHide) { pComponent.gameObject.SetActive(false); }
+			m_dicImpactUI.Remove(strName);
+		}
+	}
+
+	/// <summary>
+	/// Escape closes the popup opened last; false when none was open.
+	/// </summary>
+	public bool ExistProcessEscape()
+	{
+		if (m_lstPopupUI.Count == 0) { return false; }
+		RemovePopupUI();
+		return true;
+	}
+
+	/// <summary>
+	/// The game going to the background and back: when it went is kept.
+	/// </summary>
+	protected void OnApplicationPause(bool bPause)
+	{
+		if (bPause) { m_lOnCheckTimeStartSystemTick = DateTime.Now.Ticks; }
+	}
+
+	public void EH_btn_GoMain()
+	{
+		StartCoroutine(LoadScene(CDefine.strSceneMain, 0f, null));
+	}
+
+	protected void EH_btn_Close_ScreenShotPanel()
+	{
+		RemovePopupUI("popup_ScreenShot(Clone)");
+	}
 }

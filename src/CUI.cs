@@ -76,6 +76,7 @@ public partial class CUI : MonoBehaviour
 		none = 0,
 		store,
 		email,
+		ad,
 	}
 	protected e_Review m_eReview;
 

@@ -114,7 +114,8 @@ public class CUnit
 			m_eAnimState = m_eNextAnimState;
 			m_fAnimEndTime = Time.time + fMotionTime;
 			if (pVisual != null && pVisual.pAnimator != null) { pVisual.pAnimator.Play(m_eAnimState.ToString()); }
-			pSoundManager.PlayMotionSoundAtState(eUnitType == e_UnitType.user ? sCharacterInfo.iIndex : sCardInfo.iIndex, m_eAnimState);
+			// Players' motions are the sound table's index 1; a monster's are its card's.
+			pSoundManager.PlayMotionSoundAtState(eUnitType == e_UnitType.user ? 1 : sCardInfo.iIndex, m_eAnimState);
 		}
 		else if (!m_bAnimLoop && m_eAnimState != CAnimatorController.e_State.Die && Time.time >= m_fAnimEndTime)
 		{

@@ -308,6 +308,7 @@ public class CUnitManager : CManager
 			{
 				pSkill.clsDamageUnit = pVictim;
 				pSkill.DamageAfterProcess();
+				pSkill.HitAfterProcess(vPosition);
 			}
 		}
 
@@ -346,6 +347,9 @@ public class CUnitManager : CManager
 		}
 
 		if (pAttacker != null && pAttacker.pPlayerInfo != null) { pAttacker.pPlayerInfo.iKillPoint++; }
+		// The monster's experience, and its gold at its chance, go to the user's match.
+		int iGold = Random.Range(0, 100) < pVictim.sCardInfo.btGoldPer ? Random.Range(pVictim.sCardInfo.sGoldMin, pVictim.sCardInfo.sGoldMax + 1) : 0;
+		CSingleton<CClient>.Instance.pUser.pUserInfo.AddHunterReward(pVictim.sCardInfo.iExperience, iGold);
 		Dictionary<int, int> dicHuntMonster = CSingleton<CGlobalUI>.Instance.dicHuntMonster;
 		dicHuntMonster[pVictim.sCardInfo.iIndex] = (dicHuntMonster.ContainsKey(pVictim.sCardInfo.iIndex) ? dicHuntMonster[pVictim.sCardInfo.iIndex] : 0) + 1;
 

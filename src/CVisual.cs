@@ -16,5 +16,6 @@ public class CVisual
     /// Taken from the pool and in use, as against parked for reuse.
     /// </summary>
     public bool bUse;
+    public bool bLoop;
     public Dictionary<Material, Shader> dicOriginalShader = new Dictionary<Material, Shader>();
 }

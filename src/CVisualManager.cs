@@ -57,11 +57,14 @@ public class CVisualManager : CManager
     }
 
     /// <summary>
-    /// A model of an effect by its number: the prefab Prefabs/FX/number.
+    /// A model of an effect by its number (the prefab Prefabs/FX/number), taken into use until the
+    /// caller hands it back; bLoop marks an effect that repeats until then.
     /// </summary>
-    public CVisual AddNotUseVisual(int iVfx, bool bUse, Vector3 vPosition, Quaternion qRotation)
+    public CVisual AddNotUseVisual(int iVfx, bool bLoop, Vector3 vPosition, Quaternion qRotation)
     {
-        return AddNotUseVisual("Prefabs/FX/" + iVfx, bUse, vPosition, qRotation, true);
+        CVisual pVisual = AddNotUseVisual("Prefabs/FX/" + iVfx, true, vPosition, qRotation, true);
+        pVisual.bLoop = bLoop;
+        return pVisual;
     }
 
     /// <summary>

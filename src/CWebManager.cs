@@ -8,6 +8,14 @@ using UnityEngine;
 public class CWebManager : MonoBehaviour
 {
     /// <summary>
+    /// One web manager serves every scene, so a request outlives the scene that sent it.
+    /// </summary>
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
+    /// <summary>
     /// Posts the form (a GET without one) and calls back with the answer. A failed request gets
     /// one more try when bRetry is set; then the error popup shows the request's error code on
     /// the main screen.

@@ -23,6 +23,8 @@ public class stSkillInfo
 
     public int iIndex;
     public e_Type eType;
+    public string m_sNameText;
+    public string sFullSpriteIcon;
     public float fCoolTime;
     public float fAnimationSpeed = 1f;
     public float fDistance;

@@ -9,6 +9,7 @@ public static class Scenes
     public static void Register()
     {
         EngineHost.RegisterScene(CDefine.GAMEINGAME, BuildGamePlay);
+        EngineHost.RegisterScene(CDefine.strSceneResult, BuildResult);
 
         // The character's model is art this program does not have: a blank one with the bones the
         // skills look up.
@@ -40,5 +41,18 @@ public static class Scenes
         goUIRoot.AddComponent<CGamePlayUI>();
 
         new GameObject(CDefine.GAMEINGAME).AddComponent<CGamePlay>();
+    }
+
+    /// <summary>
+    /// The infinite-mode result scene: the UI root and the result screen on it.
+    /// </summary>
+    public static void BuildResult()
+    {
+        GameObject goUIRoot = new GameObject("UI Root");
+        new GameObject("Anchor").transform.parent = goUIRoot.transform;
+        GameObject goScreen = new GameObject("ResultMuhanUI");
+        goScreen.SetActive(false);
+        goScreen.AddComponent<CResultMuhanUI>().m_goUIRoot = goUIRoot;
+        goScreen.SetActive(true);
     }
 }

@@ -101,7 +101,7 @@ public class ItemTests : GameTest
         Assert.Single(pItem.GetRandDropItems(200014, 0, die));
         pItem.RemoveEventDropItem();
         Assert.DoesNotContain(900, pItem.dicDropItem.Keys);
-        Assert.Equal(8, pItem.dicDropItem.Count);
+        Assert.Equal(9, pItem.dicDropItem.Count);
         Assert.Equal(0, pItem.GetRandDropItems(100101, 1, die)[1].iIndex);
     }
 

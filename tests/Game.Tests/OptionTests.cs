@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class OptionTests : GameTest
+public class OptionTests : ServerTest
 {
     COptionControl pOption { get { return Control<COptionControl>(CControl.EControlID.CI_OPTION_CONTROL); } }
     CLanguageControl pLang { get { return Control<CLanguageControl>(CControl.EControlID.CI_LANG_CONTROL); } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class ScreenTests : GameTest
+public class ScreenTests : ServerTest
 {
     COptionControl pOption { get { return Control<COptionControl>(CControl.EControlID.CI_OPTION_CONTROL); } }
 

@@ -1,0 +1,10 @@
+/// <summary>
+/// An achievement of the sign-in platform.
+/// </summary>
+public class stAchieve
+{
+    public enum e_Type
+    {
+        level = 0,
+    }
+}
