@@ -560,6 +560,16 @@ public partial class CUI
 		if (bPause) { m_lOnCheckTimeStartSystemTick = DateTime.Now.Ticks; }
 	}
 
+	/// <summary>
+	/// The game starts over, as after a logout: the client is torn down and the main scene loads.
+	/// </summary>
+	void ReStartGame()
+	{
+		RemovePopupUI();
+		CSingleton<CClient>.Instance.OnDestroy();
+		StartCoroutine(LoadScene(CDefine.strSceneMain, 0f, null));
+	}
+
 	public void EH_btn_GoMain()
 	{
 		StartCoroutine(LoadScene(CDefine.strSceneMain, 0f, null));

@@ -85,6 +85,13 @@ public class AccountTests : ServerTest
         Assert.False(pFile.bExistSaveData);
         Assert.Equal(0, pUserInfo.iGold);
         Assert.Contains("BranodorLoginSdk_CallGoogleLogOut", AndroidManager.Instance.lstRequest);
+
+        // The restart popup's OK starts the game over from the main scene.
+        bool bMainLoaded = false;
+        EngineHost.RegisterScene(CDefine.strSceneMain, () => bMainLoaded = true);
+        pScreen.Click("Btt_ok");
+        EngineHost.Step(0.01f);
+        Assert.True(bMainLoaded);
         Assert.Empty(EngineHost.Exceptions);
     }
 
