@@ -967,8 +967,6 @@ public class CResultMuhanUI : CUI
 			cForm.AddField("type", type);
 
 			CSingletonMono<CWebManager>.Instance.StartCoroutine(CSingletonMono<CWebManager>.Instance.Send(CDefine.API_URL, cForm.data, ResponseWatchAdMovie, false, 20100));
-
-			CSingleton<CGlobalUI>.Instance.NGUIPopupSetEmpty(string.Empty, this);
 		}
 	}
 
@@ -1216,6 +1214,7 @@ public class CResultMuhanUI : CUI
 		if(m_iCheckLevel == 0)
 		{
 			float percent = CDefine.CalPercent(fResultExpPer - fCurrentExpPer, Time.time - m_fExpUITime);
+			percent = Mathf.Clamp01(percent);
 
 			int ShowExpPercent = (int)((currGainExp - prevGainExp) * percent) + prevGainExp;
 			
@@ -1264,6 +1263,7 @@ public class CResultMuhanUI : CUI
 			if(m_iCheckLevel <= (int)fTime)
 			{
 				float percent = CDefine.CalPercent(fResultExpPer, Time.time + fCurrentExpPer - m_fExpUITime - fTime);
+				percent = Mathf.Clamp01(percent);
 
 				int ShowExpPercent = (int)(currGainExp * percent);
 

@@ -1,8 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a rewarded video that plays for a set
-// wall-clock length and then reports Finished.
+// wall-clock length and then reports Finished, on the engine's frame like the SDK's callbacks.
 using System;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace UnityEngine.Advertisements
 {
@@ -31,22 +29,28 @@ namespace UnityEngine.Advertisements
 		}
 
 		/// <summary>
-		/// Plays the video: after fVideoSeconds of wall-clock time the options' resultCallback gets
-		/// Finished. When the caller has a SynchronizationContext the result is posted to it;
-		/// otherwise it arrives on a timer thread.
+		/// Plays the video: the first frame after fVideoSeconds of wall-clock time gives the
+		/// options' resultCallback Finished.
 		/// </summary>
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Action<ShowResult> callback = (options != null) ? options.resultCallback : null;
-			SynchronizationContext context = SynchronizationContext.Current;
-			int iMilliseconds = (int)Math.Max(0.0, Math.Round(fVideoSeconds * 1000.0));
+			VideoPlayer pPlayer = new GameObject("UnityAdsVideo").AddComponent<VideoPlayer>();
+			pPlayer.dtEnd = DateTime.Now.AddSeconds(fVideoSeconds);
+			pPlayer.callback = options != null ? options.resultCallback : null;
+			Object.DontDestroyOnLoad(pPlayer.gameObject);
+		}
 
-			Task.Delay(iMilliseconds).ContinueWith(t =>
+		class VideoPlayer : MonoBehaviour
+		{
+			public DateTime dtEnd;
+			public Action<ShowResult> callback;
+
+			void Update()
 			{
-				if (callback == null) { return; }
-				if (context != null) { context.Post(_ => callback(ShowResult.Finished), null); }
-				else { callback(ShowResult.Finished); }
-			});
+				if (DateTime.Now < dtEnd) { return; }
+				Destroy(gameObject);
+				if (callback != null) { callback(ShowResult.Finished); }
+			}
 		}
 	}
 }
