@@ -83,11 +83,6 @@ public class CControl
         m_bLoadFromFileComplete = true;
     }
 
-    public bool GetTryLoadFromFile()
-    {
-        return m_bTryLoadFromFile;
-    }
-
     public bool GetLoadFromFileComplete()
     {
         return m_bLoadFromFileComplete;

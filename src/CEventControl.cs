@@ -41,14 +41,4 @@ public class CEventControl : CControl
         m_lstSelectComment.Clear();
         m_lstMessageProcessComment.Clear();
     }
-
-    public List<stCommentInfo> lstSelectComment
-    {
-        get { return m_lstSelectComment; }
-    }
-
-    public List<stCommentInfo> lstMessageProcessComment
-    {
-        get { return m_lstMessageProcessComment; }
-    }
 }

@@ -40,9 +40,4 @@ public class CItemManager : CManager
         m_lstDropItem.Clear();
         CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().GetDropItem().Clear();
     }
-
-    public List<CDropItem> lstDropItem
-    {
-        get { return m_lstDropItem; }
-    }
 }

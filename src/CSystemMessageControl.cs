@@ -40,9 +40,4 @@ public class CSystemMessageControl : CControl
     {
         m_lstMessage.RemoveAll(pMessage => pMessage.fEndTime <= Time.time);
     }
-
-    public List<cMessage> lstMessage
-    {
-        get { return m_lstMessage; }
-    }
 }

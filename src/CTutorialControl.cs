@@ -26,9 +26,4 @@ public class CTutorialControl : CControl
     {
         m_strUIRoot = strUIRoot;
     }
-
-    public string strUIRoot
-    {
-        get { return m_strUIRoot; }
-    }
 }

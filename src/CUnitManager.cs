@@ -169,11 +169,6 @@ public class CUnitManager : CManager
 		m_lstReserveMonster.Clear();
 	}
 
-	public int iReserveMonsterCount
-	{
-		get { return m_lstReserveMonster.Count; }
-	}
-
 	public CUnit GetUnit(int iIndex)
 	{
 		return m_lstUnit.Find(pUnit => pUnit.iIndex == iIndex);

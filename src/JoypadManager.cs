@@ -45,9 +45,4 @@ public class JoypadManager : CSingletonMono<JoypadManager>
             m_lstButton.Add(pButton.name);
         }
     }
-
-    public List<string> lstButton
-    {
-        get { return m_lstButton; }
-    }
 }
