@@ -157,6 +157,7 @@ public class GameServer
             case "clearmap":
             {
                 if (!okMap) return Fail(2);
+                if (u.RefuseCode != 0) return Fail(u.RefuseCode);
                 ClearRecord r = Clear(u, ch, map);
                 int score = Int0(f, "score");
                 long time = long.TryParse(f.GetValueOrDefault("cleartime"), out long t) ? t : long.MaxValue;

@@ -15,7 +15,7 @@ public class UserRecord
     public int Gold, Cash, HunterRank, AdWatchCount;
     public string JoinId;            // member id linked by joinzpt
     public bool LinkRewarded;        // gamezpt reward already given
-    public int RefuseCode;           // non-zero: joinzpt and tapjoy are refused with this iResultCode (e.g. a blocked account)
+    public int RefuseCode;           // non-zero: joinzpt, tapjoy and clearmap are refused with this iResultCode (e.g. a blocked account)
     public DateTime NextAdWatch = DateTime.MinValue;
     public Dictionary<int, int> Items = new Dictionary<int, int>();              // item index -> count
     public Dictionary<int, int> CharacterExp = new Dictionary<int, int>();       // character index -> experience

@@ -91,7 +91,7 @@ public class ResultTests : ServerTest
     }
 
     // The user's match totals as the match leaves them, then the result scene.
-    void LoadResult(int iMap, int iExpBefore, int iExp, int iGold, int iRounds)
+    void LoadResult(int iMap, int iExpBefore, int iExp, int iGold, int iRounds, bool bAnswered = true)
     {
         pMode.iMapIndex = iMap;
         pMode.bWin = true;
@@ -103,7 +103,7 @@ public class ResultTests : ServerTest
         CWebManager pWeb = CSingletonMono<CWebManager>.newInstance;   // made by the scenes before, kept across loads
         Application.LoadLevel(CDefine.strSceneResult);
         EngineHost.Step(1f / 30f);
-        Answered(iMap);
+        if (bAnswered) { Answered(iMap); }
     }
 
     void UntilButtons() { Until(() => Shown("Btt_reward_back_home")); }
@@ -155,6 +155,20 @@ public class ResultTests : ServerTest
         Assert.True(Shown("Btt_reward_onemore") && Shown("Btt_movie_ad") && Text("Label_movie_ad_gold") == "+300");
         Click("Btt_reward_back_home");
         Until(() => strLoaded == CDefine.strSceneMain, 1f);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void RefusedClearMapAppliesNothingAndSendsNoInfinityMap()
+    {
+        pRecord.RefuseCode = 2;
+        pUserInfo.iGold = 7;
+        LoadResult(10020, 0, 30, 40, 12, false);
+        Until(() => !pScreen.IsExistPopUIName("popup_empty(Clone)"), 1f, 0.001f);
+        EngineHost.Run(0.5f);
+        Assert.False(pMaps.CheckStageClearCharacter(10020));
+        Assert.Empty(pRecord.Clears);
+        Assert.Equal(47, pUserInfo.iGold);
         Assert.Empty(EngineHost.Exceptions);
     }
 
