@@ -1,8 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): Application (platform, paths, level loading
-// through EngineHost's scene builders, OpenURL, Quit) and the RuntimePlatform list.
-using System;
-using System.IO;
-
+// Stand-in for the Unity engine (UnityEngine): Application (the platform, and level loading
+// through EngineHost's scene builders) and the RuntimePlatform list.
 namespace UnityEngine
 {
     public enum RuntimePlatform
@@ -14,31 +11,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        internal static string loadedLevelNameValue = "";
-        internal static string persistentDataPathValue = Path.Combine(AppContext.BaseDirectory, "PersistentData");
-
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool runInBackground;
-        public static int targetFrameRate = -1;
-
-        /// <summary>Set by Quit.</summary>
-        public static bool hasQuit { get; private set; }
-
-        /// <summary>URLs given to OpenURL, in order.</summary>
-        public static readonly System.Collections.Generic.List<string> openedUrls = new System.Collections.Generic.List<string>();
-
-        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string persistentDataPath
-        {
-            get { Directory.CreateDirectory(persistentDataPathValue); return persistentDataPathValue; }
-        }
-        public static string temporaryCachePath { get { return Path.GetTempPath().TrimEnd('/', '\\'); } }
-
-        public static string loadedLevelName { get { return loadedLevelNameValue; } }
 
         public static void LoadLevel(string name) { EngineHost.LoadScene(name, null); }
         public static AsyncOperation LoadLevelAsync(string name)
@@ -46,23 +19,6 @@ namespace UnityEngine
             var op = new AsyncOperation();
             EngineHost.LoadScene(name, op);
             return op;
-        }
-
-        public static void OpenURL(string url)
-        {
-            openedUrls.Add(url);
-            Debug.Log("OpenURL: " + url);
-        }
-
-        public static void Quit() { hasQuit = true; }
-
-        internal static void ResetState()
-        {
-            loadedLevelNameValue = "";
-            hasQuit = false;
-            openedUrls.Clear();
-            runInBackground = false;
-            targetFrameRate = -1;
         }
     }
 }

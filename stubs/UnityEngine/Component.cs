@@ -40,8 +40,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObjectValue.BroadcastMessage(methodName, parameter, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObjectValue.SendMessageUpwards(methodName, value, options); }
 
         // Called on the copy made by Instantiate, to attach it to the cloned GameObject and clear
         // engine state that belongs to the original.

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
@@ -28,18 +27,6 @@ namespace UnityEngine
         /// <summary>Length in seconds of the silent AudioClips made by Resources.Load.</summary>
         public static float AudioClipLength = 1f;
 
-        /// <summary>How many times Handheld.Vibrate was called.</summary>
-        public static int VibrateCount;
-
-        internal sealed class InvokeEntry
-        {
-            public readonly MonoBehaviour owner;
-            public readonly string method;
-            public double due;
-            public readonly float repeat;
-            public InvokeEntry(MonoBehaviour owner, string method, double due, float repeat)
-            { this.owner = owner; this.method = method; this.due = due; this.repeat = repeat; }
-        }
 
         // ================= public host API =================
 
@@ -60,7 +47,6 @@ namespace UnityEngine
                     }
                 foreach (MonoBehaviour mb in Behaviours(objects))
                     if (mb.live && mb.started && !mb.destroyed) CallMessage(mb, "Update");
-                RunInvokes();
                 RunCoroutines();
                 foreach (GameObject go in objects)
                     if (!go.destroyed && go.activeInHierarchy)
@@ -84,7 +70,7 @@ namespace UnityEngine
 
         // Two enabled colliders of active objects, one of them a trigger, whose bounds start to
         // overlap this frame: each object gets OnTriggerEnter with the other collider. (Unity also
-        // asks for a Rigidbody on one of them; this stand-in does not.)
+        // asks for a rigid body on one of them; this stand-in does not.)
         static void ProcessTriggers()
         {
             List<Collider> colliders = new List<Collider>();
@@ -143,13 +129,6 @@ namespace UnityEngine
         /// <summary>Seeds UnityEngine.Random.</summary>
         public static void SeedRandom(int seed) { Random.InitState(seed); }
 
-        /// <summary>Where Application.persistentDataPath points.</summary>
-        public static string PersistentDataPath
-        {
-            get { return Application.persistentDataPathValue; }
-            set { Application.persistentDataPathValue = value; }
-        }
-
         /// <summary>Destroys every object (DontDestroyOnLoad ones too) and clears all engine state.</summary>
         public static void Reset()
         {
@@ -158,20 +137,16 @@ namespace UnityEngine
             scene.Clear();
             triggerPairs.Clear();
             coroutines.Clear();
-            invokes.Clear();
             destroyQueue.Clear();
             sceneBuilders.Clear();
             resources.Clear();
             pendingLoadOps.Clear();
             pendingScene = null;
             Exceptions.Clear();
-            VibrateCount = 0;
             AudioClipLength = 1f;
             Time.ResetClock();
             Input.ResetKeys();
-            Application.ResetState();
             Social.Reports.Clear();
-            PlayerPrefs.DeleteAll();
             QualitySettings.ResetState();
         }
 
@@ -280,7 +255,6 @@ namespace UnityEngine
             if (mb.live) { mb.live = false; CallMessage(mb, "OnDisable"); }
             if (mb.awoken) CallMessage(mb, "OnDestroy");
             mb.StopAllCoroutines();
-            invokes.RemoveAll(e => e.owner == mb);
         }
 
         // ================= scene loading =================
@@ -296,8 +270,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in SceneSnapshot())
                 if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
-            Application.loadedLevelNameValue = name;
-            Time.levelLoadTime = Time.timeD;
             if (sceneBuilders.TryGetValue(name, out Action builder))
             {
                 try { builder(); } catch (Exception e) { Report(e); }
@@ -307,21 +279,7 @@ namespace UnityEngine
             pendingLoadOps.Clear();
         }
 
-        // ================= invokes and coroutines =================
-
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry e in invokes.ToArray())
-            {
-                if (!invokes.Contains(e)) continue;
-                if (e.owner.destroyed) { invokes.Remove(e); continue; }
-                if (Time.timeD + 1e-9 < e.due || !e.owner.gameObject.activeInHierarchy) continue;
-                if (e.repeat > 0f) e.due += e.repeat; else invokes.Remove(e);
-                MethodInfo m = FindLifeMethod(e.owner.GetType(), e.method);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
-                else Call(e.owner, m, null);
-            }
-        }
+        // ================= coroutines =================
 
         static void RunCoroutines()
         {

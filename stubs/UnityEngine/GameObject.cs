@@ -156,24 +156,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (Transform t in EngineHost.Subtree(this))
-                if (t.gameObject.activeInHierarchy) received |= t.gameObject.Deliver(methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (Transform t in Ancestors())
-                if (t.gameObject.activeInHierarchy) received |= t.gameObject.Deliver(methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
-
         bool Deliver(string methodName, object value)
         {
             bool received = false;
@@ -211,13 +193,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.SceneSnapshot())
-                if (!go.destroyed && go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var found = new List<GameObject>();

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): MonoBehaviour, the base of game scripts, with
-// coroutines (StartCoroutine / StopCoroutine) and delayed calls (Invoke / CancelInvoke).
+// coroutines (StartCoroutine / StopCoroutine).
 using System;
 using System.Collections;
 using System.Reflection;
@@ -64,13 +64,6 @@ namespace UnityEngine
                 if (co.owner == this) co.Stop();
         }
 
-        // ---- delayed calls ----
-        public void Invoke(string methodName, float time) { EngineHost.invokes.Add(new EngineHost.InvokeEntry(this, methodName, Time.time + time, -1f)); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.invokes.Add(new EngineHost.InvokeEntry(this, methodName, Time.time + time, repeatRate)); }
-        public void CancelInvoke() { EngineHost.invokes.RemoveAll(e => e.owner == this); }
-        public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(e => e.owner == this && e.method == methodName); }
-        public bool IsInvoking() { return EngineHost.invokes.Exists(e => e.owner == this); }
-        public bool IsInvoking(string methodName) { return EngineHost.invokes.Exists(e => e.owner == this && e.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

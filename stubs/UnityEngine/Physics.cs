@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): rays, bounds and colliders (box, sphere, capsule)
-// with real ray tests, and a Rigidbody holding plain state. No physics simulation and no trigger
-// events.
+// with real ray tests. No physics simulation; EngineHost sends the trigger overlaps.
 using System;
 using System.Globalization;
 
@@ -26,7 +25,6 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get { return colliderValue; } }
         public Transform transform { get { return colliderValue != null ? colliderValue.transform : null; } }
-        public Rigidbody rigidbody { get { return colliderValue != null ? colliderValue.attachedRigidbody : null; } }
     }
 
     public struct Bounds
@@ -100,7 +98,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
@@ -224,36 +221,6 @@ namespace UnityEngine
         internal override bool RayTest(Ray ray, out float distance, out Vector3 normal)
         {
             return LocalBoxRayTest(ray, center, BoxSize, out distance, out normal);
-        }
-    }
-
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
-    public class Rigidbody : Component
-    {
-        public Vector3 velocity;
-        public Vector3 angularVelocity;
-        public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
-        public bool useGravity = true;
-        public bool isKinematic;
-
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Impulse: velocity += force / mass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                default: velocity += force / mass * Time.fixedDeltaTime; break;
-            }
         }
     }
 }

@@ -53,7 +53,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
 
     public class TrailRenderer : Renderer
     {

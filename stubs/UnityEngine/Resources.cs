@@ -5,12 +5,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public class TextAsset : Object
-    {
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-        public byte[] bytes = new byte[0];
-    }
-
     public static class Resources
     {
         public static Object Load(string path) { return Load(path, typeof(Object)); }

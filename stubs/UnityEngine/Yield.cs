@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): what a coroutine can wait on (Coroutine,
-// WaitForSeconds, WaitForEndOfFrame, AsyncOperation) and the coroutine runner itself.
+// WaitForSeconds, AsyncOperation) and the coroutine runner itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace UnityEngine
     }
 
     // Resumes on the next frame here.
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
     {
