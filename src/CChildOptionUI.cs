@@ -66,7 +66,7 @@ public class CChildOptionUI : CChildUI
 		this.m_CUI.EditButtonLinkScript("Btt_google_logout", this, UIButtonMessage.Trigger.OnClick);
 		this.m_CUI.EditButtonLinkFunction("Btt_google_logout", "EH_btn_Logout", UIButtonMessage.Trigger.OnClick);
 		this.m_CUI.EditButtonLinkScript("Btt_guest_logout", this, UIButtonMessage.Trigger.OnClick);
-		this.m_CUI.EditButtonLinkFunction("Btt_guest_logout", "EH_btn_Logout_Guest", UIButtonMessage.Trigger.OnClick);
+		this.m_CUI.EditButtonLinkFunction("Btt_guest_logout", "EH_btn_Logout", UIButtonMessage.Trigger.OnClick);
 		this.m_CUI.EditButtonLinkScript("Btt_restore", this, UIButtonMessage.Trigger.OnClick);
 		this.m_CUI.EditButtonLinkFunction("Btt_restore", "EH_btn_RestorePurChases", UIButtonMessage.Trigger.OnClick);
 		COptionControl cOptionControl = (COptionControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_OPTION_CONTROL);

@@ -575,6 +575,13 @@ public partial class CUI
 		StartCoroutine(LoadScene(CDefine.strSceneMain, 0f, null));
 	}
 
+	protected void EH_btn_ScreenShot()
+	{
+		GameObject goPopup = (GameObject)Instantiate(ResourceSwitcher.Load("Prefabs/UI/popup_ScreenShot"));
+		AddDynamicUI(goPopup.transform, "Anchor", string.Empty);
+		AddPopupUI(goPopup.name, CChildUI.EChildID.none);
+	}
+
 	protected void EH_btn_Close_ScreenShotPanel()
 	{
 		RemovePopupUI("popup_ScreenShot(Clone)");

@@ -10,6 +10,7 @@ public static class Scenes
     {
         EngineHost.RegisterScene(CDefine.GAMEINGAME, BuildGamePlay);
         EngineHost.RegisterScene(CDefine.strSceneResult, BuildResult);
+        EngineHost.RegisterScene(CDefine.strSceneMain, BuildMain);
 
         // The character's model is art this program does not have: a blank one with the bones the
         // skills look up.
@@ -54,5 +55,19 @@ public static class Scenes
         goScreen.SetActive(false);
         goScreen.AddComponent<CResultMuhanUI>().m_goUIRoot = goUIRoot;
         goScreen.SetActive(true);
+    }
+
+    /// <summary>
+    /// The main scene: the UI root with the main screen, and the background whose art is a blank
+    /// placeholder with one renderer.
+    /// </summary>
+    public static void BuildMain()
+    {
+        GameObject goBackGround = new GameObject("BackGround");
+        goBackGround.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Mobile/Diffuse"));
+
+        GameObject goUIRoot = new GameObject("UI Root");
+        new GameObject("Anchor").transform.parent = goUIRoot.transform;
+        goUIRoot.AddComponent<CMainUI>();
     }
 }

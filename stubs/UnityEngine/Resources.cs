@@ -16,13 +16,14 @@ namespace UnityEngine
             if (EngineHost.resources.TryGetValue(path, out Object registered) && systemTypeInstance.IsInstanceOfType(registered) && !Object.IsNull(registered))
                 return registered;
             if (EngineHost.resources.TryGetValue(key, out Object made) && !Object.IsNull(made)) return made;
-            made = MakeBlank(Path.GetFileName(path), systemTypeInstance);
+            made = MakeBlank(path, systemTypeInstance);
             EngineHost.resources[key] = made;
             return made;
         }
 
-        static Object MakeBlank(string name, Type type)
+        static Object MakeBlank(string path, Type type)
         {
+            string name = Path.GetFileName(path);
             Object o;
             if (type == typeof(Object) || type == typeof(GameObject))
                 o = new GameObject(name, false) { isAsset = true };
@@ -33,7 +34,7 @@ namespace UnityEngine
             else if (type == typeof(Material))
                 o = new Material(Shader.Find("Standard"));
             else if (type == typeof(Shader))
-                return Shader.Find(name);
+                return Shader.Find(path);
             else if (typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject(name, false) { isAsset = true };

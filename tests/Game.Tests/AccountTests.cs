@@ -86,12 +86,22 @@ public class AccountTests : ServerTest
         Assert.Equal(0, pUserInfo.iGold);
         Assert.Contains("BranodorLoginSdk_CallGoogleLogOut", AndroidManager.Instance.lstRequest);
 
+        // A guest logs out without the SDK.
+        pScreen.RemovePopupUI("popup_set_ok(Clone)");
+        pFile.eLoginType = CFileControl.e_LoginType.guest;
+        AndroidManager.Instance.lstRequest.Clear();
+        pScreen.Click("Btt_guest_logout");
+        Assert.Equal(pLang.GetText(10006023), pScreen.PopupText);
+        pScreen.Click("Btt_ok");
+        Assert.Equal(pLang.GetText(10006024), pScreen.PopupText);
+        Assert.Equal(CFileControl.e_LoginType.none, pFile.eLoginType);
+        Assert.Empty(AndroidManager.Instance.lstRequest);
+
         // The restart popup's OK starts the game over from the main scene.
-        bool bMainLoaded = false;
-        EngineHost.RegisterScene(CDefine.strSceneMain, () => bMainLoaded = true);
+        Scenes.Register();
         pScreen.Click("Btt_ok");
         EngineHost.Step(0.01f);
-        Assert.True(bMainLoaded);
+        Assert.NotNull(CSingletonMono<CMainUI>.Instance);
         Assert.Empty(EngineHost.Exceptions);
     }
 

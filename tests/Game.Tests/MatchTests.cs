@@ -308,9 +308,6 @@ public class MatchTests : ServerTest
     public void SetBackGroundShaderSwapsHandsOnAndGoes()
     {
         LoadMatch(EState.ESTATE_INIT);
-        Shader pMobile = new Shader();
-        pMobile.name = "Mobile/Diffuse";
-        EngineHost.RegisterResource("Mobile/Diffuse", pMobile);
         GameObject goSetter = new GameObject("setter");
         goSetter.AddComponent<CSetBackGroundShader>();
         Frame();
@@ -320,7 +317,7 @@ public class MatchTests : ServerTest
         goTree.transform.parent = new GameObject("BackGround").transform;
         Material pMaterial = AddRenderer(goTree, "Mobile/Diffuse");
         Frame();
-        Assert.Same(pMobile, pMaterial.shader);
+        Assert.Equal("Mobile/Diffuse", pMaterial.shader.name);
         Assert.Equal(new Renderer[] { goTree.GetComponent<MeshRenderer>() }, Manager<CMapManager>(EID.MI_MAP_MANAGER).lstBackGround);
         Assert.Null(goSetter.GetComponent<CSetBackGroundShader>());
     }

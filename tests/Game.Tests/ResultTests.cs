@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
+using TapjoyUnity;
 using UnityEngine.Advertisements;
 using Xunit;
 
@@ -22,7 +23,6 @@ public class ResultTests : ServerTest
         AndroidManager.Instance.lstRequest.Clear();
         Scenes.Register();
         EngineHost.RegisterScene(CDefine.strSceneResult, BuildResult);
-        EngineHost.RegisterScene(CDefine.strSceneMain, () => strLoaded = CDefine.strSceneMain);
         foreach (var (strPopup, strLabel, strButton) in new[] { ("popup_Adpop_ruby", "ruby_num", "Btt_popup_Adpop"), ("popup_set_ok", "txt_popup", "Btt_ok") })
         {
             GameObject go = new GameObject(strPopup);
@@ -50,7 +50,7 @@ public class ResultTests : ServerTest
         foreach (string s in "uisprite_exp_bar uisprite_next_exp_bar".Split(' ')) TestScreen.Add<UISprite>(tfAnchor, s);
         foreach (string s in "round_txt new_record02 ui_gold_up ui_exp_up lv_image".Split(' '))
             TestScreen.Add<Transform>(tfAnchor, s).localPosition = new Vector3(-400f, 0f, 0f);
-        foreach (string s in "Btt_movie_ad Btt_reward_back_home Btt_reward_onemore".Split(' ')) TestScreen.Button(tfAnchor, s);
+        foreach (string s in "Btt_movie_ad Btt_reward_back_home Btt_reward_onemore Btt_screenshot".Split(' ')) TestScreen.Button(tfAnchor, s);
         for (int i = 1; i <= 4; i++)
         {
             string n = "0" + i;
@@ -154,7 +154,23 @@ public class ResultTests : ServerTest
         Assert.Equal("+ " + iExp, Text("txt_result04"));
         Assert.True(Shown("Btt_reward_onemore") && Shown("Btt_movie_ad") && Text("Label_movie_ad_gold") == "+300");
         Click("Btt_reward_back_home");
-        Until(() => strLoaded == CDefine.strSceneMain, 1f);
+        Until(() => CSingletonMono<CMainUI>.Instance != null, 1f);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void HomeBringsUpTheMainScreenWhereTheTapjoyBalanceBecomesCash()
+    {
+        LoadResult(10020, 0, 30, 0, 0);
+        UntilButtons();
+        Click("Btt_reward_back_home");
+        Until(() => CSingletonMono<CMainUI>.Instance != null, 1f);
+        Tapjoy.AwardCurrency(300);
+        Until(() => pUserInfo.iCash == 300, 15f);
+        Assert.Equal(300, pRecord.Cash);
+        Assert.Contains("cash=300", System.IO.File.ReadAllLines(CFileControl.strSavePath));
+        Assert.Null(CSingletonMono<CMainUI>.Instance.GetComponent<CSetBackGroundShader>());
+        Assert.Equal("Mobile/Diffuse", GameObject.Find("BackGround").GetComponent<MeshRenderer>().materials[0].shader.name);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -281,6 +297,12 @@ public class ResultTests : ServerTest
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step(1f / 30f);
         Assert.False(pScreen.IsExistPopUIName("popup_Adpop_ruby(Clone)adpop"));
+        EngineHost.Step(1f / 30f);       // the key up
+        Click("Btt_screenshot");
+        Assert.True(pScreen.IsExistPopUIName("popup_ScreenShot(Clone)"));
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step(1f / 30f);
+        Assert.False(pScreen.IsExistPopUIName("popup_ScreenShot(Clone)"));
     }
 
     [Fact]

@@ -46,7 +46,7 @@ public class TestScreen : CUI
         Add<AudioSource>(tfAnchor, "snd_click");
         Add<AudioSource>(Add<Transform>(tfAnchor, "panel_sub").transform, "snd_click");
         new GameObject("ChatSystem").transform.parent = tfAnchor;
-        foreach (string strName in new[] { "Btt_test", "Btt_ok", "Btt_no", "Btt_chat", "Btt_close", "Btt_langage", "Btt_QA", "Btt_coupon", "Btt_google_logout", "Btt_restore" })
+        foreach (string strName in new[] { "Btt_test", "Btt_ok", "Btt_no", "Btt_chat", "Btt_close", "Btt_langage", "Btt_QA", "Btt_coupon", "Btt_google_logout", "Btt_guest_logout", "Btt_restore" })
         {
             Button(tfAnchor, strName);
         }
