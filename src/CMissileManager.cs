@@ -228,7 +228,8 @@ public class CMissileManager : CManager
 			// The missile strikes from its hit time on.
 			CCollisionProcess pCollision = pMissile.pVisual.pGameObject.GetComponent<CCollisionProcess>();
 			if (Time.time >= pMissile.fToHitTime && !pCollision.IsEnableCollider()) { pCollision.EnableCollider(true); }
-			if (Time.time < pMissile.fPauseEndTime) { continue; }
+			// A paused missile, or a laser stopped by what it hit, stays where it is.
+			if (Time.time < pMissile.fPauseEndTime || (pMissile is CMissileLaser && ((CMissileLaser)pMissile).bHitLaser)) { continue; }
 
 			CUnit pTarget = pMissile.iTargetIndex == 0 ? null : pUnitManager.GetUnit(pMissile.iTargetIndex);
 			if (pTarget != null) { pMissile.v3TargetPos = pTarget.GetMyTransform().position; }

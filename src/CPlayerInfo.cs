@@ -37,12 +37,15 @@ public class CPlayerInfo
     }
 
     /// <summary>
-    /// Starts the slot's skill unless one runs or it is cooling down.
+    /// Starts a new cast of the slot's skill unless one runs or it is cooling down: the skills set
+    /// their per-cast state when they are made.
     /// </summary>
     public bool UseSkill(int iSlot)
     {
-        CPlayerSkill pSkill = aSlotSkill[iSlot];
-        if (pSkill == null || pActiveSkill != null || Time.time < pSkill.fCoolEndTime) { return false; }
+        CPlayerSkill pSlotSkill = aSlotSkill[iSlot];
+        if (pSlotSkill == null || pActiveSkill != null || Time.time < pSlotSkill.fCoolEndTime) { return false; }
+        CPlayerSkill pSkill = CPlayerSkill.Create(pSlotSkill.clsInfo, pSlotSkill.csl, iSlot);
+        aSlotSkill[iSlot] = pSkill;
         pActiveSkill = pSkill;
         pSkill.csl.pUnitInfo.bIsAttack = true;
         CSingleton<CClient>.Instance.pUser.pUserInfo.iSkillUseCount++;

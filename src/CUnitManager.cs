@@ -97,8 +97,14 @@ public class CUnitManager : CManager
 		pUnit.pPlayerInfo.fAttack = sStatus.fBaseAttack;
 
 		CSkillControl pSkillControl = (CSkillControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_SKILL_CONTROL);
-		// The skills the user put in the slots, else the character's first ones.
-		List<int> lstSlotSkill = pUnit.pUser.pUserInfo.lstSlotSkill.Count > 0 ? pUnit.pUser.pUserInfo.lstSlotSkill : sCharacterInfo.lstSkillActive;
+		// The character's equipped skills, each in its slot, else the character's first ones.
+		List<int> lstSlotSkill = sCharacterInfo.lstSkillActive;
+		List<CCharacter.cSkillInfo> lstEquip = new List<CCharacter.cSkillInfo>(pCharacter.dicSkill.Values).FindAll(c => c.m_bActived && c.m_byKeyIndex < pUnit.pPlayerInfo.aSlotSkill.Length);
+		if (lstEquip.Count > 0)
+		{
+			lstSlotSkill = new List<int>(new int[pUnit.pPlayerInfo.aSlotSkill.Length]);
+			foreach (CCharacter.cSkillInfo cSkill in lstEquip) { lstSlotSkill[cSkill.m_byKeyIndex] = cSkill.m_iSkillIndex; }
+		}
 		for (int i = 0; i < pUnit.pPlayerInfo.aSlotSkill.Length && i < lstSlotSkill.Count; i++)
 		{
 			stSkillInfo sSkillInfo = pSkillControl.GetSkillInfo(lstSlotSkill[i]);
@@ -275,7 +281,8 @@ public class CUnitManager : CManager
 		CInput.e_AutoFire eAutoFire = CInput.e_AutoFire.none, stMissileInfo.e_damageType eDamageType = stMissileInfo.e_damageType.NONE)
 	{
 		if (pVictim == null || pVictim.pUnitInfo.bDied) { return; }
-		float fHit = (fDamage > 0f ? fDamage : pAttacker.pUnitInfo.fAttack) * fRate * (1f + fDamagePercent / 100f);
+		float fAttack = pAttacker.pPlayerInfo != null ? pAttacker.pPlayerInfo.fAttack : pAttacker.pUnitInfo.fAttack;
+		float fHit = (fDamage > 0f ? fDamage : fAttack) * fRate * (1f + fDamagePercent / 100f);
 		pVictim.pUnitInfo.fHP = Mathf.Max(0f, pVictim.pUnitInfo.fHP - fHit);
 		pVictim.pUnitInfo.bHitted = true;
 		pVictim.pUnitInfo.iAttackedUnitIndex = pAttacker.iIndex;

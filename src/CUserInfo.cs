@@ -49,10 +49,6 @@ public class CUserInfo
     public bool m_bReviewCheck;
     public DateTime m_dtWatchDate;
     double m_dAdEndTime;
-    /// <summary>
-    /// The skill indexes the user put in the match's three skill slots.
-    /// </summary>
-    public List<int> lstSlotSkill = new List<int>();
     public int iRoundNow;
     public int iEvadeCount;
     public int iSkillUseCount;

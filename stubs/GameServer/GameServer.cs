@@ -178,7 +178,9 @@ public class GameServer
                     res["btDropCount" + k] = k <= drops.Count ? drops[k - 1].Value : 0;
                 }
                 var chr = O("strSection", "CHARACTER", "iCharacterIndex", ch, "iExperience", u.CharacterExp[ch], "bSelected", 1, "iSkin", 0);
-                return J(new[] { res }, new[] { chr }, Inventory(u, drops));
+                var skills = u.Skills.Where(s => s.Key.Character == ch).Select(s => (object)O("strSection", "SKILL", "iCharacterIndex", ch, "iSkillIndex", s.Key.Skill,
+                    "btSkillLevel", s.Value.Level, "btSkillSlot", s.Value.Slot, "bEquipSkill", s.Value.Equipped ? 1 : 0)).ToArray();
+                return J(new[] { res }, new[] { chr }, skills, Inventory(u, drops));
             }
             case "infinitymap":
             {

@@ -9,6 +9,12 @@ public class ClearRecord
     public bool Cleared;
 }
 
+public class SkillRecord
+{
+    public int Level, Slot;
+    public bool Equipped;
+}
+
 public class UserRecord
 {
     public long UserSeq;
@@ -19,5 +25,6 @@ public class UserRecord
     public DateTime NextAdWatch = DateTime.MinValue;
     public Dictionary<int, int> Items = new Dictionary<int, int>();              // item index -> count
     public Dictionary<int, int> CharacterExp = new Dictionary<int, int>();       // character index -> experience
+    public Dictionary<(int Character, int Skill), SkillRecord> Skills = new Dictionary<(int, int), SkillRecord>();
     public Dictionary<(int Character, int Map), ClearRecord> Clears = new Dictionary<(int, int), ClearRecord>();
 }

@@ -68,6 +68,8 @@ namespace UnityEngine
 
         static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
 
+        internal static void ForgetOverlaps(Collider collider) { triggerPairs.RemoveWhere(p => p.Item1 == collider || p.Item2 == collider); }
+
         // Two enabled colliders of active objects, one of them a trigger, whose bounds start to
         // overlap this frame: each object gets OnTriggerEnter with the other collider. (Unity also
         // asks for a rigid body on one of them; this stand-in does not.)

@@ -95,7 +95,9 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
+        bool enabledValue = true;
+        // A collider turned off forgets what it overlapped, so turned on again it enters anew.
+        public bool enabled { get { return enabledValue; } set { enabledValue = value; if (!value) EngineHost.ForgetOverlaps(this); } }
         public bool isTrigger;
 
 

@@ -82,10 +82,12 @@ public class CollisionTests : MatchTest
         CUnit pMonster = Place(Monsters()[0], 10f, -10f);
         pMonster.pMonsterInfo.lstMonsterSkill.Add(new stMonsterSkill { eType = stMonsterSkill.e_Type.laserStopOn });
         Step();
-        int iLaser = Missiles.CreateMissile(pUser, null, Vector3.zero, 808, 0f, null, 0f, string.Empty, Vector3.zero, new Vector3(10f, 0f, -10f), CUnit.e_UnitType.user, Vector3.zero, false, 0);
-        Step();
+        CMissile pLaser = Missiles.GetMissile(Missiles.CreateMissile(pUser, null, new Vector3(10f, 0f, 10f), 808, 10f, null, 0f, string.Empty, Vector3.zero, new Vector3(10f, 0f, -11f), CUnit.e_UnitType.user, Vector3.zero, false, 0));
+        StepUntil(() => ((CMissileLaser)pLaser).bHitLaser, 0.3f);
+        Vector3 vStopped = pLaser.clsMove.position;
+        EngineHost.Run(0.3f);
         Assert.Equal(40f, pMonster.pUnitInfo.fHP);
-        Assert.True(((CMissileLaser)Missiles.GetMissile(iLaser)).bHitLaser);
+        Assert.Equal(vStopped, pLaser.clsMove.position);
     }
 
     [Fact]
@@ -107,7 +109,7 @@ public class CollisionTests : MatchTest
         fnReenter();
         Assert.Equal(20f, pMonster.pUnitInfo.fHP);
         pCollision.EnableCollider(true);
-        fnReenter();
+        Step();
         Assert.Equal(0f, pMonster.pUnitInfo.fHP);
     }
 

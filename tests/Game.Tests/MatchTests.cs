@@ -240,6 +240,9 @@ public class MatchTests : ServerTest
         Assert.Equal(20f, pUser.pPlayerInfo.fAttack);
         EngineHost.Run(0.5f);
         Assert.Equal(30f, pUser.pPlayerInfo.fAttack);
+        CUnit pMonster = pUnits.CreateMonster(0, 0, 101, "regen01", Vector3.one);
+        pUnits.DamageProcess(pUser, pMonster, Vector3.zero, 0f, false, CCollisionProcess.e_CollisionPart.BODY, 0f, 0f, 0);
+        Assert.Equal(10f, pMonster.pUnitInfo.fHP);
         EngineHost.Run(1f);
         Assert.Equal(20f, pUser.pPlayerInfo.fAttack);
     }

@@ -272,6 +272,27 @@ public class ResultTests : ServerTest
         Assert.Equal(0, pUserInfo.m_iGetDropItemCount + pUserInfo.m_iHunterExp);
     }
 
+    [Fact]
+    public void SkillsTheRecordEquipsAreTheNextMatchsSlots()
+    {
+        for (int i = 0; i < 3; i++) { pRecord.Skills[(0, 9004 + i)] = new SkillRecord { Level = 1, Slot = i, Equipped = true }; }
+        LoadResult(10020, 0, 30, 0, 0);
+        UntilButtons();
+        Click("Btt_reward_onemore");
+        Until(() => pState.EventState == CState.E_EVENT_STATES.ESTATE_PLAYING, 40f);
+        CUnitManager pUnits = (CUnitManager)CSingletonMono<CGamePlay>.Instance.Manager(CManager.EManagerID.MI_UNIT_MANAGER);
+        CPlayerInfo pPlayer = pUnits.GetUserUnit().pPlayerInfo;
+        foreach (KeyCode eKey in new[] { KeyCode.Alpha1, KeyCode.Alpha2, KeyCode.Alpha3 })
+        {
+            pUnits.Unit.ForEach(u => u.pUnitInfo.fHP = 1e6f);      // the match goes on
+            EngineHost.PressKey(eKey);
+            EngineHost.Step(1f / 30f);
+            Assert.Equal(9004 + (eKey - KeyCode.Alpha1), pPlayer.pActiveSkill.clsInfo.iIndex);
+            Until(() => pPlayer.pActiveSkill == null);
+        }
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
     void ClickVideo(float fSeconds)
     {
         Advertisement.fVideoSeconds = fSeconds;

@@ -14,7 +14,10 @@ public abstract class MatchTest : ServerTest
 
     protected void StartMatch(params int[] aSkill)
     {
-        pUserInfo.lstSlotSkill.AddRange(aSkill);
+        for (int i = 0; i < aSkill.Length; i++)
+        {
+            pUserInfo.GetMainPlayer().dicSkill[aSkill[i]] = new CCharacter.cSkillInfo { m_iSkillIndex = aSkill[i], m_byKeyIndex = (byte)i, m_bActived = true };
+        }
         Scenes.Register();
         EngineHost.RegisterScene(CDefine.GAMEINGAME, BuildScene);
         Application.LoadLevel(CDefine.GAMEINGAME);
@@ -65,6 +68,12 @@ public abstract class MatchTest : ServerTest
         Assert.NotNull(Active);
     }
 
+    /// <summary>Until the cast ended and the slot cooled down, for the key again.</summary>
+    protected void CoolDown()
+    {
+        StepUntil(() => Active == null && Time.time >= pUser.pPlayerInfo.aSlotSkill[0].fCoolEndTime);
+    }
+
     protected static int Count(string strModel)
     {
         return Array.FindAll(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == strModel + "(Clone)" && t.gameObject.activeInHierarchy).Length;
@@ -78,14 +87,22 @@ public class SkillTests : MatchTest
     {
         StartMatch(9001);
         CUnit pTarget = Place(Monsters()[0], 3f, 0f);
+        Place(Monsters()[1], -20f, 0f);
+        pTarget.pUnitInfo.fHP = 1000f;
         PressSkill();
         StepUntil(() => pTarget.GetMyTransform().position.y > 0f);
         Assert.True(pTarget.pUnitInfo.bIsStop && pTarget.pUnitInfo.bIsNotMove);
         StepUntil(() => Missiles.lstMissile.Exists(m => m.sMissileInfo.iIndex == 801));
-        float fHP = pTarget.pUnitInfo.fHP;
-        StepUntil(() => pTarget.pUnitInfo.fHP < fHP);
+        StepUntil(() => pTarget.pUnitInfo.fHP < 1000f);
         StepUntil(() => Active == null);
         Assert.False(pTarget.pUnitInfo.bIsNotMove);
+        float fDamage = 1000f - pTarget.pUnitInfo.fHP;
+        CoolDown();
+        Place(pTarget, 3f, 0f);       // back where it was caught, from its walk to the user
+        float fHP = pTarget.pUnitInfo.fHP;
+        PressSkill();
+        StepUntil(() => Active == null);
+        Assert.Equal(fDamage, fHP - pTarget.pUnitInfo.fHP);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -111,6 +128,10 @@ public class SkillTests : MatchTest
         EngineHost.PressKey(KeyCode.Alpha1);
         EngineHost.Step(1f / 30f);
         Assert.Null(Active);
+        float fHP = lstMonster.Find(p => p.pUnitInfo.fHP < 40f).pUnitInfo.fHP;
+        CoolDown();
+        PressSkill();
+        StepUntil(() => lstMonster.Exists(p => p.pUnitInfo.fHP < fHP), 1f);
     }
 
     [Fact]
@@ -127,8 +148,12 @@ public class SkillTests : MatchTest
         Assert.Equal(fStart, fnDistance(), 3);
         EngineHost.Run(0.3f);
         Assert.True(fnDistance() < fStart - 0.5f);
+        Assert.Equal(1, Count("902"));
         StepUntil(() => Active == null);
         Assert.True(Time.time > pVortex.fDestroyTime);
+        CoolDown();
+        PressSkill();
+        StepUntil(() => Count("902") == 1, 1f);
     }
 
     [Fact]
@@ -147,10 +172,18 @@ public class SkillTests : MatchTest
         StartMatch(9004);
         CUnit pFront = Place(Monsters()[0], 3f, 0f);
         CUnit pBehind = Place(Monsters()[1], -3f, 0f);
+        pFront.pUnitInfo.fHP = 1000f;
         PressSkill();
-        StepUntil(() => pFront.pUnitInfo.fHP < 40f, 1f);
+        StepUntil(() => pFront.pUnitInfo.fHP < 1000f, 1f);
         Assert.Equal(40f, pBehind.pUnitInfo.fHP);
         StepUntil(() => Active == null);
+        float fDamage = 1000f - pFront.pUnitInfo.fHP;
+        CoolDown();
+        float fHP = pFront.pUnitInfo.fHP;
+        PressSkill();
+        StepUntil(() => Active == null);
+        Assert.Equal(fDamage, fHP - pFront.pUnitInfo.fHP);
+        Assert.Equal(40f, pBehind.pUnitInfo.fHP);
     }
 
     [Fact]
@@ -178,6 +211,7 @@ public class SkillTests : MatchTest
         StartMatch(9005);
         CUnit pFirst = Place(Monsters()[0], 4f, 0f);
         CUnit pSecond = Place(Monsters()[1], 4f, 3f);
+        pFirst.pUnitInfo.fHP = pSecond.pUnitInfo.fHP = 1000f;
         PressSkill();
         StepUntil(() => Missiles.lstMissile.Exists(m => m.sMissileInfo.iIndex == 806));
         CMissile pArrow = Missiles.lstMissile.Find(m => m.sMissileInfo.iIndex == 806);
@@ -187,8 +221,12 @@ public class SkillTests : MatchTest
         Assert.Equal(pSecond.iIndex, pBounce.iTargetIndex);
         Assert.True(((CPlayerSkill_Shura5)Active).IsHitMonster(pBounce, pFirst.iIndex));
         Assert.False(((CPlayerSkill_Shura5)Active).IsHitMonster(pBounce, pSecond.iIndex));
-        Assert.True(pFirst.pUnitInfo.fHP < 40f);
+        Assert.True(pFirst.pUnitInfo.fHP < 1000f);
         StepUntil(() => Active == null);
+        Assert.Equal(3, ((CPlayerSkill_Shura5)pUser.pPlayerInfo.aSlotSkill[0]).GetAttackCount());
+        CoolDown();
+        PressSkill();
+        StepUntil(() => Active == null, 3f);
         Assert.Equal(3, ((CPlayerSkill_Shura5)pUser.pPlayerInfo.aSlotSkill[0]).GetAttackCount());
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -198,6 +236,7 @@ public class SkillTests : MatchTest
     {
         StartMatch(9006);
         CUnit pNear = Monsters()[0];
+        pNear.pUnitInfo.fHP = 1000f;
         pNear.GetMyTransform().position = new Vector3(5f, 0f, 0f);
         int iEnemyMissile = Missiles.CreateMissile(pNear, pUser, Vector3.zero, 801, 0f, null, 0f);
         PressSkill();
@@ -213,5 +252,12 @@ public class SkillTests : MatchTest
         EngineHost.Step(1f / 30f);
         Assert.True(pNear.pUnitInfo.fHP < fHP);
         Assert.NotEqual("Mobile/WhiteScale", pBackGround.materials[0].shader.name);
+        fHP = pNear.pUnitInfo.fHP;
+        CoolDown();
+        PressSkill();
+        StepUntil(() => Time.time < pNear.fPauseEndTime, 1f);
+        StepUntil(() => Active == null);
+        EngineHost.Step(1f / 30f);
+        Assert.True(pNear.pUnitInfo.fHP < fHP);
     }
 }
