@@ -74,11 +74,11 @@ public class CDefine
     public const E_RENDERMODE RENDERMODE = E_RENDERMODE.NORMAL;
 
     /// <summary>
-    /// fPart as a share of fTotal (0 when fTotal is 0).
+    /// fPart as a share of fTotal, capped to 0..1 (0 when fTotal is 0).
     /// </summary>
     public static float CalPercent(float fTotal, float fPart)
     {
-        return fTotal == 0f ? 0f : fPart / fTotal;
+        return fTotal == 0f ? 0f : Mathf.Clamp01(fPart / fTotal);
     }
 
     /// <summary>

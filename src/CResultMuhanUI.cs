@@ -1214,7 +1214,6 @@ public class CResultMuhanUI : CUI
 		if(m_iCheckLevel == 0)
 		{
 			float percent = CDefine.CalPercent(fResultExpPer - fCurrentExpPer, Time.time - m_fExpUITime);
-			percent = Mathf.Clamp01(percent);
 
 			int ShowExpPercent = (int)((currGainExp - prevGainExp) * percent) + prevGainExp;
 			
@@ -1263,7 +1262,6 @@ public class CResultMuhanUI : CUI
 			if(m_iCheckLevel <= (int)fTime)
 			{
 				float percent = CDefine.CalPercent(fResultExpPer, Time.time + fCurrentExpPer - m_fExpUITime - fTime);
-				percent = Mathf.Clamp01(percent);
 
 				int ShowExpPercent = (int)(currGainExp * percent);
 
