@@ -12,20 +12,12 @@ namespace GoogleMobileAds.Api
 {
 	public enum AdPosition
 	{
-		Top,
 		Bottom,
-		TopLeft,
-		TopRight,
-		BottomLeft,
-		BottomRight,
-		Center,
 	}
 
 	public enum Gender
 	{
 		Unknown,
-		Male,
-		Female,
 	}
 
 	public class AdSize
@@ -46,7 +38,6 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message;
 	}
 
 	public class AdRequest

@@ -7,11 +7,8 @@ public class UIButtonMessage : MonoBehaviour
 	public enum Trigger
 	{
 		OnClick,
-		OnMouseOver,
-		OnMouseOut,
 		OnPress,
 		OnRelease,
-		OnDoubleClick,
 	}
 
 	public GameObject target;
@@ -21,12 +18,6 @@ public class UIButtonMessage : MonoBehaviour
 
 	// NGUI's input sends these to the object under the pointer. A disabled component, or one whose
 	// object has a UIButton that is not enabled, takes no input.
-	public void OnHover(bool isOver)
-	{
-		if (!TakesInput()) { return; }
-		if ((isOver && trigger == Trigger.OnMouseOver) || (!isOver && trigger == Trigger.OnMouseOut)) { Send(); }
-	}
-
 	public void OnPress(bool isPressed)
 	{
 		if (!TakesInput()) { return; }
@@ -39,13 +30,6 @@ public class UIButtonMessage : MonoBehaviour
 		if (!TakesInput()) { return; }
 		StampButton();
 		if (trigger == Trigger.OnClick) { Send(); }
-	}
-
-	public void OnDoubleClick()
-	{
-		if (!TakesInput()) { return; }
-		StampButton();
-		if (trigger == Trigger.OnDoubleClick) { Send(); }
 	}
 
 	bool TakesInput()

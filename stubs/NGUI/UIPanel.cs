@@ -5,8 +5,6 @@ public class UIPanel : MonoBehaviour
 {
 	float mAlpha = 1f;
 
-	public int depth;
-
 	public float alpha
 	{
 		get { return mAlpha; }

@@ -4,8 +4,6 @@ public abstract class UITweener : UnityEngine.MonoBehaviour
 	public enum Style
 	{
 		Once,
-		Loop,
-		PingPong,
 	}
 
 	public Style style = Style.Once;

@@ -5,15 +5,7 @@ public class UIWidget : MonoBehaviour
 {
 	Color mColor = Color.white;
 
-	public int depth;
-	public int width = 100;
 	public int height = 100;
-
-	public Color color
-	{
-		get { return mColor; }
-		set { mColor = value; }
-	}
 
 	// The alpha is the alpha channel of the widget's colour.
 	public float alpha

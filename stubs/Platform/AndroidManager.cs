@@ -40,23 +40,7 @@ public class AndroidManager : MonoBehaviour
 	public Action<string> onCheckTimeEvent;
 	public Action<string> onCheckNetworkStateFileEvent;
 
-	// The device sends its answers to this object by these names, and they go on to the handlers set above.
-	public void onCheckApp(string data)
-	{
-		if (onCheckAppEvent != null) { onCheckAppEvent(data); }
-	}
-
-	public void onCheckTime(string data)
-	{
-		if (onCheckTimeEvent != null) { onCheckTimeEvent(data); }
-	}
-
-	public void onCheckNetworkStateFile(string data)
-	{
-		if (onCheckNetworkStateFileEvent != null) { onCheckNetworkStateFileEvent(data); }
-	}
-
-	// Asks whether the app with this package name is installed; the device answers through onCheckApp.
+	// Asks whether the app with this package name is installed; the device answers through onCheckAppEvent.
 	public void requestCheckApp(string strPackageName)
 	{
 		Record("requestCheckApp", strPackageName);

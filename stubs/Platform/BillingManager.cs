@@ -1,6 +1,5 @@
 // Stand-in for the game's billing bridge BillingManager (the PayRaiz payment SDK behind it).
-// Payments are recorded and never made; a restore gives back only purchases a test has set with
-// SetPurchased.
+// Payments are recorded and never made; a restore gives back nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,19 +30,11 @@ public class BillingManager : MonoBehaviour
 		}
 	}
 
-	// Product ids the store holds as bought for this user; only SetPurchased adds to it.
-	public static readonly List<string> lstPurchased = new List<string>();
-
 	// Each request, its name and arguments joined with '|', e.g. "requestPayRaiz|COUPON|sku||".
 	public List<string> lstRequest = new List<string>();
 
 	// Product ids given back by the last CheckPurchase.
 	public List<string> lstRestored = new List<string>();
-
-	public static void SetPurchased(string productId)
-	{
-		if (!lstPurchased.Contains(productId)) { lstPurchased.Add(productId); }
-	}
 
 	/// <summary>
 	/// Starts a payment for the product. The user does not pay, so no purchase is made and nothing
@@ -55,12 +46,11 @@ public class BillingManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Asks the store for this user's past purchases: lstRestored becomes exactly the products set
-	/// with SetPurchased.
+	/// Asks the store for this user's past purchases: the user bought nothing, so lstRestored is empty.
 	/// </summary>
 	public void CheckPurchase(Guid requestId)
 	{
 		lstRequest.Add("CheckPurchase|" + requestId.ToString());
-		lstRestored = new List<string>(lstPurchased);
+		lstRestored = new List<string>();
 	}
 }

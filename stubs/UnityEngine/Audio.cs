@@ -2,16 +2,14 @@
 // source "plays" for its clip's length of game time (nothing is heard).
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
-    public enum AudioVelocityUpdateMode { Auto = 0, Fixed = 1, Dynamic = 2 }
+    public enum AudioRolloffMode { Logarithmic = 0 }
+    public enum AudioVelocityUpdateMode { Auto = 0 }
 
     public class AudioClip : Object
     {
         internal float lengthValue = 1f;
         public float length { get { return lengthValue; } }
         public int frequency = 44100;
-        public int channels = 1;
-        public int samples { get { return (int)(lengthValue * frequency); } }
     }
 
     public class AudioSource : Behaviour
@@ -30,7 +28,6 @@ namespace UnityEngine
         public float minDistance = 1f;
         public float pan;
         public float panLevel = 1f;
-        public float spatialBlend;
         public int priority = 128;
         public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
         public float spread;
@@ -56,15 +53,12 @@ namespace UnityEngine
             if (clip == null) return;
             playing = true; paused = false; timeValue = 0f; delay = 0f;
         }
-        public void Play(ulong delaySamples) { Play(); if (clip != null) delay = (float)delaySamples / clip.frequency; }
         public void PlayDelayed(float seconds) { Play(); delay = seconds; }
         public void Stop() { playing = false; paused = false; timeValue = 0f; }
         public void Pause() { if (playing) paused = true; }
-        public void UnPause() { paused = false; }
         public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
         public void PlayOneShot(AudioClip oneShot, float volumeScale) { if (oneShot != null) oneShots.Add(oneShot); }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
         {
             if (clip == null) return;

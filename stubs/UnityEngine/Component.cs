@@ -14,7 +14,6 @@ namespace UnityEngine
         internal override string GetObjectName() { return gameObjectValue != null ? gameObjectValue.name : base.GetObjectName(); }
         internal override void SetObjectName(string value) { if (gameObjectValue != null) gameObjectValue.name = value; else base.SetObjectName(value); }
 
-        public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
         public bool CompareTag(string tag) { return gameObjectValue.tag == tag; }
 
         public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
@@ -63,7 +62,5 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) EngineHost.UpdateLive(mb);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject != null && gameObject.activeInHierarchy; } }
     }
 }

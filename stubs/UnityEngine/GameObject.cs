@@ -24,10 +24,6 @@ namespace UnityEngine
         {
             EngineHost.AddToScene(this);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         // Builds a GameObject outside the scene (for clones being built and for prefabs).
         internal GameObject(string name, bool unused)
@@ -191,14 +187,6 @@ namespace UnityEngine
             foreach (GameObject go in EngineHost.SceneSnapshot())
                 if (!go.destroyed && go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var found = new List<GameObject>();
-            foreach (GameObject go in EngineHost.SceneSnapshot())
-                if (!go.destroyed && go.tag == tag && go.activeInHierarchy) found.Add(go);
-            return found.ToArray();
         }
     }
 }

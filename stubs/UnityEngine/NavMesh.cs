@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public static class NavMesh
     {
-        public const int AllAreas = -1;
-
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0f, mask = areaMask, hit = true };

@@ -23,8 +23,6 @@ namespace UnityEngine
         internal virtual string GetObjectName() { return objectName; }
         internal virtual void SetObjectName(string value) { objectName = value ?? ""; }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
         public override int GetHashCode() { return instanceId; }
@@ -56,7 +54,6 @@ namespace UnityEngine
             Object[] all = FindObjectsOfType(type);
             return all.Length > 0 ? all[0] : null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -80,15 +77,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
         public static Object Instantiate(Object original) { return CloneAndPlace(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return CloneAndPlace(original, null, false, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return CloneAndPlace(original, parent, true, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return CloneAndPlace(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return CloneAndPlace(original, parent, instantiateInWorldSpace, null, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 
         static Object CloneAndPlace(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
         {

@@ -13,17 +13,13 @@ namespace UnityEngine
 
         public Vector3 origin { get { return originValue; } set { originValue = value; } }
         public Vector3 direction { get { return directionValue; } set { directionValue = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return originValue + directionValue * distance; }
         public override string ToString() { return "Origin: " + originValue + ", Dir: " + directionValue; }
     }
 
     public struct RaycastHit
     {
         internal Collider colliderValue;
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Collider collider { get { return colliderValue; } }
         public Transform transform { get { return colliderValue != null ? colliderValue.transform : null; } }
     }
 
@@ -33,30 +29,19 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { centerValue = center; extentsValue = size * 0.5f; }
 
-        public Vector3 center { get { return centerValue; } set { centerValue = value; } }
         public Vector3 size { get { return extentsValue * 2f; } set { extentsValue = value * 0.5f; } }
-        public Vector3 extents { get { return extentsValue; } set { extentsValue = value; } }
         public Vector3 min { get { return centerValue - extentsValue; } set { SetMinMax(value, max); } }
         public Vector3 max { get { return centerValue + extentsValue; } set { SetMinMax(min, value); } }
 
         public void SetMinMax(Vector3 min, Vector3 max) { extentsValue = (max - min) * 0.5f; centerValue = min + extentsValue; }
         public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-        public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
-        public void Expand(float amount) { extentsValue += new Vector3(amount, amount, amount) * 0.5f; }
-        public void Expand(Vector3 amount) { extentsValue += amount * 0.5f; }
 
-        public bool Contains(Vector3 p)
-        {
-            Vector3 lo = min, hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
         public bool Intersects(Bounds b)
         {
             Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
             return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
         }
         public Vector3 ClosestPoint(Vector3 p) { return Vector3.Min(Vector3.Max(p, min), max); }
-        public float SqrDistance(Vector3 p) { return (ClosestPoint(p) - p).sqrMagnitude; }
 
         public bool IntersectRay(Ray ray) { return IntersectRay(ray, out float _); }
         public bool IntersectRay(Ray ray, out float distance)
@@ -100,44 +85,9 @@ namespace UnityEngine
         public bool enabled { get { return enabledValue; } set { enabledValue = value; if (!value) EngineHost.ForgetOverlaps(this); } }
         public bool isTrigger;
 
-
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = new RaycastHit();
-            if (!enabled || !gameObject.activeInHierarchy) return false;
-            if (!RayTest(ray, out float distance, out Vector3 normal) || distance > maxDistance) return false;
-            hitInfo.colliderValue = this;
-            hitInfo.distance = distance;
-            hitInfo.point = ray.GetPoint(distance);
-            hitInfo.normal = normal;
-            return true;
-        }
-
-        internal virtual bool RayTest(Ray ray, out float distance, out Vector3 normal)
-        {
-            distance = 0f; normal = Vector3.zero;
-            return false;
-        }
-
-        // Ray against a box given in this transform's local space (origin inside: no hit, as in Unity).
-        internal bool LocalBoxRayTest(Ray ray, Vector3 center, Vector3 size, out float distance, out Vector3 normal)
-        {
-            Transform t = transform;
-            Vector3 o = t.InverseTransformPoint(ray.origin);
-            Vector3 d = t.InverseTransformVector(ray.direction);
-            Vector3 half = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), Mathf.Abs(size.z)) * 0.5f;
-            normal = Vector3.zero;
-            if (!Bounds.Slab(o, d, center - half, center + half, out distance, out int axis) || distance < 0f || axis < 0) return false;
-            Vector3 n = Vector3.zero;
-            n[axis] = d[axis] > 0f ? -1f : 1f;
-            Vector3 s = t.lossyScale;
-            normal = (t.rotation * new Vector3(n.x / NonZero(s.x), n.y / NonZero(s.y), n.z / NonZero(s.z))).normalized;
-            return true;
-        }
 
         internal Bounds WorldBoxBounds(Vector3 center, Vector3 size)
         {
@@ -151,8 +101,6 @@ namespace UnityEngine
             }
             return b;
         }
-
-        static float NonZero(float f) { return f == 0f ? 1f : f; }
     }
 
     public class BoxCollider : Collider
@@ -161,11 +109,6 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
 
         public override Bounds bounds { get { return WorldBoxBounds(center, size); } }
-
-        internal override bool RayTest(Ray ray, out float distance, out Vector3 normal)
-        {
-            return LocalBoxRayTest(ray, center, size, out distance, out normal);
-        }
     }
 
     public class SphereCollider : Collider
@@ -182,25 +125,9 @@ namespace UnityEngine
         {
             get { float r = WorldRadius; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f); }
         }
-
-        internal override bool RayTest(Ray ray, out float distance, out Vector3 normal)
-        {
-            Vector3 c = transform.TransformPoint(center);
-            float r = WorldRadius;
-            Vector3 oc = ray.origin - c;
-            float b = Vector3.Dot(oc, ray.direction), k = oc.sqrMagnitude - r * r;
-            distance = 0f; normal = Vector3.zero;
-            if (k <= 0f) return false;          // origin inside: no hit, as in Unity
-            float disc = b * b - k;
-            if (disc < 0f) return false;
-            distance = -b - Mathf.Sqrt(disc);
-            if (distance < 0f) return false;
-            normal = (ray.GetPoint(distance) - c).normalized;
-            return true;
-        }
     }
 
-    // The ray test treats the capsule as its enclosing box.
+    // The capsule's bounds are its enclosing box.
     public class CapsuleCollider : Collider
     {
         public Vector3 center = Vector3.zero;
@@ -219,10 +146,5 @@ namespace UnityEngine
         }
 
         public override Bounds bounds { get { return WorldBoxBounds(center, BoxSize); } }
-
-        internal override bool RayTest(Ray ray, out float distance, out Vector3 normal)
-        {
-            return LocalBoxRayTest(ray, center, BoxSize, out distance, out normal);
-        }
     }
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
         }
 
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 
         internal override void ResetAfterClone(GameObject owner)
         {
@@ -72,8 +71,6 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Shader shader;
         public int renderQueue = -1;
 
@@ -84,65 +81,42 @@ namespace UnityEngine
             shader = source.shader;
             renderQueue = source.renderQueue;
             colors = new Dictionary<string, Color>(source.colors);
-            floats = new Dictionary<string, float>(source.floats);
-            textures = new Dictionary<string, Texture>(source.textures);
         }
-
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
         public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
-        public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-        public float GetFloat(string propertyName) { return floats.TryGetValue(propertyName, out float f) ? f : 0f; }
-        public void SetInt(string propertyName, int value) { floats[propertyName] = value; }
-        public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
-        public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
-        public Texture GetTexture(string propertyName) { return textures.TryGetValue(propertyName, out Texture t) ? t : null; }
-        public bool HasProperty(string propertyName)
-        {
-            return colors.ContainsKey(propertyName) || floats.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
-        }
 
         internal override Object CloneObject() { return new Material(this); }
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture : Object
     {
-        internal int widthValue, heightValue;
+        internal int widthValue;
         public virtual int width { get { return widthValue; } set { widthValue = value; } }
-        public virtual int height { get { return heightValue; } set { heightValue = value; } }
     }
 
     public class Texture2D : Texture
     {
-        byte[] imageBytes;
         public TextureFormat format { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             widthValue = width;
-            heightValue = height;
             this.format = format;
         }
 
-        // Keeps the encoded bytes; a PNG's header gives the new size.
+        // A PNG's header gives the new width.
         public bool LoadImage(byte[] data)
         {
             if (data == null || data.Length == 0) return false;
-            imageBytes = data;
             if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
             {
                 widthValue = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-                heightValue = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             }
             return true;
         }
-
-        public byte[] EncodeToPNG() { return imageBytes; }
-        public void Apply() { }
     }
 }

@@ -2,10 +2,10 @@
 // values, with their enums.
 namespace UnityEngine
 {
-    public enum QualityLevel { Fastest = 0, Fast = 1, Simple = 2, Good = 3, Beautiful = 4, Fantastic = 5 }
-    public enum AnisotropicFiltering { Disable = 0, Enable = 1, ForceEnable = 2 }
+    public enum QualityLevel { Fastest = 0, Good = 3, Fantastic = 5 }
+    public enum AnisotropicFiltering { Disable = 0, Enable = 1 }
     public enum ShadowProjection { CloseFit = 0, StableFit = 1 }
-    public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
+    public enum BlendWeights { FourBones = 4 }
 
     public static class QualitySettings
     {
@@ -28,7 +28,6 @@ namespace UnityEngine
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-        public static QualityLevel currentLevel { get { return (QualityLevel)level; } set { level = (int)value; } }
 
         internal static void ResetState()
         {
@@ -46,10 +45,5 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static bool fog;
-        public static Color fogColor = Color.gray;
-        public static float fogDensity = 0.01f;
-        public static float fogStartDistance;
-        public static float fogEndDistance = 300f;
-        public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
     }
 }

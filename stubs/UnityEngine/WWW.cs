@@ -18,12 +18,10 @@ namespace UnityEngine
         volatile bool done;
         string errorValue;
         byte[] data = new byte[0];
-        Dictionary<string, string> response = new Dictionary<string, string>();
 
         public string url { get; private set; }
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -67,14 +65,9 @@ namespace UnityEngine
                     using (HttpResponseMessage res = await client.SendAsync(request).ConfigureAwait(false))
                     {
                         byte[] body = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                        var heads = new Dictionary<string, string>();
-                        heads["STATUS"] = "HTTP/" + res.Version + " " + (int)res.StatusCode + " " + res.ReasonPhrase;
-                        foreach (var h in res.Headers) heads[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                        foreach (var h in res.Content.Headers) heads[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                         lock (gate)
                         {
                             data = body;
-                            response = heads;
                             if (!res.IsSuccessStatusCode) errorValue = (int)res.StatusCode + " " + res.ReasonPhrase;
                         }
                     }
@@ -88,7 +81,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         public string error { get { lock (gate) return done ? errorValue : null; } }
         public byte[] bytes { get { lock (gate) return done ? data : new byte[0]; } }
         public string text
@@ -100,21 +92,10 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
-        public Dictionary<string, string> responseHeaders { get { lock (gate) return new Dictionary<string, string>(response); } }
-        public Texture2D texture
-        {
-            get
-            {
-                var t = new Texture2D(2, 2);
-                t.LoadImage(bytes);
-                return t;
-            }
-        }
 
         public void Dispose() { }
 
         public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-        public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
     }
 
     public sealed class WWWForm
@@ -123,11 +104,6 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
 
         // The url-encoded body: name=value&name2=value2.
         public byte[] data

@@ -20,8 +20,6 @@ namespace UnityEngine
     {
         internal bool done;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
         public int priority;
     }
 
@@ -29,19 +27,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal string methodName;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool finished;
         int readyFrame;
         float resumeTime;
         object waitingOn;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
-            this.methodName = methodName;
             stack.Push(routine);
         }
 
