@@ -12,198 +12,237 @@ using System.Threading;
 
 public class GameServer
 {
-    public const int LinkReward = 1000;
-    public static readonly string[] BannerFiles = { "banner 1.png", "banner 2.png" };
+    public const int iLinkReward = 1000;
+    public static readonly string[] aBannerFile = { "banner 1.png", "banner 2.png" };
     // A 4x2 RGBA PNG (signature, IHDR, zlib IDAT, IEND with their CRCs).
-    public static readonly byte[] Png = Convert.FromHexString("89504E470D0A1A0A0000000D49484452000000040000000208060000007FA87D63"
+    public static readonly byte[] aPng = Convert.FromHexString("89504E470D0A1A0A0000000D49484452000000040000000208060000007FA87D63"
         + "000000204944415478DA63606038F1DF06882B80780B10333054000580B80288B70031001E5D12E9E4401EE70000000049454E44AE426082");
 
-    public readonly Dictionary<long, UserRecord> Users = new Dictionary<long, UserRecord>();
-    public readonly Dictionary<string, long> Links = new Dictionary<string, long>();      // member id -> userseq
-    public readonly Dictionary<string, int> ImageDownloads = new Dictionary<string, int>(); // "/image/banner 1.png" -> count
-    public TimeSpan AdCooldown = TimeSpan.FromMinutes(5);
-    public Action<string> Log;
-    public string Url { get; }
+    public readonly Dictionary<long, UserRecord> dicUser = new Dictionary<long, UserRecord>();
+    public readonly Dictionary<string, long> dicLink = new Dictionary<string, long>();            // member id -> userseq
+    public readonly Dictionary<string, int> dicImageDownload = new Dictionary<string, int>();    // "/image/banner 1.png" -> count
+    public TimeSpan tsAdCooldown = TimeSpan.FromMinutes(5);
+    public Action<string> pLog;
+    public string strUrl { get; }
 
-    readonly object sync = new object();
-    HttpListener listener;
+    readonly object m_pSync = new object();
+    HttpListener m_pListener;
 
-    public GameServer(int port)
+    public GameServer(int iPort)
     {
-        if (port == 0) { var t = new TcpListener(IPAddress.Loopback, 0); t.Start(); port = ((IPEndPoint)t.LocalEndpoint).Port; t.Stop(); }
-        Url = "http://127.0.0.1:" + port + "/";
+        if (iPort == 0)
+        {
+            TcpListener pFree = new TcpListener(IPAddress.Loopback, 0);
+            pFree.Start();
+            iPort = ((IPEndPoint)pFree.LocalEndpoint).Port;
+            pFree.Stop();
+        }
+        strUrl = "http://127.0.0.1:" + iPort + "/";
     }
 
     public void Start()
     {
-        listener = new HttpListener();
-        listener.Prefixes.Add(Url);
-        listener.Start();
+        m_pListener = new HttpListener();
+        m_pListener.Prefixes.Add(strUrl);
+        m_pListener.Start();
         new Thread(() =>
         {
             while (true)
             {
-                HttpListenerContext c;
-                try { c = listener.GetContext(); } catch { return; }
-                ThreadPool.QueueUserWorkItem(_ => Serve(c));
+                HttpListenerContext pContext;
+                try { pContext = m_pListener.GetContext(); } catch { return; }
+                ThreadPool.QueueUserWorkItem(_ => Serve(pContext));
             }
         }) { IsBackground = true }.Start();
     }
 
-    public void Stop() { listener?.Close(); }
-
-    public UserRecord User(long seq)
+    public void Stop()
     {
-        lock (sync)
+        m_pListener?.Close();
+    }
+
+    public UserRecord GetUser(long lUserSeq)
+    {
+        lock (m_pSync)
         {
-            if (!Users.TryGetValue(seq, out UserRecord u)) Users[seq] = u = new UserRecord { UserSeq = seq };
-            return u;
+            if (!dicUser.TryGetValue(lUserSeq, out UserRecord pUser)) { dicUser[lUserSeq] = pUser = new UserRecord { lUserSeq = lUserSeq }; }
+            return pUser;
         }
     }
 
-    void Serve(HttpListenerContext c)
+    void Serve(HttpListenerContext pContext)
     {
-        string path = Uri.UnescapeDataString(c.Request.Url.AbsolutePath), line;
-        int status = 200;
-        byte[] body;
+        string strPath = Uri.UnescapeDataString(pContext.Request.Url.AbsolutePath), strLine;
+        int iStatus = 200;
+        byte[] aBody;
         try
         {
-            if (path.StartsWith("/image/"))
+            if (strPath.StartsWith("/image/"))
             {
-                bool known = BannerFiles.Contains(path.Substring(7));
-                if (known) lock (sync) ImageDownloads[path] = ImageDownloads.GetValueOrDefault(path) + 1;
-                status = known ? 200 : 404;
-                body = known ? Png : new byte[0];
-                line = "GET " + path + " -> " + status;
+                bool bKnown = aBannerFile.Contains(strPath.Substring(7));
+                if (bKnown) { lock (m_pSync) { dicImageDownload[strPath] = dicImageDownload.GetValueOrDefault(strPath) + 1; } }
+                iStatus = bKnown ? 200 : 404;
+                aBody = bKnown ? aPng : new byte[0];
+                strLine = "GET " + strPath + " -> " + iStatus;
             }
             else
             {
-                var f = ReadForm(c.Request);
-                string json = path.EndsWith("/popup.php") ? Popup(f.GetValueOrDefault("lang")) : Answer(f);
-                if (json == null) { status = 404; json = "unknown cmd"; }
-                body = Encoding.UTF8.GetBytes(json);
-                line = (f.GetValueOrDefault("cmd") ?? c.Request.Url.PathAndQuery) + " -> " + json;
+                Dictionary<string, string> dicForm = ReadForm(pContext.Request);
+                string strJson = strPath.EndsWith("/popup.php") ? Popup(dicForm.GetValueOrDefault("lang")) : Answer(dicForm);
+                if (strJson == null) { iStatus = 404; strJson = "unknown cmd"; }
+                aBody = Encoding.UTF8.GetBytes(strJson);
+                strLine = (dicForm.GetValueOrDefault("cmd") ?? pContext.Request.Url.PathAndQuery) + " -> " + strJson;
             }
         }
-        catch (Exception e) { status = 500; body = Encoding.UTF8.GetBytes(e.Message); line = path + " -> 500 " + e.Message; }
-        Log?.Invoke(line);
+        catch (Exception ex)
+        {
+            iStatus = 500;
+            aBody = Encoding.UTF8.GetBytes(ex.Message);
+            strLine = strPath + " -> 500 " + ex.Message;
+        }
+        pLog?.Invoke(strLine);
         try
         {
-            c.Response.StatusCode = status;
-            c.Response.ContentType = path.StartsWith("/image/") ? "image/png" : "application/json; charset=utf-8";
-            c.Response.OutputStream.Write(body, 0, body.Length);
-            c.Response.Close();
+            pContext.Response.StatusCode = iStatus;
+            pContext.Response.ContentType = strPath.StartsWith("/image/") ? "image/png" : "application/json; charset=utf-8";
+            pContext.Response.OutputStream.Write(aBody, 0, aBody.Length);
+            pContext.Response.Close();
         }
         catch (Exception) { }
     }
 
     // Query string and url-encoded body fields together.
-    static Dictionary<string, string> ReadForm(HttpListenerRequest r)
+    static Dictionary<string, string> ReadForm(HttpListenerRequest pRequest)
     {
-        string text = r.Url.Query.TrimStart('?');
-        if (r.HasEntityBody) using (var s = new StreamReader(r.InputStream)) text += "&" + s.ReadToEnd();
-        var f = new Dictionary<string, string>();
-        foreach (string kv in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+        string strText = pRequest.Url.Query.TrimStart('?');
+        if (pRequest.HasEntityBody)
         {
-            string[] p = kv.Split('=', 2);
-            f[WebUtility.UrlDecode(p[0])] = p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "";
+            using (StreamReader pReader = new StreamReader(pRequest.InputStream)) { strText += "&" + pReader.ReadToEnd(); }
         }
-        return f;
+        Dictionary<string, string> dicForm = new Dictionary<string, string>();
+        foreach (string strField in strText.Split('&', StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] aPair = strField.Split('=', 2);
+            dicForm[WebUtility.UrlDecode(aPair[0])] = aPair.Length > 1 ? WebUtility.UrlDecode(aPair[1]) : "";
+        }
+        return dicForm;
     }
 
-    static bool Int(Dictionary<string, string> f, string k, out int v) { return int.TryParse(f.GetValueOrDefault(k), out v); }
-    static int Int0(Dictionary<string, string> f, string k) { Int(f, k, out int v); return v; }
-
-    static Dictionary<string, object> O(params object[] kv)
+    static bool TryGetInt(Dictionary<string, string> dicForm, string strKey, out int iValue)
     {
-        var o = new Dictionary<string, object>();
-        for (int i = 0; i < kv.Length; i += 2) o[(string)kv[i]] = kv[i + 1];
-        return o;
+        return int.TryParse(dicForm.GetValueOrDefault(strKey), out iValue);
+    }
+
+    // The field as a number, 0 when missing or not a number.
+    static int GetInt(Dictionary<string, string> dicForm, string strKey)
+    {
+        TryGetInt(dicForm, strKey, out int iValue);
+        return iValue;
+    }
+
+    // A JSON object from name, value, name, value, ...
+    static Dictionary<string, object> MakeRow(params object[] aNameValue)
+    {
+        Dictionary<string, object> dicRow = new Dictionary<string, object>();
+        for (int i = 0; i < aNameValue.Length; i += 2) { dicRow[(string)aNameValue[i]] = aNameValue[i + 1]; }
+        return dicRow;
     }
 
     // The answers are arrays of sections, each an array of objects: [[{...}],[{...},{...}]].
-    static string J(params object[][] sections) { return JsonSerializer.Serialize(sections); }
-    static string Fail(int code) { return J(new[] { O("strSection", "RESULT", "iResultCode", code) }); }
-
-    string Answer(Dictionary<string, string> f)
+    static string ToJson(params object[][] aSection)
     {
-        bool okSeq = long.TryParse(f.GetValueOrDefault("userseq"), out long seq);
-        string id = f.GetValueOrDefault("id");
-        lock (sync)
+        return JsonSerializer.Serialize(aSection);
+    }
+
+    static string Fail(int iCode)
+    {
+        return ToJson(new[] { MakeRow("strSection", "RESULT", "iResultCode", iCode) });
+    }
+
+    string Answer(Dictionary<string, string> dicForm)
+    {
+        bool bUserSeq = long.TryParse(dicForm.GetValueOrDefault("userseq"), out long lUserSeq);
+        string strId = dicForm.GetValueOrDefault("id");
+        lock (m_pSync)
         {
-            UserRecord u = okSeq ? User(seq) : null;
-            int ch = 0, map = 0, code = 1;
-            bool okMap = okSeq && Int(f, "characterindex", out ch) && Int(f, "mapindex", out map);
-            switch (f.GetValueOrDefault("cmd"))
+            UserRecord pUser = bUserSeq ? GetUser(lUserSeq) : null;
+            int iCharacter = 0, iMap = 0, iCode = 1;
+            bool bMap = bUserSeq && TryGetInt(dicForm, "characterindex", out iCharacter) && TryGetInt(dicForm, "mapindex", out iMap);
+            switch (dicForm.GetValueOrDefault("cmd"))
             {
             case "joinzpt":
-                if (!okSeq || string.IsNullOrEmpty(id)) code = 2;
-                else if (u.RefuseCode != 0) code = u.RefuseCode;
-                else if ((Links.TryGetValue(id, out long other) && other != seq) || (u.JoinId != null && u.JoinId != id)) code = 9;
-                else { Links[id] = seq; u.JoinId = id; }
-                return J(new[] { O("iResultCode", code) });
+                if (!bUserSeq || string.IsNullOrEmpty(strId)) { iCode = 2; }
+                else if (pUser.iRefuseCode != 0) { iCode = pUser.iRefuseCode; }
+                else if ((dicLink.TryGetValue(strId, out long lOther) && lOther != lUserSeq) || (pUser.strJoinId != null && pUser.strJoinId != strId)) { iCode = 9; }
+                else { dicLink[strId] = lUserSeq; pUser.strJoinId = strId; }
+                return ToJson(new[] { MakeRow("iResultCode", iCode) });
             case "gamezpt":
-                if (!okSeq || string.IsNullOrEmpty(id) || Links.GetValueOrDefault(id, -1) != seq) code = 2;
-                else if (u.LinkRewarded) code = 3;
-                else { u.LinkRewarded = true; u.Gold += LinkReward; }
-                return J(new[] { O("iResultCode", code, "iGold", u?.Gold ?? 0) });
+                if (!bUserSeq || string.IsNullOrEmpty(strId) || dicLink.GetValueOrDefault(strId, -1) != lUserSeq) { iCode = 2; }
+                else if (pUser.bLinkRewarded) { iCode = 3; }
+                else { pUser.bLinkRewarded = true; pUser.iGold += iLinkReward; }
+                return ToJson(new[] { MakeRow("iResultCode", iCode, "iGold", pUser?.iGold ?? 0) });
             case "tapjoy":
             {
-                if (!okSeq || !Int(f, "balance", out int got) || got <= 0) { code = 2; got = 0; }
-                else if (u.RefuseCode != 0) { code = u.RefuseCode; got = 0; }
-                if (code == 1) u.Cash += got;
-                return J(new[] { O("iResultCode", code, "iGetCash", got, "iCash", u?.Cash ?? 0) });
+                if (!bUserSeq || !TryGetInt(dicForm, "balance", out int iGot) || iGot <= 0) { iCode = 2; iGot = 0; }
+                else if (pUser.iRefuseCode != 0) { iCode = pUser.iRefuseCode; iGot = 0; }
+                if (iCode == 1) { pUser.iCash += iGot; }
+                return ToJson(new[] { MakeRow("iResultCode", iCode, "iGetCash", iGot, "iCash", pUser?.iCash ?? 0) });
             }
             case "clearmap":
             {
-                if (!okMap) return Fail(2);
-                if (u.RefuseCode != 0) return Fail(u.RefuseCode);
-                ClearRecord r = Clear(u, ch, map);
-                int score = Int0(f, "score");
-                long time = long.TryParse(f.GetValueOrDefault("cleartime"), out long t) ? t : long.MaxValue;
-                if (f.GetValueOrDefault("clearmap") == "1" || time < long.MaxValue) { r.Cleared = true; r.ClearCount++; r.ClearTime = Math.Min(r.ClearTime, time); }
-                if (score >= r.HighestScore) { r.HighestScore = score; r.HighestRank = Int0(f, "rank"); }
-                r.MaxRound = Math.Max(r.MaxRound, Int0(f, "maxround"));
-                u.Gold += Int0(f, "gold");
-                u.CharacterExp[ch] = u.CharacterExp.GetValueOrDefault(ch) + Int0(f, "experience");
-                u.HunterRank = Math.Max(u.HunterRank, Int0(f, "hunterrank"));
-                var drops = Drops(u, f, 7);
-                var res = O("strSection", "RESULT", "iResultCode", 1, "btHunterRank", u.HunterRank, "iResultGold", u.Gold,
-                    "iResultCash", u.Cash, "iCharacterIndex", ch, "iMapIndex", map, "iClearCount", r.ClearCount,
-                    "iHighestScore", r.HighestScore, "btHighestRank", r.HighestRank, "iMaxRound", r.MaxRound,
-                    "lClearTime", r.ClearTime, "bClearMap", r.Cleared ? 1 : 0);
-                for (int k = 1; k <= 5; k++)
+                if (!bMap) { return Fail(2); }
+                if (pUser.iRefuseCode != 0) { return Fail(pUser.iRefuseCode); }
+                ClearRecord pClear = GetClearRecord(pUser, iCharacter, iMap);
+                int iScore = GetInt(dicForm, "score");
+                long lTime = long.TryParse(dicForm.GetValueOrDefault("cleartime"), out long lParsed) ? lParsed : long.MaxValue;
+                if (dicForm.GetValueOrDefault("clearmap") == "1" || lTime < long.MaxValue)
                 {
-                    res["iDropItem" + k] = k <= drops.Count ? drops[k - 1].Key : 0;
-                    res["btDropCount" + k] = k <= drops.Count ? drops[k - 1].Value : 0;
+                    pClear.bCleared = true;
+                    pClear.iClearCount++;
+                    pClear.lClearTime = Math.Min(pClear.lClearTime, lTime);
                 }
-                var chr = O("strSection", "CHARACTER", "iCharacterIndex", ch, "iExperience", u.CharacterExp[ch], "bSelected", 1, "iSkin", 0);
-                var skills = u.Skills.Where(s => s.Key.Character == ch).Select(s => (object)O("strSection", "SKILL", "iCharacterIndex", ch, "iSkillIndex", s.Key.Skill,
-                    "btSkillLevel", s.Value.Level, "btSkillSlot", s.Value.Slot, "bEquipSkill", s.Value.Equipped ? 1 : 0)).ToArray();
-                return J(new[] { res }, new[] { chr }, skills, Inventory(u, drops));
+                if (iScore >= pClear.iHighestScore) { pClear.iHighestScore = iScore; pClear.iHighestRank = GetInt(dicForm, "rank"); }
+                pClear.iMaxRound = Math.Max(pClear.iMaxRound, GetInt(dicForm, "maxround"));
+                pUser.iGold += GetInt(dicForm, "gold");
+                pUser.dicCharacterExp[iCharacter] = pUser.dicCharacterExp.GetValueOrDefault(iCharacter) + GetInt(dicForm, "experience");
+                pUser.iHunterRank = Math.Max(pUser.iHunterRank, GetInt(dicForm, "hunterrank"));
+                List<KeyValuePair<int, int>> lstDrop = AddDrops(pUser, dicForm, 7);
+                Dictionary<string, object> dicResult = MakeRow("strSection", "RESULT", "iResultCode", 1, "btHunterRank", pUser.iHunterRank, "iResultGold", pUser.iGold,
+                    "iResultCash", pUser.iCash, "iCharacterIndex", iCharacter, "iMapIndex", iMap, "iClearCount", pClear.iClearCount,
+                    "iHighestScore", pClear.iHighestScore, "btHighestRank", pClear.iHighestRank, "iMaxRound", pClear.iMaxRound,
+                    "lClearTime", pClear.lClearTime, "bClearMap", pClear.bCleared ? 1 : 0);
+                for (int i = 1; i <= 5; i++)
+                {
+                    dicResult["iDropItem" + i] = i <= lstDrop.Count ? lstDrop[i - 1].Key : 0;
+                    dicResult["btDropCount" + i] = i <= lstDrop.Count ? lstDrop[i - 1].Value : 0;
+                }
+                Dictionary<string, object> dicCharacter = MakeRow("strSection", "CHARACTER", "iCharacterIndex", iCharacter, "iExperience", pUser.dicCharacterExp[iCharacter], "bSelected", 1, "iSkin", 0);
+                object[] aSkill = pUser.dicSkill.Where(p => p.Key.iCharacter == iCharacter).Select(p => (object)MakeRow("strSection", "SKILL", "iCharacterIndex", iCharacter,
+                    "iSkillIndex", p.Key.iSkill, "btSkillLevel", p.Value.iLevel, "btSkillSlot", p.Value.iSlot, "bEquipSkill", p.Value.bEquipped ? 1 : 0)).ToArray();
+                return ToJson(new[] { dicResult }, new[] { dicCharacter }, aSkill, MakeInventory(pUser, lstDrop));
             }
             case "infinitymap":
             {
-                if (!okMap) return Fail(2);
-                ClearRecord r = Clear(u, ch, map);
-                r.InfinityRound = Math.Max(r.InfinityRound, Math.Max(Int0(f, "roundmax"), Int0(f, "roundnow")));
-                var drops = Drops(u, f, 10);
-                return J(new[] { O("strSection", "RESULT", "iResultCode", 1) },
-                    new[] { O("strSection", "USERINFO", "iGold", u.Gold, "iCash", u.Cash) }, Inventory(u, drops));
+                if (!bMap) { return Fail(2); }
+                ClearRecord pClear = GetClearRecord(pUser, iCharacter, iMap);
+                pClear.iInfinityRound = Math.Max(pClear.iInfinityRound, Math.Max(GetInt(dicForm, "roundmax"), GetInt(dicForm, "roundnow")));
+                List<KeyValuePair<int, int>> lstDrop = AddDrops(pUser, dicForm, 10);
+                return ToJson(new[] { MakeRow("strSection", "RESULT", "iResultCode", 1) },
+                    new[] { MakeRow("strSection", "USERINFO", "iGold", pUser.iGold, "iCash", pUser.iCash) }, MakeInventory(pUser, lstDrop));
             }
             case "admovie":
             {
-                DateTime now = DateTime.Now;
-                if (!okSeq || !Int(f, "type", out int type)) return Fail(2);
-                if (now < u.NextAdWatch) return Fail(3);
-                int value = 300 + 100 * u.HunterRank;
-                u.Gold += value;
-                u.AdWatchCount++;
-                u.NextAdWatch = now + AdCooldown;
-                const string fmt = "yyyy-MM-dd HH:mm:ss";
-                return J(new[] { O("strSection", "RESULT", "iResultCode", 1) },
-                    new[] { O("strSection", "WATCHMOVIE", "dtWatchDate", now.ToString(fmt), "dtNextWatch", u.NextAdWatch.ToString(fmt), "dtServerDate", now.ToString(fmt)) },
-                    new[] { O("strSection", "USERINFO", "iCash", u.Cash, "iGold", u.Gold, "btType", type, "iValue", value) });
+                DateTime dtNow = DateTime.Now;
+                if (!bUserSeq || !TryGetInt(dicForm, "type", out int iType)) { return Fail(2); }
+                if (dtNow < pUser.dtNextAdWatch) { return Fail(3); }
+                int iValue = 300 + 100 * pUser.iHunterRank;
+                pUser.iGold += iValue;
+                pUser.iAdWatchCount++;
+                pUser.dtNextAdWatch = dtNow + tsAdCooldown;
+                const string strFormat = "yyyy-MM-dd HH:mm:ss";
+                return ToJson(new[] { MakeRow("strSection", "RESULT", "iResultCode", 1) },
+                    new[] { MakeRow("strSection", "WATCHMOVIE", "dtWatchDate", dtNow.ToString(strFormat), "dtNextWatch", pUser.dtNextAdWatch.ToString(strFormat), "dtServerDate", dtNow.ToString(strFormat)) },
+                    new[] { MakeRow("strSection", "USERINFO", "iCash", pUser.iCash, "iGold", pUser.iGold, "btType", iType, "iValue", iValue) });
             }
             default:
                 return null;
@@ -211,36 +250,36 @@ public class GameServer
         }
     }
 
-    static ClearRecord Clear(UserRecord u, int ch, int map)
+    static ClearRecord GetClearRecord(UserRecord pUser, int iCharacter, int iMap)
     {
-        if (!u.Clears.TryGetValue((ch, map), out ClearRecord r)) u.Clears[(ch, map)] = r = new ClearRecord();
-        return r;
+        if (!pUser.dicClear.TryGetValue((iCharacter, iMap), out ClearRecord pClear)) { pUser.dicClear[(iCharacter, iMap)] = pClear = new ClearRecord(); }
+        return pClear;
     }
 
-    // dropitemK / dropcountK for K = 1..max (up to the first missing one), added to the items.
-    static List<KeyValuePair<int, int>> Drops(UserRecord u, Dictionary<string, string> f, int max)
+    // dropitemK / dropcountK for K = 1..iMax (up to the first missing one), added to the items.
+    static List<KeyValuePair<int, int>> AddDrops(UserRecord pUser, Dictionary<string, string> dicForm, int iMax)
     {
-        var drops = new List<KeyValuePair<int, int>>();
-        for (int k = 1; k <= max && Int(f, "dropitem" + k, out int item); k++)
+        List<KeyValuePair<int, int>> lstDrop = new List<KeyValuePair<int, int>>();
+        for (int i = 1; i <= iMax && TryGetInt(dicForm, "dropitem" + i, out int iItem); i++)
         {
-            int n = Int0(f, "dropcount" + k);
-            if (item == 0 || n <= 0) continue;
-            u.Items[item] = u.Items.GetValueOrDefault(item) + n;
-            drops.Add(new KeyValuePair<int, int>(item, n));
+            int iCount = GetInt(dicForm, "dropcount" + i);
+            if (iItem == 0 || iCount <= 0) { continue; }
+            pUser.dicItem[iItem] = pUser.dicItem.GetValueOrDefault(iItem) + iCount;
+            lstDrop.Add(new KeyValuePair<int, int>(iItem, iCount));
         }
-        return drops;
+        return lstDrop;
     }
 
-    static object[] Inventory(UserRecord u, List<KeyValuePair<int, int>> drops)
+    static object[] MakeInventory(UserRecord pUser, List<KeyValuePair<int, int>> lstDrop)
     {
-        return drops.Select(d => d.Key).Distinct().Select(i => (object)O("strSection", "INVENTORY", "iItemIndex", i, "iItemCount", u.Items[i])).ToArray();
+        return lstDrop.Select(p => p.Key).Distinct().Select(iItem => (object)MakeRow("strSection", "INVENTORY", "iItemIndex", iItem, "iItemCount", pUser.dicItem[iItem])).ToArray();
     }
 
-    string Popup(string lang)
+    string Popup(string strLang)
     {
-        if (lang != "ko" && lang != "en") return J(new object[0]);
-        return J(BannerFiles.Select((file, i) => (object)O("Sequence", (i + 1).ToString(), "strLanguage", lang,
-            "strTitle", lang + "_banner_" + (i + 1), "strUrl", Url + "image/" + file, "btIsDelete", "0",
+        if (strLang != "ko" && strLang != "en") { return ToJson(new object[0]); }
+        return ToJson(aBannerFile.Select((strFile, i) => (object)MakeRow("Sequence", (i + 1).ToString(), "strLanguage", strLang,
+            "strTitle", strLang + "_banner_" + (i + 1), "strUrl", strUrl + "image/" + strFile, "btIsDelete", "0",
             "dtRegistDate", "2024-01-0" + (i + 1) + " 00:00:00", "btType", "0", "btTypeCode", "0")).ToArray());
     }
 }

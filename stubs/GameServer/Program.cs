@@ -8,15 +8,15 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        string p = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-        var server = new GameServer(int.TryParse(p, out int port) ? port : 9080);
-        server.Log = line => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + line);
-        server.Start();
-        Console.WriteLine("game server on " + server.Url);
-        string fd0 = null;
-        try { fd0 = new FileInfo("/proc/self/fd/0").LinkTarget; } catch (Exception) { }
-        if (fd0 != null && fd0.StartsWith("pipe:")) { while (Console.In.ReadLine() != null) { } }
-        else Thread.Sleep(Timeout.Infinite);
-        server.Stop();
+        string strPort = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+        GameServer pServer = new GameServer(int.TryParse(strPort, out int iPort) ? iPort : 9080);
+        pServer.pLog = strLine => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + strLine);
+        pServer.Start();
+        Console.WriteLine("game server on " + pServer.strUrl);
+        string strStdin = null;
+        try { strStdin = new FileInfo("/proc/self/fd/0").LinkTarget; } catch (Exception) { }
+        if (strStdin != null && strStdin.StartsWith("pipe:")) { while (Console.In.ReadLine() != null) { } }
+        else { Thread.Sleep(Timeout.Infinite); }
+        pServer.Stop();
     }
 }

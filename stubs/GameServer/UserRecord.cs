@@ -4,27 +4,27 @@ using System.Collections.Generic;
 
 public class ClearRecord
 {
-    public int ClearCount, HighestScore, HighestRank, MaxRound, InfinityRound;
-    public long ClearTime = long.MaxValue; // best (shortest) clear time in ms; MaxValue = never cleared
-    public bool Cleared;
+    public int iClearCount, iHighestScore, iHighestRank, iMaxRound, iInfinityRound;
+    public long lClearTime = long.MaxValue; // best (shortest) clear time in ms; MaxValue = never cleared
+    public bool bCleared;
 }
 
 public class SkillRecord
 {
-    public int Level, Slot;
-    public bool Equipped;
+    public int iLevel, iSlot;
+    public bool bEquipped;
 }
 
 public class UserRecord
 {
-    public long UserSeq;
-    public int Gold, Cash, HunterRank, AdWatchCount;
-    public string JoinId;            // member id linked by joinzpt
-    public bool LinkRewarded;        // gamezpt reward already given
-    public int RefuseCode;           // non-zero: joinzpt, tapjoy and clearmap are refused with this iResultCode (e.g. a blocked account)
-    public DateTime NextAdWatch = DateTime.MinValue;
-    public Dictionary<int, int> Items = new Dictionary<int, int>();              // item index -> count
-    public Dictionary<int, int> CharacterExp = new Dictionary<int, int>();       // character index -> experience
-    public Dictionary<(int Character, int Skill), SkillRecord> Skills = new Dictionary<(int, int), SkillRecord>();
-    public Dictionary<(int Character, int Map), ClearRecord> Clears = new Dictionary<(int, int), ClearRecord>();
+    public long lUserSeq;
+    public int iGold, iCash, iHunterRank, iAdWatchCount;
+    public string strJoinId;            // member id linked by joinzpt
+    public bool bLinkRewarded;          // gamezpt reward already given
+    public int iRefuseCode;             // non-zero: joinzpt, tapjoy and clearmap are refused with this iResultCode (e.g. a blocked account)
+    public DateTime dtNextAdWatch = DateTime.MinValue;
+    public Dictionary<int, int> dicItem = new Dictionary<int, int>();                 // item index -> count
+    public Dictionary<int, int> dicCharacterExp = new Dictionary<int, int>();         // character index -> experience
+    public Dictionary<(int iCharacter, int iSkill), SkillRecord> dicSkill = new Dictionary<(int, int), SkillRecord>();
+    public Dictionary<(int iCharacter, int iMap), ClearRecord> dicClear = new Dictionary<(int, int), ClearRecord>();
 }

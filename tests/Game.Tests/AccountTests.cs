@@ -20,12 +20,12 @@ public class AccountTests : ServerTest
     [Fact]
     public void GuestQaLinksTheMemberAccountAndTakesTheServersGold()
     {
-        pServer.User(USER_SEQ).Gold = 500;
+        pServer.GetUser(USER_SEQ).iGold = 500;
         TestScreen pScreen = OpenOption(CFileControl.e_LoginType.guest);
         pScreen.Click("Btt_QA");
         Assert.True(pScreen.IsExistPopUIName("popup_empty(Clone)"));
-        Assert.True(RunUntil(() => pUserInfo.iGold == 500 + GameServer.LinkReward));
-        Assert.Equal(USER_SEQ, pServer.Links[pFile.strUserID]);
+        Assert.True(RunUntil(() => pUserInfo.iGold == 500 + GameServer.iLinkReward));
+        Assert.Equal(USER_SEQ, pServer.dicLink[pFile.strUserID]);
         Assert.Equal(CFileControl.e_LoginType.dornelor, pFile.eLoginType);
         string[] aAccount = File.ReadAllLines(CFileControl.strAccountPath);
         Assert.Contains("login=dornelor", aAccount);
@@ -40,21 +40,21 @@ public class AccountTests : ServerTest
     [Fact]
     public void RefusedJoinShowsItsErrorAndLogsTheSdkOut()
     {
-        pServer.User(USER_SEQ).JoinId = "another member";
+        pServer.GetUser(USER_SEQ).strJoinId = "another member";
         TestScreen pScreen = OpenOption(CFileControl.e_LoginType.guest);
         pScreen.Click("Btt_QA");
         Assert.True(RunUntil(() => AndroidManager.Instance.lstRequest.Contains("BranodorLoginSdk_CallLogout")));
         Assert.Equal(pLang.GetText(10010756), pScreen.PopupText);
 
-        pServer.User(USER_SEQ).JoinId = null;
-        pServer.User(USER_SEQ).RefuseCode = 2;
+        pServer.GetUser(USER_SEQ).strJoinId = null;
+        pServer.GetUser(USER_SEQ).iRefuseCode = 2;
         AndroidManager.Instance.lstRequest.Clear();
         pScreen.Click("Btt_QA");
         Assert.True(RunUntil(() => AndroidManager.Instance.lstRequest.Contains("BranodorLoginSdk_CallLogout")));
         Assert.Equal(pLang.GetText(10006028), pScreen.PopupText);
         Assert.Equal(CFileControl.e_LoginType.guest, pFile.eLoginType);
         Assert.Equal(0, pUserInfo.iGold);
-        Assert.Empty(pServer.Links);
+        Assert.Empty(pServer.dicLink);
         Assert.False(pScreen.IsExistPopUIName("popup_empty(Clone)"));
     }
 

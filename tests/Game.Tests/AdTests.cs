@@ -61,18 +61,18 @@ public class AdTests : ServerTest
         Tapjoy.AwardCurrency(300);
         EngineHost.Run(10f);
         Assert.True(RunUntil(() => pUserInfo.iCash == 300));
-        Assert.Equal(300, pServer.User(USER_SEQ).Cash);
+        Assert.Equal(300, pServer.GetUser(USER_SEQ).iCash);
         Assert.True(pScreen.IsExistPopUIName("popup_Adpop_ruby(Clone)adpop"));
         Assert.Equal("300 " + pLang.GetText(10008566), ((UILabel)pScreen.GetUI("ruby_numadpop")).text);
         Assert.Contains("cash=300", File.ReadAllLines(CFileControl.strSavePath));
         Assert.False(pScreen.IsExistPopUIName("popup_empty(Clone)"));
 
-        pServer.User(USER_SEQ).RefuseCode = 2;
+        pServer.GetUser(USER_SEQ).iRefuseCode = 2;
         Tapjoy.AwardCurrency(50);
         CSingletonMono<TapjoyManager>.Instance.ShowContent(TapjoyManager.e_TapjoyMenu.OfferWall);
         Assert.True(RunUntil(() => pScreen.PopupText == pLang.GetText(10006028)));
         Assert.Equal(300, pUserInfo.iCash);
-        Assert.Equal(300, pServer.User(USER_SEQ).Cash);
+        Assert.Equal(300, pServer.GetUser(USER_SEQ).iCash);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -83,13 +83,13 @@ public class AdTests : ServerTest
         TestScreen pScreen = TestScreen.Open();
         WebTextureManager pWeb = CSingletonMono<WebTextureManager>.Instance;
         Assert.True(RunUntil(() => pWeb.GetQuitTextureUrl("en_banner_2") != string.Empty));
-        Assert.Equal(pServer.Url + "image/banner%201.png", pWeb.GetQuitTextureUrl("en_banner_1"));
+        Assert.Equal(pServer.strUrl + "image/banner%201.png", pWeb.GetQuitTextureUrl("en_banner_1"));
         EngineHost.Run(5f);
         Assert.True(RunUntil(() => File.Exists(strCache + "banner%201.png") && File.Exists(strCache + "banner%202.png")));
         EngineHost.Run(11f);
-        Assert.Equal(1, pServer.ImageDownloads["/image/banner 1.png"]);
-        Assert.Equal(1, pServer.ImageDownloads["/image/banner 2.png"]);
-        Assert.Equal(GameServer.Png, File.ReadAllBytes(strCache + "banner%201.png"));
+        Assert.Equal(1, pServer.dicImageDownload["/image/banner 1.png"]);
+        Assert.Equal(1, pServer.dicImageDownload["/image/banner 2.png"]);
+        Assert.Equal(GameServer.aPng, File.ReadAllBytes(strCache + "banner%201.png"));
 
         pWeb.DownloadEditUITexture("texture_banner", pWeb.GetQuitTextureUrl("en_banner_1"));
         Assert.Equal(4, ((UITexture)pScreen.GetUI("texture_banner")).mainTexture.width);
@@ -99,7 +99,7 @@ public class AdTests : ServerTest
     [Fact]
     public void CachedBannerIsReadInsteadOfTheWeb()
     {
-        byte[] aWide = (byte[])GameServer.Png.Clone();
+        byte[] aWide = (byte[])GameServer.aPng.Clone();
         aWide[19] = 8;
         Directory.CreateDirectory(strCache);
         File.WriteAllBytes(strCache + "banner%201.png", aWide);
@@ -107,7 +107,7 @@ public class AdTests : ServerTest
         WebTextureManager pWeb = CSingletonMono<WebTextureManager>.Instance;
         EngineHost.Run(5f);
         Assert.True(RunUntil(() => File.Exists(strCache + "banner%202.png")));
-        Assert.False(pServer.ImageDownloads.ContainsKey("/image/banner 1.png"));
+        Assert.False(pServer.dicImageDownload.ContainsKey("/image/banner 1.png"));
         pWeb.DownloadEditUITexture("texture_banner", pWeb.GetQuitTextureUrl("ko_banner_1"));
         Assert.Equal(8, ((UITexture)pScreen.GetUI("texture_banner")).mainTexture.width);
     }

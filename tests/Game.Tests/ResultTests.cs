@@ -12,7 +12,7 @@ public class ResultTests : ServerTest
 {
     string strLoaded;
     CResultMuhanUI pScreen;
-    UserRecord pRecord { get { return pServer.User(USER_SEQ); } }
+    UserRecord pRecord { get { return pServer.GetUser(USER_SEQ); } }
     CMapControl pMaps { get { return Control<CMapControl>(CControl.EControlID.CI_START_INIT); } }
     CGameMode pMode { get { return CSingleton<CClient>.Instance.pGameMode; } }
     static CState pState { get { return CSingleton<CState>.Instance; } }
@@ -95,7 +95,7 @@ public class ResultTests : ServerTest
     {
         pMode.iMapIndex = iMap;
         pMode.bWin = true;
-        pRecord.CharacterExp[0] = iExpBefore;
+        pRecord.dicCharacterExp[0] = iExpBefore;
         pUserInfo.GetMainPlayer().m_iExperience = iExpBefore + iExp;
         pUserInfo.m_iHunterExp = iExp;
         pUserInfo.m_iHunterGold = iGold;
@@ -136,13 +136,13 @@ public class ResultTests : ServerTest
         Assert.Equal("5", Text("get_item_num03"));
 
         Answered(10020);
-        ClearRecord r = pRecord.Clears[(0, 10020)];
-        Assert.True(r.Cleared);
-        Assert.Equal(iGold, pRecord.Gold);
-        Assert.Equal(iExp, pRecord.CharacterExp[0]);
-        Assert.Equal(1, pRecord.Items[4001]);
-        Assert.Equal(iDropped + 5, pRecord.Items[6001]);
-        Assert.Equal(35, r.InfinityRound);
+        ClearRecord pClear = pRecord.dicClear[(0, 10020)];
+        Assert.True(pClear.bCleared);
+        Assert.Equal(iGold, pRecord.iGold);
+        Assert.Equal(iExp, pRecord.dicCharacterExp[0]);
+        Assert.Equal(1, pRecord.dicItem[4001]);
+        Assert.Equal(iDropped + 5, pRecord.dicItem[6001]);
+        Assert.Equal(35, pClear.iInfinityRound);
         Assert.Equal(iDropped + 5, pUserInfo.dicItem[6001]);
         Assert.Equal(iGold, pUserInfo.iGold);
         Assert.True(Shown("new_record02"));
@@ -167,7 +167,7 @@ public class ResultTests : ServerTest
         Until(() => CSingletonMono<CMainUI>.Instance != null, 1f);
         Tapjoy.AwardCurrency(300);
         Until(() => pUserInfo.iCash == 300, 15f);
-        Assert.Equal(300, pRecord.Cash);
+        Assert.Equal(300, pRecord.iCash);
         Assert.Contains("cash=300", System.IO.File.ReadAllLines(CFileControl.strSavePath));
         Assert.Null(CSingletonMono<CMainUI>.Instance.GetComponent<CSetBackGroundShader>());
         Assert.Equal("Mobile/Diffuse", GameObject.Find("BackGround").GetComponent<MeshRenderer>().materials[0].shader.name);
@@ -177,13 +177,13 @@ public class ResultTests : ServerTest
     [Fact]
     public void RefusedClearMapAppliesNothingAndSendsNoInfinityMap()
     {
-        pRecord.RefuseCode = 2;
+        pRecord.iRefuseCode = 2;
         pUserInfo.iGold = 7;
         LoadResult(10020, 0, 30, 40, 12, false);
         Until(() => !pScreen.IsExistPopUIName("popup_empty(Clone)"), 1f, 0.001f);
         EngineHost.Run(0.5f);
         Assert.False(pMaps.CheckStageClearCharacter(10020));
-        Assert.Empty(pRecord.Clears);
+        Assert.Empty(pRecord.dicClear);
         Assert.Equal(47, pUserInfo.iGold);
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -198,8 +198,8 @@ public class ResultTests : ServerTest
             pUserInfo.lstLiveItem.Add(s);
         }
         LoadResult(10020, 0, 30, 40, 0);
-        Assert.Equal(60, pRecord.Gold);
-        Assert.Equal(60, pRecord.CharacterExp[0]);
+        Assert.Equal(60, pRecord.iGold);
+        Assert.Equal(60, pRecord.dicCharacterExp[0]);
         Assert.True(Shown("ui_gold_up") && Shown("ui_exp_up"));
         Assert.Equal("+ 50% UP|+ 100% UP", Text("gold_up_label") + "|" + Text("exp_up_label"));
         Assert.False(Shown("round_txt") || Shown("get_item_slot01"));
@@ -275,7 +275,7 @@ public class ResultTests : ServerTest
     [Fact]
     public void SkillsTheRecordEquipsAreTheNextMatchsSlots()
     {
-        for (int i = 0; i < 3; i++) { pRecord.Skills[(0, 9004 + i)] = new SkillRecord { Level = 1, Slot = i, Equipped = true }; }
+        for (int i = 0; i < 3; i++) { pRecord.dicSkill[(0, 9004 + i)] = new SkillRecord { iLevel = 1, iSlot = i, bEquipped = true }; }
         LoadResult(10020, 0, 30, 0, 0);
         UntilButtons();
         Click("Btt_reward_onemore");
@@ -307,8 +307,8 @@ public class ResultTests : ServerTest
     {
         ClickVideo(13.1f);
         Until(() => pScreen.IsExistPopUIName("popup_Adpop_ruby(Clone)adpop"), 1000f);
-        Assert.Equal(1, pRecord.AdWatchCount);
-        Assert.Equal(300, pRecord.Gold);        // 300 + 100 a hunter rank
+        Assert.Equal(1, pRecord.iAdWatchCount);
+        Assert.Equal(300, pRecord.iGold);        // 300 + 100 a hunter rank
         Assert.Equal(300, pUserInfo.iGold);
         Assert.Equal("300 " + Lang(10008566), Text("ruby_numadpop"));
         Assert.False(pScreen.IsExistPopUIName("popup_empty(Clone)"));
@@ -332,7 +332,7 @@ public class ResultTests : ServerTest
         ClickVideo(0.05f);
         Until(() => !pScreen.IsExistPopUIName("popup_empty(Clone)"), 100f);
         EngineHost.Run(1f);
-        Assert.Equal(0, pRecord.AdWatchCount);
+        Assert.Equal(0, pRecord.iAdWatchCount);
         Assert.Equal(0, pUserInfo.iGold);
         Assert.True(Shown("Btt_movie_ad"));
     }
@@ -341,7 +341,7 @@ public class ResultTests : ServerTest
     // time set back, the one real 13 s wait being spent above.
     void RefusedVideo()
     {
-        pRecord.NextAdWatch = DateTime.Now.AddMinutes(5);
+        pRecord.dtNextAdWatch = DateTime.Now.AddMinutes(5);
         ClickVideo(0.05f);
         typeof(CResultMuhanUI).GetField("m_dtAdMovieStartTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .SetValue(pScreen, DateTime.Now.AddSeconds(-14));
@@ -354,7 +354,7 @@ public class ResultTests : ServerTest
         RefusedVideo();
         Assert.Equal(Lang(10006028), Text("txt_popup"));
         Assert.Equal(0, pUserInfo.iGold);
-        Assert.Equal(0, pRecord.AdWatchCount);
+        Assert.Equal(0, pRecord.iAdWatchCount);
         Click("Btt_ok");
         Assert.False(pScreen.IsExistPopUIName("popup_set_ok(Clone)"));
     }

@@ -14,7 +14,7 @@ public abstract class ServerTest : GameTest
     protected ServerTest()
     {
         pServer.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", pServer.Url);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", pServer.strUrl);
         CSingleton<CClient>.Instance.pUser.lUserSeq = USER_SEQ;
     }
 
