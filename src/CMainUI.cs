@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The main (lobby) screen. This fragment holds only what other parts call on it.
+/// The main (lobby) screen, the Main scene's screen: it sets itself going as the in-game screen
+/// does. This fragment holds only what other parts call on it.
 /// </summary>
 public class CMainUI : CUI
 {
