@@ -91,7 +91,6 @@ public class CUnitManager : CManager
 		pUnit.sCharacterInfo = sCharacterInfo;
 		pUnit.pUser = CSingleton<CClient>.Instance.pUser.lUserSeq == lUserSeq ? CSingleton<CClient>.Instance.pUser : ((CUserControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_USER_CONTROL)).dicUser[lUserSeq];
 		pUnit.pUnitInfo.fMaxHP = pUnit.pUnitInfo.fHP = sStatus.fBaseHP;
-		pUnit.pUnitInfo.fAttack = sStatus.fBaseAttack;
 		pUnit.fMoveSpeed = sStatus.fMoveSpeed;
 		pUnit.pPlayerInfo = new CPlayerInfo();
 		pUnit.pPlayerInfo.fAttack = sStatus.fBaseAttack;

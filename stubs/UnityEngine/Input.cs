@@ -27,19 +27,17 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
-        // Unity key names: "joystick button 2", "1", "escape".
+        // Unity's joystick key names: "joystick button 2".
         static KeyCode ToKeyCode(string name)
         {
             string n = name.Trim().ToLowerInvariant();
             if (n.StartsWith("joystick button ") && int.TryParse(n.Substring(16), out int b)) return KeyCode.JoystickButton0 + b;
-            if (n.Length == 1 && n[0] >= '0' && n[0] <= '9') return KeyCode.Alpha0 + (n[0] - '0');
-            if (Enum.TryParse(n.Replace(" ", ""), true, out KeyCode k)) return k;
             throw new ArgumentException("Input Key named: " + name + " is unknown");
         }
     }
 
     public enum KeyCode
     {
-        Escape = 27, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Mouse0 = 323, JoystickButton0 = 330,
+        Escape = 27, Alpha1 = 49, Alpha2, Alpha3, Mouse0 = 323, JoystickButton0 = 330,
     }
 }

@@ -89,7 +89,7 @@ public class MatchTests : ServerTest
         Assert.Null(pUser);
         Until(EState.ESTATE_INTRO);
         Assert.Equal(300f, pUser.pUnitInfo.fHP);
-        Assert.Equal(20f, pUser.pUnitInfo.fAttack);
+        Assert.Equal(20f, pUser.pPlayerInfo.fAttack);
         Assert.Equal("300/300", ((UILabel)pUI.GetUI("hp_bar_txt")).text);
         Assert.False(pUI.GetUI("team_hp_bar").gameObject.activeSelf);
         Assert.Single(pUnits.Unit);
