@@ -22,10 +22,13 @@ public static class Scenes
 
     /// <summary>
     /// The in-game scene: its root with CGamePlay, the camera and its target, the sound root, the
-    /// pooled audio sources' parent, and the UI root with the HUD screen.
+    /// pooled audio sources' parent, the UI root with the HUD screen, and the background (a blank
+    /// placeholder with one renderer) with the CSetBackGroundShader that hands it to the map.
     /// </summary>
     public static void BuildGamePlay()
     {
+        BuildBackGround().AddComponent<CSetBackGroundShader>();
+
         GameObject goCamera = new GameObject("Main Camera");
         goCamera.tag = "MainCamera";
         goCamera.AddComponent<Camera>();
@@ -63,11 +66,20 @@ public static class Scenes
     /// </summary>
     public static void BuildMain()
     {
-        GameObject goBackGround = new GameObject("BackGround");
-        goBackGround.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Mobile/Diffuse"));
+        BuildBackGround();
 
         GameObject goUIRoot = new GameObject("UI Root");
         new GameObject("Anchor").transform.parent = goUIRoot.transform;
         goUIRoot.AddComponent<CMainUI>();
+    }
+
+    /// <summary>
+    /// The background: blank placeholder art with one renderer.
+    /// </summary>
+    static GameObject BuildBackGround()
+    {
+        GameObject goBackGround = new GameObject("BackGround");
+        goBackGround.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Mobile/Diffuse"));
+        return goBackGround;
     }
 }

@@ -271,9 +271,7 @@ public class MatchTests : ServerTest
         LoadMatch(EState.ESTATE_PLAYING);
         Until(() => pUnits.Unit.Count > 1);
         CUnit pMonster = pUnits.Unit.Find(u => u.eUnitType == CUnit.e_UnitType.monster);
-        GameObject goGround = new GameObject("ground");
-        Material pGround = AddRenderer(goGround, "Mobile/Diffuse");
-        Manager<CMapManager>(EID.MI_MAP_MANAGER).FindBackGround(goGround.GetComponentsInChildren<Renderer>(true));
+        Material pGround = Manager<CMapManager>(EID.MI_MAP_MANAGER).lstBackGround[0].materials[0];
         Material pBody = AddRenderer(pUser.pVisual.pGameObject, "Mobile/Skin");
         Manager<CVisualManager>(EID.MI_START_INIT).ChangeShader(pUser.pVisual.sVisualIndex, "Custom/Hit");
         float fNow = Time.time;
@@ -311,18 +309,10 @@ public class MatchTests : ServerTest
     public void SetBackGroundShaderSwapsHandsOnAndGoes()
     {
         LoadMatch(EState.ESTATE_INIT);
-        GameObject goSetter = new GameObject("setter");
-        goSetter.AddComponent<CSetBackGroundShader>();
-        Frame();
-        Assert.NotNull(goSetter.GetComponent<CSetBackGroundShader>());
-
-        GameObject goTree = new GameObject("tree");
-        goTree.transform.parent = new GameObject("BackGround").transform;
-        Material pMaterial = AddRenderer(goTree, "Mobile/Diffuse");
-        Frame();
-        Assert.Equal("Mobile/Diffuse", pMaterial.shader.name);
-        Assert.Equal(new Renderer[] { goTree.GetComponent<MeshRenderer>() }, Manager<CMapManager>(EID.MI_MAP_MANAGER).lstBackGround);
-        Assert.Null(goSetter.GetComponent<CSetBackGroundShader>());
+        GameObject goBackGround = GameObject.Find("BackGround");
+        Assert.Equal(goBackGround.GetComponentsInChildren<Renderer>(true), Manager<CMapManager>(EID.MI_MAP_MANAGER).lstBackGround);
+        Assert.Equal("Mobile/Diffuse", goBackGround.GetComponent<Renderer>().materials[0].shader.name);
+        Assert.Null(goBackGround.GetComponent<CSetBackGroundShader>());
     }
 
     [Fact]

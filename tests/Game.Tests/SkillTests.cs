@@ -4,13 +4,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A running match of the in-game scene (the host's, plus the HUD's skill buttons and a
-/// background): PLAYING, with the first wave in.
+/// A running match of the in-game scene (the host's, plus the HUD's skill buttons): PLAYING, with
+/// the first wave in.
 /// </summary>
 public abstract class MatchTest : ServerTest
 {
     protected CUnit pUser;
-    protected Renderer pBackGround;
 
     protected void StartMatch(params int[] aSkill)
     {
@@ -32,11 +31,6 @@ public abstract class MatchTest : ServerTest
         // Found first by CGamePlayUI, so its skill buttons are the HUD's.
         GameObject goRoot = new GameObject("UI Root");
         for (int i = 0; i < 3; i++) { new GameObject("btt_skill_set" + i).AddComponent<UIButton>().transform.parent = goRoot.transform; }
-        // Nothing in the in-game scene hands the background to the map manager: a scene object does.
-        GameObject goBack = new GameObject("BackGround");
-        pBackGround = goBack.AddComponent<MeshRenderer>();
-        pBackGround.sharedMaterial = new Material(Shader.Find("Mobile/Diffuse"));
-        goBack.AddComponent<CSetBackGroundShader>();
         Scenes.BuildGamePlay();
     }
 
@@ -235,6 +229,7 @@ public class SkillTests : MatchTest
     public void Shura6PausesAroundThePlayerDarkensTheBackgroundAndStrikesAtItsEnd()
     {
         StartMatch(9006);
+        Renderer pBackGround = GameObject.Find("BackGround").GetComponent<Renderer>();
         CUnit pNear = Monsters()[0];
         pNear.pUnitInfo.fHP = 1000f;
         pNear.GetMyTransform().position = new Vector3(5f, 0f, 0f);
@@ -251,7 +246,7 @@ public class SkillTests : MatchTest
         StepUntil(() => Active == null);
         EngineHost.Step(1f / 30f);
         Assert.True(pNear.pUnitInfo.fHP < fHP);
-        Assert.NotEqual("Mobile/WhiteScale", pBackGround.materials[0].shader.name);
+        Assert.Equal("Mobile/Diffuse", pBackGround.materials[0].shader.name);
         fHP = pNear.pUnitInfo.fHP;
         CoolDown();
         PressSkill();
