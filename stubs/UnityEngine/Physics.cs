@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): rays, bounds and colliders (box, sphere, capsule)
 // with real ray tests. No physics simulation; EngineHost sends the trigger overlaps.
-using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -11,16 +9,8 @@ namespace UnityEngine
 
         public Ray(Vector3 origin, Vector3 direction) { originValue = origin; directionValue = direction.normalized; }
 
-        public Vector3 origin { get { return originValue; } set { originValue = value; } }
-        public Vector3 direction { get { return directionValue; } set { directionValue = value.normalized; } }
-        public override string ToString() { return "Origin: " + originValue + ", Dir: " + directionValue; }
-    }
-
-    public struct RaycastHit
-    {
-        internal Collider colliderValue;
-        public float distance { get; set; }
-        public Transform transform { get { return colliderValue != null ? colliderValue.transform : null; } }
+        public Vector3 origin { get { return originValue; } }
+        public Vector3 direction { get { return directionValue; } }
     }
 
     public struct Bounds
@@ -29,9 +19,8 @@ namespace UnityEngine
 
         public Bounds(Vector3 center, Vector3 size) { centerValue = center; extentsValue = size * 0.5f; }
 
-        public Vector3 size { get { return extentsValue * 2f; } set { extentsValue = value * 0.5f; } }
-        public Vector3 min { get { return centerValue - extentsValue; } set { SetMinMax(value, max); } }
-        public Vector3 max { get { return centerValue + extentsValue; } set { SetMinMax(min, value); } }
+        public Vector3 min { get { return centerValue - extentsValue; } }
+        public Vector3 max { get { return centerValue + extentsValue; } }
 
         public void SetMinMax(Vector3 min, Vector3 max) { extentsValue = (max - min) * 0.5f; centerValue = min + extentsValue; }
         public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
@@ -43,18 +32,11 @@ namespace UnityEngine
         }
         public Vector3 ClosestPoint(Vector3 p) { return Vector3.Min(Vector3.Max(p, min), max); }
 
-        public bool IntersectRay(Ray ray) { return IntersectRay(ray, out float _); }
-        public bool IntersectRay(Ray ray, out float distance)
+        // Ray/box slab test.
+        public bool IntersectRay(Ray ray)
         {
-            bool hit = Slab(ray.origin, ray.direction, min, max, out distance, out int _);
-            if (hit && distance < 0f) distance = 0f;
-            return hit;
-        }
-
-        // Ray/box slab test; distance is the entry parameter (negative when the origin is inside).
-        internal static bool Slab(Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float tEnter, out int axis)
-        {
-            tEnter = float.NegativeInfinity; axis = -1;
+            Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
+            float tEnter = float.NegativeInfinity;
             float tExit = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
@@ -65,16 +47,11 @@ namespace UnityEngine
                 }
                 float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
                 if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-                if (t1 > tEnter) { tEnter = t1; axis = i; }
+                if (t1 > tEnter) tEnter = t1;
                 if (t2 < tExit) tExit = t2;
                 if (tEnter > tExit) return false;
             }
             return tExit >= 0f;
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + centerValue + ", Extents: " + extentsValue;
         }
     }
 
