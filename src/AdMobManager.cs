@@ -87,15 +87,19 @@ public class AdMobManager : MonoBehaviour {
 
     public void DestroyBanner1() {
         if (bannerView != null && m_bBannerViewHandle ){
-            // The reference is kept after Destroy, so a later RequestBanner calls LoadAd on the
-            // destroyed view instead of creating a new one.
+            // The reference and the loaded flag go with the view, so a later RequestBanner
+            // creates a new one.
             bannerView.Destroy ();
+            bannerView = null;
+            m_bBannerViewHandle = false;
         }
     }
 
     public void DestroyBanner2() {
         if (bannerView2 != null && m_bBannerViewHandle2 ){
             bannerView2.Destroy ();
+            bannerView2 = null;
+            m_bBannerViewHandle2 = false;
         }
     }
 

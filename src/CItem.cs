@@ -10,6 +10,9 @@ public class CItem
         glove,
         shoes,
         necklace,
+        helm,
+        ring,
+        earring,
     }
 
     public enum e_Grade

@@ -111,19 +111,20 @@ public class CItemControl : CControl
             {
                 yield return wwwUrl;   
 
-                // An error is only logged here, and decryption then runs on whatever bytes came
-                // back.
+                // An error is logged here and nothing is parsed; the load still completes below.
                 if (wwwUrl.error != null)
                 {
                     CDefine.DebugLog("error : " + wwwUrl.error.ToString());
                 }    
+                else
+                {
+                    // The decryption key includes the file name without its extension, so renaming the
+                    // table file changes the key it needs.
+                    Stream stream = new MemoryStream(CEncryptor.DecryptByteToByte(wwwUrl.bytes, "TABLE_KEY_PLACEHOLDER" + Path.GetFileName(strFile)));
 
-                // The decryption key includes the file name without its extension, so renaming the
-                // table file changes the key it needs.
-                Stream stream = new MemoryStream(CEncryptor.DecryptByteToByte(wwwUrl.bytes, "TABLE_KEY_PLACEHOLDER" + Path.GetFileName(strFile)));
-
-                XmlReader xmlReader = XmlReader.Create(stream);
-                Xmldoc = XElement.Load(xmlReader);
+                    XmlReader xmlReader = XmlReader.Create(stream);
+                    Xmldoc = XElement.Load(xmlReader);
+                }
             }
         }
         else

@@ -70,17 +70,19 @@ public class CLanguageControl : CControl
 			using (WWW wwwUrl = new WWW(strFilePath))
 			{	
 				yield return wwwUrl;
-				// An error is only logged. Decryption still runs on whatever bytes came back.
+				// An error is logged and nothing is parsed; the load still completes below.
 				if (wwwUrl.error != null)
 				{
 					CDefine.DebugLog("error : " + wwwUrl.error.ToString());
 				}
-				
-				// The key is "calmetro" plus the file name without its extension. Renaming the file
-				// changes the key.
-				Stream fs = new MemoryStream(CEncryptor.DecryptByteToByte(wwwUrl.bytes, "calmetro" + Path.GetFileName(strFile)));
-				XmlReader reader = XmlReader.Create(fs);
-				Xmldoc = XElement.Load(reader);
+				else
+				{
+					// The key is "calmetro" plus the file name without its extension. Renaming the file
+					// changes the key.
+					Stream fs = new MemoryStream(CEncryptor.DecryptByteToByte(wwwUrl.bytes, "calmetro" + Path.GetFileName(strFile)));
+					XmlReader reader = XmlReader.Create(fs);
+					Xmldoc = XElement.Load(reader);
+				}
 			}		
         }
         else

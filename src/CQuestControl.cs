@@ -95,18 +95,20 @@ public class CQuestControl : CControl
             {
                 yield return wwwUrl;
 
-                // A load error is only logged; decryption still runs on whatever bytes came back.
+                // A load error is logged and nothing is parsed; the load still completes below.
                 if (wwwUrl.error != null)
                 {
                     CDefine.DebugLog("error : " + wwwUrl.error.ToString());
                 }
+                else
+                {
+                    // The key ends with the file name, so renaming the table file also changes the key
+                    // it is decrypted with.
+                    Stream decodeStream = new MemoryStream(CEncryptor.DecryptByteToByte(wwwUrl.bytes, "XOR_KEY_PLACEHOLDER" + Path.GetFileName(strFile)));
+                    System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(decodeStream);
 
-                // The key ends with the file name, so renaming the table file also changes the key
-                // it is decrypted with.
-                Stream decodeStream = new MemoryStream(CEncryptor.DecryptByteToByte(wwwUrl.bytes, "XOR_KEY_PLACEHOLDER" + Path.GetFileName(strFile)));
-                System.Xml.XmlReader xmlReader = System.Xml.XmlReader.Create(decodeStream);
-
-                Xmldoc = XElement.Load(xmlReader);
+                    Xmldoc = XElement.Load(xmlReader);
+                }
             }
         }
         else

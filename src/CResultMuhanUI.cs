@@ -298,7 +298,7 @@ public class CResultMuhanUI : CUI
 		if(CSingleton<CClient>.Instance.pGameMode.bWin)
 		{
 			iClearCount++;
-			long llTime = (long)(Time.time - CSingleton<CClient>.Instance.pGameMode.m_fTimeStart) * 1000L;
+			long llTime = (long)((Time.time - CSingleton<CClient>.Instance.pGameMode.m_fTimeStart) * 1000L);
 			if(llTime < llClearTime)
 				llClearTime = llTime;
 		}

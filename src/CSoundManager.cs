@@ -252,10 +252,10 @@ public class CSoundManager : CManager
 				pNewAudioSource.priority = pAudioSource.priority;
 				pNewAudioSource.rolloffMode = pAudioSource.rolloffMode;
 				pNewAudioSource.spread = pAudioSource.spread;
-				// Copies the playback position along with the settings, so a copy starts from the
-				// shared source's current time.
-				pNewAudioSource.time = pAudioSource.time;
-				pNewAudioSource.timeSamples = pAudioSource.timeSamples;
+				// The copy starts from the clip's beginning, not from the shared source's current
+				// time, as the pool holds it for the whole clip length.
+				pNewAudioSource.time = 0f;
+				pNewAudioSource.timeSamples = 0;
 				pNewAudioSource.velocityUpdateMode = pAudioSource.velocityUpdateMode;
 				pNewAudioSource.volume = pAudioSource.volume;
 				pPlayAudioSource = pNewAudioSource;

@@ -68,8 +68,8 @@ public struct stGachaElement
     }
 
     /// <summary>
-    /// Maps a reward type to the equipment slot it fills. Only weapon, armor, glove, shoes and
-    /// necklace have their own branch. Every other type falls through to weapon.
+    /// Maps a reward type to the equipment slot it fills: each of the eight part types to its own
+    /// slot. Every other type falls through to weapon.
     /// </summary>
     public static CItem.e_ItemPart GetItemPart(e_GachaRewardType eGachaRewardType)
     {
@@ -88,6 +88,14 @@ public struct stGachaElement
         else if (eGachaRewardType == e_GachaRewardType.necklace)
             return CItem.e_ItemPart.necklace;
 
+        else if (eGachaRewardType == e_GachaRewardType.helm)
+            return CItem.e_ItemPart.helm;
+
+        else if (eGachaRewardType == e_GachaRewardType.ring)
+            return CItem.e_ItemPart.ring;
+
+        else if (eGachaRewardType == e_GachaRewardType.earring)
+            return CItem.e_ItemPart.earring;
         
         // 장비아이템이 아닐때 기본값은 무기로 처리
         return CItem.e_ItemPart.weapon;

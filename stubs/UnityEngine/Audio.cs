@@ -48,10 +48,13 @@ namespace UnityEngine
             set { timeValue = clip == null ? 0f : (float)value / clip.frequency; }
         }
 
+        // A stopped source starts where `time` was set (Stop and the clip's end set it back to 0);
+        // a playing or paused one starts over.
         public void Play()
         {
             if (clip == null) return;
-            playing = true; paused = false; timeValue = 0f; delay = 0f;
+            if (playing) timeValue = 0f;
+            playing = true; paused = false; delay = 0f;
         }
         public void PlayDelayed(float seconds) { Play(); delay = seconds; }
         public void Stop() { playing = false; paused = false; timeValue = 0f; }

@@ -140,9 +140,13 @@ public class AdTests : ServerTest
         pAdMob.DestroyBanner1();
         pAdMob.DestroyBanner2();
         pAdMob.RequestBanner();
+        pAdMob.RequestBanner2();
         EngineHost.Step(0.1f);
-        Assert.Equal(2, BannerView.Created.Count);
+        Assert.Equal(4, BannerView.Created.Count);
         Assert.True(pTitle.IsDestroyed && !pTitle.IsLoaded && pResult.IsDestroyed);
+        Assert.True(BannerView.Created[2].IsShown && BannerView.Created[3].IsShown);
+        pAdMob.HideBanner1();
+        Assert.False(BannerView.Created[2].IsShown);
 
         pAdMob.RequestInterstitial();
         EngineHost.Step(0.1f);

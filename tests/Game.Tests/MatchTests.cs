@@ -226,6 +226,7 @@ public class MatchTests : ServerTest
         pSoundManager.AddPlay("fx_hit");
         Assert.Equal(2, tfPool.childCount);
         EngineHost.Run(1.2f);
+        Assert.True(tfPool.GetChild(1).GetComponent<AudioSource>().isPlaying);
         pSoundManager.AddPlay("fx_hit");
         pSoundManager.AddPlay("fx_hit");
         Assert.Equal(2, tfPool.childCount);

@@ -55,7 +55,8 @@ public class RecordTests : GameTest
         Assert.False(stGachaElement.IsPartType(stGachaElement.e_GachaRewardType.equipItem));
         Assert.Equal(CItem.e_ItemPart.necklace, stGachaElement.GetItemPart(stGachaElement.e_GachaRewardType.necklace));
         Assert.Equal(CItem.e_ItemPart.shoes, stGachaElement.GetItemPart(stGachaElement.e_GachaRewardType.shoes));
-        Assert.Equal(CItem.e_ItemPart.weapon, stGachaElement.GetItemPart(stGachaElement.e_GachaRewardType.ring));
+        Assert.Equal(CItem.e_ItemPart.ring, stGachaElement.GetItemPart(stGachaElement.e_GachaRewardType.ring));
+        Assert.Equal(CItem.e_ItemPart.helm, stGachaElement.GetItemPart(stGachaElement.e_GachaRewardType.helm));
         Assert.Equal(CItem.e_ItemPart.weapon, stGachaElement.GetItemPart(stGachaElement.e_GachaRewardType.gold));
     }
 
