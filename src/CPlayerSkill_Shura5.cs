@@ -30,7 +30,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     /// </summary>
     private List<int> targetedUnits = new List<int>();
     /// <summary>
-    /// One slot per volley. Start adds clsInfo.ࡰ slots, and IsPossibleNextAttack stops at that many
+    /// One slot per volley. Start adds clsInfo.btVolleyCount slots, and IsPossibleNextAttack stops at that many
     /// attacks, so each volley finds a free slot.
     /// </summary>
     private List<cReflectMissile> reflectMissiles = new List<cReflectMissile>();
@@ -73,8 +73,8 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         skillState = CAnimatorController.e_State.Skill5;
 
         // Slots are appended and never removed here, so calling Start again on the same instance
-        // would grow the list past clsInfo.ࡰ.
-        for (byte a = 0; a < clsInfo.ࡰ; ++a)
+        // would grow the list past clsInfo.btVolleyCount.
+        for (byte a = 0; a < clsInfo.btVolleyCount; ++a)
         {
             reflectMissiles.Add(new cReflectMissile());
         }
@@ -136,8 +136,8 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         }
         else
         {
-            CAnimatorController.e_State animState1 = csl.GetAnimState();
-            CAnimatorController.e_State animState2 = csl.GetNextAnimState();
+            CAnimatorController.e_State animState = csl.GetAnimState();
+            CAnimatorController.e_State nextAnimState = csl.GetNextAnimState();
 
             if (attackReady == false)
             {
@@ -170,7 +170,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
             // The skill ends only when the skill animation is neither playing nor queued and every
             // arrow slot has finished bouncing.
-            if ((animState1 != skillState) && (animState2 != skillState) && (bStateOff == true))
+            if ((animState != skillState) && (nextAnimState != skillState) && (bStateOff == true))
             {
                 OnDestroy();
             }
@@ -236,17 +236,17 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
 
         if (attackCount == 1)
         {
-            // The first volley waits clsInfo.fToHitTime / clsInfo.fAnimationSpeed seconds and later ones wait clsInfo.ࢀ /
+            // The first volley waits clsInfo.fToHitTime / clsInfo.fAnimationSpeed seconds and later ones wait clsInfo.fVolleyTime /
             // clsInfo.fAnimationSpeed. For example, with fToHitTime 0.4 and fAnimationSpeed 2, the first arrow leaves 0.2 s after
             // aiming.
             attackTime = Time.time + (clsInfo.fToHitTime / clsInfo.fAnimationSpeed);
 
-            CAnimatorController.e_State animState1 = csl.GetAnimState();
-            CAnimatorController.e_State animState2 = csl.GetNextAnimState();
+            CAnimatorController.e_State animState = csl.GetAnimState();
+            CAnimatorController.e_State nextAnimState = csl.GetNextAnimState();
 
             // The player is not turned toward the target while rolling, so the roll direction is
             // kept.
-            if ((animState1 != CAnimatorController.e_State.Roll) && (animState2 != CAnimatorController.e_State.Roll))
+            if ((animState != CAnimatorController.e_State.Roll) && (nextAnimState != CAnimatorController.e_State.Roll))
             {
                 csl.SetTargetRotation(csl.GetMyTransform().position, targetPos);
 
@@ -256,7 +256,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         }
         else
         {
-            attackTime = Time.time + (clsInfo.ࢀ / clsInfo.fAnimationSpeed);
+            attackTime = Time.time + (clsInfo.fVolleyTime / clsInfo.fAnimationSpeed);
         }
     }
 
@@ -384,7 +384,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         float fAngleZ = 0.0f;
         // The parity of attackCount alternates sockets. Even volleys use ArrowSocket2 and odd
         // volleys use ArrowSocket. fAngle and fAngleZ are set here but not read afterward.
-        int dwDivideCount = Mathf.FloorToInt((float)(dwAttackCount % 2));
+        int dwDivideCount = Mathf.FloorToInt(dwAttackCount % 2);
         string sSocketName = "ArrowSocket";
 
         if (dwDivideCount == 0)
@@ -402,7 +402,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
         Vector3 vShootPos = attackRay.origin;
 
         // The arrow flies from the raised origin toward targetPos and is linked to targetHandle.
-        int MissileHandle3 = pMissileManager.CreateMissile(	csl, null, targetPos
+        int missileHandle = pMissileManager.CreateMissile(	csl, null, targetPos
                                                             , mi.iCode, mi.fSpeed, clsFields.clsAttack, Time.time
                                                             , "", Vector3.zero, vShootPos
                                                             , CUnit.e_UnitType.user
@@ -413,7 +413,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
             // The first empty slot takes this arrow, and its bounce count starts at 1.
             if (reflectMissiles[a].missileHandle == 0)
             {
-                reflectMissiles[a].missileHandle = MissileHandle3;
+                reflectMissiles[a].missileHandle = missileHandle;
                 ++reflectMissiles[a].reflectCount;
 
                 if (0 < targetedUnits.Count)
@@ -454,13 +454,13 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     private void LaunchMissile(ref int missileHandle, ref byte reflectCount, ref List<int> targetedUnits, ref List<int> hitUnits, ref bool reserved, ref bool isFinished
                                         , Vector3 hitPoint)
     {
-        // Each slot may bounce up to clsInfo.ࢎ times in total, counting the first shot. After that the
+        // Each slot may bounce up to clsInfo.btBounceCount times in total, counting the first shot. After that the
         // arrow is not re-fired and ExistMissile marks it finished.
-        if (reflectCount < clsInfo.ࢎ)
+        if (reflectCount < clsInfo.btBounceCount)
         {
             reflectCount = (byte)(reflectCount + 1);
 
-            CUnit pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fyr, false);
+            CUnit pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fBounceRange, false);
 
             // If nothing is left unhit, the hit history is trimmed to the latest unit so the arrow
             // does not bounce straight back. If that still finds nothing, the history is cleared
@@ -477,14 +477,14 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
                     hitUnits.RemoveRange(0, hitUnits.Count - 1);
                 }
 
-                pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fyr, false);
+                pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fBounceRange, false);
 
                 if (pTarget == null)
                 {
                     targetedUnits.Clear();
                     hitUnits.Clear();
 
-                    pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fyr, false);
+                    pTarget = SearchTarget(hitPoint, hitUnits, clsInfo.fBounceRange, false);
 
                     if (pTarget == null)
                     {
@@ -530,7 +530,7 @@ public class CPlayerSkill_Shura5 : CPlayerSkill
     public bool IsPossibleNextAttack()
     {
         // 최대 공격 횟수를 초과 했다면...
-        if (attackCount >= clsInfo.ࡰ)
+        if (attackCount >= clsInfo.btVolleyCount)
         {
             return false;
         }

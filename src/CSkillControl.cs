@@ -63,10 +63,10 @@ public class CSkillControl : CControl
             sInfo.iSlotSkillOption = ParseList((string)e.Attribute("slot_option"));
             sInfo.iSlotCountOption = ParseList((string)e.Attribute("slot_count"));
             sInfo.iSlotSkiiOptSper = ParseList((string)e.Attribute("slot_percent"));
-            sInfo.ࡰ = (byte)(int)e.Attribute("volley");
-            sInfo.ࢀ = (float)e.Attribute("volley_time");
-            sInfo.ࢎ = (byte)(int)e.Attribute("bounce");
-            sInfo.fyr = (float)e.Attribute("bounce_range");
+            sInfo.btVolleyCount = (byte)(int)e.Attribute("volley");
+            sInfo.fVolleyTime = (float)e.Attribute("volley_time");
+            sInfo.btBounceCount = (byte)(int)e.Attribute("bounce");
+            sInfo.fBounceRange = (float)e.Attribute("bounce_range");
             if (!m_dicSkillInfo.ContainsKey(sInfo.iIndex)) { m_dicSkillInfo.Add(sInfo.iIndex, sInfo); }
         }
         LoadFromFileComplete();

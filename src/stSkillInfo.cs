@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A row of the skill table. The fields keep the names the skills read; ࡰ, ࢀ, ࢎ and fyr have no
-/// other name: the volley count, the time between volleys, the bounces a volley may make and the
-/// bounce search radius of the arrow skill.
+/// A row of the skill table. The fields keep the names the skills read; the volley and bounce
+/// fields belong to the arrow skill.
 /// </summary>
 public class stSkillInfo
 {
@@ -43,8 +42,8 @@ public class stSkillInfo
     public List<int> iSlotSkillOption = new List<int>();
     public List<int> iSlotCountOption = new List<int>();
     public List<int> iSlotSkiiOptSper = new List<int>();
-    public byte ࡰ;
-    public float ࢀ;
-    public byte ࢎ;
-    public float fyr;
+    public byte btVolleyCount;
+    public float fVolleyTime;
+    public byte btBounceCount;
+    public float fBounceRange;
 }
