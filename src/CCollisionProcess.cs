@@ -216,17 +216,17 @@ public class CCollisionProcess : MonoBehaviour
 				return (false);
 			AddHit(cHitInfo.e_Type.missile, pController.m_pMissile.iIndex, pController.m_pMissile.sMissileInfo.strName);
 
-            // These two missile indexes are always destroyed on contact with another missile,
-            // whatever their eDestroy value.
-            bool bDontDestroyMissile = pController.m_pMissile.sMissileInfo.iIndex == 10088 || //화력발전소 - 로미 전용 어뢰
+            // A missile that touches one of these two missile indexes is destroyed,
+            // whatever its eDestroy value.
+            bool bForceDestroy = pController.m_pMissile.sMissileInfo.iIndex == 10088 || //화력발전소 - 로미 전용 어뢰
 
                                         pController.m_pMissile.sMissileInfo.iIndex == 10089;    // 어루미용 테슈
 
 			// With eDestroy immuneMissile this missile survives, unless the other missile is one
 			// of the two listed indexes.
-			if (m_pMissile.sMissileInfo.eDestroy != stMissileInfo.e_Destroy.immuneMissile || bDontDestroyMissile) // 미사일에게 면역인 타입의 미사일이 아니면
+			if (m_pMissile.sMissileInfo.eDestroy != stMissileInfo.e_Destroy.immuneMissile || bForceDestroy) // 미사일에게 면역인 타입의 미사일이 아니면
 			{
-				if (m_pMissile.sMissileInfo.eDestroy == stMissileInfo.e_Destroy.possible || bDontDestroyMissile) // 파괴 가능하거나 화발용 어뢰
+				if (m_pMissile.sMissileInfo.eDestroy == stMissileInfo.e_Destroy.possible || bForceDestroy) // 파괴 가능하거나 화발용 어뢰
 				{
 					CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
 					CSoundManager pSoundManager = (CSoundManager)Manager(CManager.EManagerID.MI_SOUND_MANAGER);
@@ -244,12 +244,12 @@ public class CCollisionProcess : MonoBehaviour
 				}
 			}
 
-			bDontDestroyMissile = m_pMissile.sMissileInfo.iIndex == 10088 || //화력발전소 - 로미 전용 어뢰
+			bForceDestroy = m_pMissile.sMissileInfo.iIndex == 10088 || //화력발전소 - 로미 전용 어뢰
 										m_pMissile.sMissileInfo.iIndex == 10089;    // 어루미용 테슈
 
-			if (pController.m_pMissile.sMissileInfo.eDestroy != stMissileInfo.e_Destroy.immuneMissile || bDontDestroyMissile) // 미사일에게 면역인 타입의 미사일이 아니면
+			if (pController.m_pMissile.sMissileInfo.eDestroy != stMissileInfo.e_Destroy.immuneMissile || bForceDestroy) // 미사일에게 면역인 타입의 미사일이 아니면
 			{
-				if (pController.m_pMissile.sMissileInfo.eDestroy == stMissileInfo.e_Destroy.possible || bDontDestroyMissile) // 파괴 가능하거나 화발용 어뢰
+				if (pController.m_pMissile.sMissileInfo.eDestroy == stMissileInfo.e_Destroy.possible || bForceDestroy) // 파괴 가능하거나 화발용 어뢰
 
 				{
 					CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
@@ -275,20 +275,20 @@ public class CCollisionProcess : MonoBehaviour
 		if (pController.m_pUnit != null && pController.m_pUnit.eUnitType != CUnit.e_UnitType.user && pController.m_pUnit.pMonsterInfo != null && pController.m_pUnit.pMonsterInfo.GetHaveMonsterSkill(stMonsterSkill.e_Type.nonetargetOn) != null)
 			return (false);
 
-		bool bCheckFlag = false;
+		bool bBodyContact = false;
 		// A non-user unit with bBodyHit only takes contact from another unit's body, never from
 		// missiles.
 		if (pController.m_pUnit != null && pController.m_pUnit.eUnitType != CUnit.e_UnitType.user && pController.m_pUnit.sCardInfo.bBodyHit == true)
 		{
 			if (m_pMissile != null) // 미사일이 아닌 경우만
 				return (false);
-			bCheckFlag = true;
+			bBodyContact = true;
 		}
 		if (m_pUnit != null && m_pUnit.eUnitType != CUnit.e_UnitType.user && m_pUnit.pMonsterInfo != null && m_pUnit.pMonsterInfo.GetHaveMonsterSkill(stMonsterSkill.e_Type.bodyAttack) != null)
-			bCheckFlag = true;
+			bBodyContact = true;
 		// Unit-on-unit contact only counts when bodyAttack or bBodyHit applies, or when this
 		// collider is a WEAPON part. Missiles always pass this check.
-		if (bCheckFlag == false && m_pMissile == null && COLLISION_PART != e_CollisionPart.WEAPON)
+		if (bBodyContact == false && m_pMissile == null && COLLISION_PART != e_CollisionPart.WEAPON)
 			return (false); // 최종 검사 : 미사일일경우와 helbird의 바디어텍의 경우와 보스의 무기 파츠의 경우에만 체크
 
 		// 미사일이면인경우 죽은건지 체크한다.
@@ -401,8 +401,8 @@ public class CCollisionProcess : MonoBehaviour
                     pMissileManager.SummonWaveMonster(m_pMissile, stMissileInfo.e_SpecialInvoke.summonWave_parabolicGroundAndHit);
                 }
 
-                CUIManager pUIManager1 = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
-                CSoundManager pSoundManager1 = (CSoundManager)Manager(CManager.EManagerID.MI_SOUND_MANAGER);
+                CUIManager pUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
+                CSoundManager pSoundManager = (CSoundManager)Manager(CManager.EManagerID.MI_SOUND_MANAGER);
 
 				// 충돌 부위에 대한 판정 시작!
 
@@ -480,8 +480,8 @@ public class CCollisionProcess : MonoBehaviour
 
                     if (m_pMissile != null)
                     {
-                        pUIManager1.AddDamageFX(m_pMissile.sMissileInfo.strExplosionFile, vFXPos, m_pMissile.sMissileInfo.fExplosionScale, 0.0f, false, false);
-                        pSoundManager1.AddPlay(m_pMissile.sMissileInfo.strExplosionSound);
+                        pUIManager.AddDamageFX(m_pMissile.sMissileInfo.strExplosionFile, vFXPos, m_pMissile.sMissileInfo.fExplosionScale, 0.0f, false, false);
+                        pSoundManager.AddPlay(m_pMissile.sMissileInfo.strExplosionSound);
 
                         // Only possible and immuneMissile missiles are removed on a unit hit. Any
                         // other eDestroy value passes through and goes on.

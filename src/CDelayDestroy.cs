@@ -12,7 +12,7 @@ public class CDelayDestroy : MonoBehaviour {
         // The object is destroyed once more than 3 seconds have passed since Start.
         if (Time.time - fTime > 3)
         {
-            Object.Destroy(this.gameObject.transform.gameObject);
+            Object.Destroy(this.gameObject);
         }
 	}
 }

@@ -37,7 +37,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
     /// down.
     /// </summary>
     bool c_ButtonUp = true;
-    float fTargetSearchTime = 0;
+    float fHoldTime = 0;
     byte iSkillState;
 
     bool bTargetAim = false;
@@ -64,7 +64,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
 
     public override void Start()
     {
-        fTargetSearchTime = 0;
+        fHoldTime = 0;
         bTargetAim = false;
         bTargetSearch = false;
 
@@ -105,7 +105,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
         {
             // Counts hold time from Start; this later picks the missile tier (over 0.35s gives
             // tier 1, over 0.7s gives tier 2).
-            fTargetSearchTime += Time.deltaTime;
+            fHoldTime += Time.deltaTime;
 
             if (bTargetSearch == false)
             {
@@ -176,11 +176,11 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
                     bNotMoveDamage = true;
                     
                     int iRangeSkillLvl = 0;
-                    if (fTargetSearchTime > 0.7f)
+                    if (fHoldTime > 0.7f)
                     { 
                         iRangeSkillLvl = 2;
                     }
-                    else if (fTargetSearchTime > 0.35f)
+                    else if (fHoldTime > 0.35f)
                     {
                         iRangeSkillLvl = 1;
                     }
@@ -260,7 +260,7 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
 
         // Advancing needs a release, a finished aim and at least fToHitTime of holding; the state
         // != 2 check keeps the increment from running past 2.
-        if (bShootReady && iSkillState != 2 && bTargetAim && clsInfo.fToHitTime <= fTargetSearchTime)
+        if (bShootReady && iSkillState != 2 && bTargetAim && clsInfo.fToHitTime <= fHoldTime)
         {
             iSkillState++;
             bTargetSearch = false;
@@ -323,17 +323,17 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
                 bShootReady = true;
             }
 
-            bool bTime = true;
+            bool bAllAttacking = true;
             foreach(CUnit cUnit in Sturned_Unit.Keys)
             {
                 if (cUnit != null && cUnit.pUnitInfo != null && cUnit.pUnitInfo.bIsAttack == false)
                 {
-                    bTime = false;
+                    bAllAttacking = false;
                     break;
                 }
             }
 
-            if(bTime)
+            if(bAllAttacking)
                 bShootReady = true;
         }
     }
@@ -360,9 +360,9 @@ public class CPlayerSkill_Shura1 : CPlayerSkill
         // * fSwitchTime to y.
         Target.GetMyTransform().position.x = Sturned_Unit[Target].x;
         Target.GetMyTransform().position.z = Sturned_Unit[Target].z;
-        Vector3 vPosition = Target.GetMyTransform().position;
-        vPosition.y += Time.deltaTime * clsInfo.fSwitchTime;
-        Target.GetMyModel().position = Target.GetMyTransform().position = vPosition;
+        Vector3 vLiftedPos = Target.GetMyTransform().position;
+        vLiftedPos.y += Time.deltaTime * clsInfo.fSwitchTime;
+        Target.GetMyModel().position = Target.GetMyTransform().position = vLiftedPos;
 
         bMagnet = true;
     }

@@ -13,7 +13,7 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
 
     float fAttackTime = 0;
 
-    int iSlowManagerID;
+    int iMissileIndex;
 
     bool bAreaEffect = false;
     CVisual cVisualArea = null;
@@ -69,10 +69,10 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
 
                 // Its id is stored so PullArea can find it each frame; if creation fails the id
                 // stays 0 and no pull happens.
-                iSlowManagerID = cMissileManager.CreateMissile(csl, null, vSkillStartPos, info.iCode, info.fSpeed,
+                iMissileIndex = cMissileManager.CreateMissile(csl, null, vSkillStartPos, info.iCode, info.fSpeed,
                     clsFields.clsAttack, Time.time + (clsInfo.fToHitTime / clsInfo.fAnimationSpeed));
 
-                CMissile missile = cMissileManager.GetMissile(iSlowManagerID);
+                CMissile missile = cMissileManager.GetMissile(iMissileIndex);
                 if (missile != null)
                 {
                     fAttackTime = missile.fDestroyTime;
@@ -119,11 +119,11 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
 
     void PullArea()
     {
-        if (iSlowManagerID == 0)
+        if (iMissileIndex == 0)
             return;
 
         CMissileManager cMissileManager = (CMissileManager)Manager(CManager.EManagerID.MI_MISSILE_MANAGER);
-        CMissile missile = cMissileManager.GetMissile(iSlowManagerID);
+        CMissile missile = cMissileManager.GetMissile(iMissileIndex);
         if (missile == null)
             return;
 

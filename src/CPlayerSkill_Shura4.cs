@@ -16,7 +16,7 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
     float fPullTime = 0;
     float fPullEndTime = 0;
 
-    int iSlowManagerID;
+    int iMissileIndex;
 
     bool bAreaEffect = false;
     bool bStart = false;
@@ -90,8 +90,8 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
             }
 
             CMissileManager cMissileManager = (CMissileManager)Manager(CManager.EManagerID.MI_MISSILE_MANAGER);
-            // iSlowManagerID is never set in this class, so this looks up id 0.
-            CMissile missile = cMissileManager.GetMissile(iSlowManagerID);
+            // iMissileIndex is never set in this class, so this looks up id 0.
+            CMissile missile = cMissileManager.GetMissile(iMissileIndex);
 
             CAnimatorController.e_State state = csl.GetAnimState();
             if (bAttackCheck && state != myAnim && missile == null)
@@ -143,9 +143,9 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
         {
             bStart = true;
 
-            foreach (int Cnt in Pull_Unit.Keys)
+            foreach (int iUnitIndex in Pull_Unit.Keys)
             {
-                clsTarget = Pull_Unit[Cnt];
+                clsTarget = Pull_Unit[iUnitIndex];
                 if (cUnitManager.AttackAble(csl, clsTarget, true))
                 {
                     cTriggerManager.CreateTrigger(
@@ -164,9 +164,9 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
             }
         }
 
-        foreach (int Cnt in Pull_Unit.Keys)
+        foreach (int iUnitIndex in Pull_Unit.Keys)
         {
-            clsTarget = Pull_Unit[Cnt];
+            clsTarget = Pull_Unit[iUnitIndex];
             float dist = CDefine.GetDistance2D(csl.GetMyTransform().position, clsTarget.GetMyTransform().position);
             // Units within 0.5 of the caster are not pulled closer.
             if (dist < 0.5f)

@@ -136,11 +136,11 @@ public class CPlayerSkill_Shura6 : CPlayerSkill
                 }
             }
 
-            CAnimatorController.e_State animState2 = csl.GetAnimState();
+            CAnimatorController.e_State animState = csl.GetAnimState();
 
             // The skill ends after the animation leaves Skill6 and clsInfo.fTotalSkillTime seconds have passed
             // since the cast. Final area damage with radius clsInfo.fRange is applied at attackPos.
-            if ((animState2 != skillState) && (endTime != 0.0f) && (endTime < Time.time))
+            if ((animState != skillState) && (endTime != 0.0f) && (endTime < Time.time))
             {
                 CTriggerManager pTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
 

@@ -216,8 +216,7 @@ public class CSimulationManager : CManager
 						if(CSingleton<CClient>.Instance.pGameMode.bWin == false || CSingleton<CClient>.Instance.pGameMode.bLose == true)
 						{
 							//패배했을 때 & 오류일 때 
-							object objBlack = ResourceSwitcher.Load("Atlas/grayDot", typeof(Texture2D));
-							CSingletonMono<CGamePlay>.Instance.textureBlack = (Texture2D)objBlack;	
+							CSingletonMono<CGamePlay>.Instance.textureBlack = (Texture2D)ResourceSwitcher.Load("Atlas/grayDot", typeof(Texture2D));	
 					
 							CSingletonMono<CGamePlay>.Instance.BackTextureColor(Color.gray, CGamePlay.e_BackColorMode.fadeOut, 1.0f);
 
