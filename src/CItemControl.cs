@@ -1028,13 +1028,13 @@ public class CItemControl : CControl
         // Returns 0 for rune, 1 for material, 2 for etc and 99 if the index is not found. Tables
         // are checked in that order, so an index present in more than one table reports the first.
         if (m_dicRuneInfo.ContainsKey(iIndex))
-            return 0;
+            return (byte)E_SystemItemInfoType.item_rune;
 
         if (m_dicMaterialInfo.ContainsKey(iIndex))
-            return 1;
+            return (byte)E_SystemItemInfoType.item_material;
 
         if (m_dicEtcInfo.ContainsKey(iIndex))
-            return 2;
+            return (byte)E_SystemItemInfoType.item_etc;
 
         return 99;
     }

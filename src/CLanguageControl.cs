@@ -108,8 +108,8 @@ public class CLanguageControl : CControl
     /// </summary>
     private void LoadLanguageTable(XElement Xmldoc)
     {
-        IEnumerable<XElement> books = Xmldoc.Elements();
-        foreach (XElement e in books)
+        IEnumerable<XElement> elements = Xmldoc.Elements();
+        foreach (XElement e in elements)
         {
             switch (e.Name.ToString())
             {
@@ -235,11 +235,11 @@ public class CLanguageControl : CControl
     /// </summary>
     private bool IsHanJa(char c)
     {
-        if ((0x3400 <= (long)c && (long)c <= 0x4DB5) ||		// CJK Extension A
-            (0x4E00 <= (long)c && (long)c <= 0x9FFF) ||		// CJK Unified Ideographs
-            (0xF900 <= (long)c && (long)c <= 0xFAFF) ||		// CJK Compatibility Ideographs
-            (0x3400 <= (long)c && (long)c <= 0x3DBF) ||
-            (0x4E00 <= (long)c && (long)c <= 0x9FAF))
+        if ((0x3400 <= c && c <= 0x4DB5) ||		// CJK Extension A
+            (0x4E00 <= c && c <= 0x9FFF) ||		// CJK Unified Ideographs
+            (0xF900 <= c && c <= 0xFAFF) ||		// CJK Compatibility Ideographs
+            (0x3400 <= c && c <= 0x3DBF) ||
+            (0x4E00 <= c && c <= 0x9FAF))
         {
             return true;
         }
@@ -265,11 +265,11 @@ public class CLanguageControl : CControl
     {
         // This is a linear search. If several codes map to the same language, whichever comes
         // first in the dictionary enumeration is returned.
-        foreach (var i in m_dicLangCode.Keys)
+        foreach (var strCode in m_dicLangCode.Keys)
         {
-            if (m_dicLangCode[i] == _eLang)
+            if (m_dicLangCode[strCode] == _eLang)
             {
-                return i;
+                return strCode;
             }
         }
         // "ko" is returned if no code is mapped to the language.

@@ -121,7 +121,7 @@ public class CQuestControl : CControl
 
         if (Xmldoc != null)
         {
-			LoadItemTable(Xmldoc);
+			LoadQuestTable(Xmldoc);
         }
 
         LoadFromFileComplete();
@@ -131,13 +131,12 @@ public class CQuestControl : CControl
     /// Only the main, daily and achievement sections are read; other sections, special quests among
     /// them, are skipped.
     /// </summary>
-    void LoadItemTable(XElement Xmldoc)
+    void LoadQuestTable(XElement Xmldoc)
     {
         var NodeList = Xmldoc.Elements();
         foreach (var node in NodeList)
         {
-            string nameProperty = node.Name.ToString();
-            switch (nameProperty)
+            switch (node.Name.ToString())
             {
                 case "quests_main":
                 case "quests_daily":
@@ -157,10 +156,7 @@ public class CQuestControl : CControl
 							continue;
 						}
 						
-						string name = enmAtt.Name.ToString();
-						string value = enmAtt.Value;
-
-						switch(name)
+						switch(enmAtt.Name.ToString())
 						{
 							case "인덱스": 		pstQuest.iIndex = int.Parse(enmAtt.Value); break;
 							case "선행": 		pstQuest.iConditionIndex = int.Parse(enmAtt.Value); break;
@@ -318,19 +314,19 @@ public class CQuestControl : CControl
 
     public bool CheckQuestDaily(int iQuestIndex)
     {
-        bool bBool = false;
+        bool bFound = false;
         // Linear scan of today's daily indexes; an empty list makes every daily quest fail the
         // check.
         for (int i = 0; i < lstQuestDaily.Count; ++i)
         {
             if (lstQuestDaily[i] == iQuestIndex)
             {
-                bBool = true;
+                bFound = true;
                 break;
             }
         }
 
-        return bBool;
+        return bFound;
     }
 
     /// <summary>
