@@ -23,9 +23,9 @@ public class CChildOptionUI : CChildUI
 		// exists reuses it, which keeps a single set of named buttons for the links below.
 		if (this.m_CUI.GetUI("demong_option_set(Clone)") == null)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(ResourceSwitcher.Load("Prefabs/demong_ui/demong_option_set")) as GameObject;
-			this.m_CUI.AddDynamicUI(gameObject.transform, "Anchor", string.Empty);
-			this.m_CUI.AddPopupUI(gameObject.name, CChildUI.EChildID.option);
+			GameObject goOptionSet = UnityEngine.Object.Instantiate(ResourceSwitcher.Load("Prefabs/demong_ui/demong_option_set")) as GameObject;
+			this.m_CUI.AddDynamicUI(goOptionSet.transform, "Anchor", string.Empty);
+			this.m_CUI.AddPopupUI(goOptionSet.name, CChildUI.EChildID.option);
 		}
 		// Each button needs both a target script and a function name; the function is looked up by
 		// name on that target, so renaming a handler here or below breaks the click silently.
@@ -193,7 +193,7 @@ public class CChildOptionUI : CChildUI
 		yield return new WaitForSeconds(fDelay);
 		bool bUIChecked = this.m_CUI.GetUICheckbox(objecName);
 		short ssCheckCount = 0;
-		for (int i = 1; i <= (int)optionLength; i++)
+		for (int i = 1; i <= optionLength; i++)
 		{
 			string strTempCheckName = this.m_CUI.SbString(new object[]
 			{
@@ -231,8 +231,7 @@ public class CChildOptionUI : CChildUI
 	private void EH_btn_option_value(string objectName)
 	{
 		COptionControl cOptionControl = (COptionControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_OPTION_CONTROL);
-		string text = objectName;
-		switch (text)
+		switch (objectName)
 		{
 		case "graphic_Checkbox01":
 			cOptionControl.eGraphic = COptionControl.E_GRAPHIC.GRAPHIC_HIGH;
@@ -443,33 +442,33 @@ public class CChildOptionUI : CChildUI
 	private void BranodorResponseCallLogin(string data)
 	{
 		SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(data);
-		int num = int.Parse(jsonnode["CODE"].Value);
-		if (num == 0)
+		int iCode = int.Parse(jsonnode["CODE"].Value);
+		if (iCode == 0)
 		{
-			string value = jsonnode["PARAM_LOGIN_TYPE"].Value;
-			string value2 = jsonnode["PARAM_USER_UID"].Value;
-			string value3 = jsonnode["PARAM_USER_ACCESS_KEY"].Value;
-			string value4 = jsonnode["PARAM_USER_ACCOUNT_TYPE"].Value;
-			if (value4 == "2")
+			string strLoginType = jsonnode["PARAM_LOGIN_TYPE"].Value;
+			string strUserUid = jsonnode["PARAM_USER_UID"].Value;
+			string strAccessKey = jsonnode["PARAM_USER_ACCESS_KEY"].Value;
+			string strAccountType = jsonnode["PARAM_USER_ACCOUNT_TYPE"].Value;
+			if (strAccountType == "2")
 			{
 				CSingleton<CClient>.Instance.pUser.pUserInfo.bFirstLoginGoogle = true;
 			}
-			else if (value4 == "3")
+			else if (strAccountType == "3")
 			{
 				CSingleton<CClient>.Instance.pUser.pUserInfo.bFirstLoginFacebook = true;
 			}
 			// The uid and access key are kept on the instance because the join and reward
 			// responses arrive later and read them from here.
-			this.m_PARAM_USER_UID = value2;
-			this.m_PARAM_USER_ACCESS_KEY = value3;
+			this.m_PARAM_USER_UID = strUserUid;
+			this.m_PARAM_USER_ACCESS_KEY = strAccessKey;
 			// Only a MEMBER login starts linking: the join request is sent, an empty popup blocks
 			// input until the reply, and the login util chain 1 to 3 runs in parallel with the web
 			// request.
-			if (value == "MEMBER")
+			if (strLoginType == "MEMBER")
 			{
 				WWWForm wwwform = new WWWForm();
 				wwwform.AddField("cmd", "joinzpt");
-				wwwform.AddField("id", value2);
+				wwwform.AddField("id", strUserUid);
 				wwwform.AddField("userseq", CSingleton<CClient>.Instance.pUser.lUserSeq.ToString());
 				CSingletonMono<CWebManager>.newInstance.StartCoroutine(CSingletonMono<CWebManager>.newInstance.Send(CDefine.ACCOUNT_URL, wwwform.data, new Action<string>(this.ResponseLannoraJoin), false, 10600));
 				CSingleton<CGlobalUI>.Instance.NGUIPopupSetEmpty(string.Empty, this.m_CUI);
@@ -485,7 +484,7 @@ public class CChildOptionUI : CChildUI
 	private void ResponseLannoraJoin(string data)
 	{
 		this.m_CUI.EH_btn_popup_empty();
-		int num = 0;
+		int iResultCode = 0;
 		SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(data);
 		for (int i = 0; i < jsonnode.Count; i++)
 		{
@@ -493,11 +492,11 @@ public class CChildOptionUI : CChildUI
 			{
 				if (jsonnode[i][j]["iResultCode"] != null)
 				{
-					num = int.Parse(jsonnode[i][j]["iResultCode"]);
+					iResultCode = int.Parse(jsonnode[i][j]["iResultCode"]);
 				}
 			}
 		}
-		if (num == 1)
+		if (iResultCode == 1)
 		{
 			// On success the account switches to the member login type and is saved before the
 			// reward request, so the link survives even if the reward call fails.
@@ -510,7 +509,7 @@ public class CChildOptionUI : CChildUI
 			this.m_CUI.ActiveUI("Btt_dornelor_menu", CSingleton<CFileControl>.Instance.eLoginType == CFileControl.e_LoginType.guest, true);
 			this.BranodorGameCallLogin();
 		}
-		else if (num == 9)
+		else if (iResultCode == 9)
 		{
 			CLanguageControl cLanguageControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
 			CSingleton<CGlobalUI>.Instance.NGUIPopupSetOk(cLanguageControl.GetText(10010756), null, "RemovePopupUI", this.m_CUI);
@@ -518,8 +517,8 @@ public class CChildOptionUI : CChildUI
 		}
 		else
 		{
-			CLanguageControl cLanguageControl2 = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
-			CSingleton<CGlobalUI>.Instance.NGUIPopupSetOk(cLanguageControl2.GetText(10006028), null, "RemovePopupUI", this.m_CUI);
+			CLanguageControl cLanguageControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
+			CSingleton<CGlobalUI>.Instance.NGUIPopupSetOk(cLanguageControl.GetText(10006028), null, "RemovePopupUI", this.m_CUI);
 			AndroidManager.Instance.BranodorLoginSdk_CallLogout(new Action<string>(this.BranodorResponseCallLogout2));
 		}
 	}
@@ -545,8 +544,8 @@ public class CChildOptionUI : CChildUI
 	private void ResponseGameCallLogin(string data)
 	{
 		this.m_CUI.EH_btn_popup_empty();
-		int num = 0;
-		int num2 = 0;
+		int iResultCode = 0;
+		int iGold = 0;
 		SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(data);
 		for (int i = 0; i < jsonnode.Count; i++)
 		{
@@ -554,26 +553,26 @@ public class CChildOptionUI : CChildUI
 			{
 				if (jsonnode[i][j]["iResultCode"] != null)
 				{
-					num = int.Parse(jsonnode[i][j]["iResultCode"]);
-					num2 = int.Parse(jsonnode[i][j]["iGold"]);
+					iResultCode = int.Parse(jsonnode[i][j]["iResultCode"]);
+					iGold = int.Parse(jsonnode[i][j]["iGold"]);
 				}
 			}
 		}
-		if (num == 1)
+		if (iResultCode == 1)
 		{
 			CLanguageControl cLanguageControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
 			CSingleton<CGlobalUI>.Instance.NGUIPopupSetOk(cLanguageControl.GetText(10010757), null, "RemovePopupUI", this.m_CUI);
 			// The returned gold replaces the local total rather than being added to it, so the
 			// server value is taken as the full balance.
-			CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = num2;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = iGold;
 			CSingleton<CGlobalUI>.Instance.SetMainUI(this.m_CUI);
 			CSoundControl cSoundControl = (CSoundControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_SOUND_CONTROL);
 			cSoundControl.Play("fx_Get_item");
 		}
 		else
 		{
-			CLanguageControl cLanguageControl2 = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
-			CSingleton<CGlobalUI>.Instance.NGUIPopupSetOk(cLanguageControl2.GetText(10006028), null, "RemovePopupUI", this.m_CUI);
+			CLanguageControl cLanguageControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
+			CSingleton<CGlobalUI>.Instance.NGUIPopupSetOk(cLanguageControl.GetText(10006028), null, "RemovePopupUI", this.m_CUI);
 		}
 	}
 
@@ -604,9 +603,9 @@ public class CChildOptionUI : CChildUI
 		// The language popup is instantiated with the suffix "_lang", so every button name below
 		// and the removal name become e.g. "Btt_langage_kor_lang" and
 		// "demong_Flag_set(Clone)_lang".
-		GameObject gameObject = UnityEngine.Object.Instantiate(ResourceSwitcher.Load("Prefabs/demong_ui/demong_Flag_set")) as GameObject;
+		GameObject goFlagSet = UnityEngine.Object.Instantiate(ResourceSwitcher.Load("Prefabs/demong_ui/demong_Flag_set")) as GameObject;
 		string text = "_lang";
-		this.m_CUI.AddDynamicUI(gameObject.transform, "Anchor", text);
+		this.m_CUI.AddDynamicUI(goFlagSet.transform, "Anchor", text);
 		this.m_CUI.AddPopupUI(this.m_CUI.SbString(new object[]
 		{
 			"demong_Flag_set(Clone)",
@@ -881,8 +880,8 @@ public class CChildOptionUI : CChildUI
 	private void BranodorResponseCallLogout(string data)
 	{
 		SimpleJSON.JSONNode jsonnode = SimpleJSON.JSON.Parse(data);
-		int num = int.Parse(jsonnode["CODE"].Value);
-		if (num == 0)
+		int iCode = int.Parse(jsonnode["CODE"].Value);
+		if (iCode == 0)
 		{
 			this.LogoutOK();
 			AndroidManager.Instance.BranodorLoginSdk_CallGoogleLogOut(null);

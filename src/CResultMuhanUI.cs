@@ -126,9 +126,9 @@ public class CResultMuhanUI : CUI
 		
 		CSingleton<CClient>.Instance.pGameMode.bLose = !CSingleton<CClient>.Instance.pGameMode.bWin;
 		
-		int iResultExp = cUserInfo.GetMainPlayer().m_iExperience - iExp;// 획득 전 경험치
-		short prevHunterLv = cUnitControl.ExpToLevel(iResultExp);//이전렙
-		int prevGainExp = cUnitControl.LevelToGainExp(iResultExp);//이전렙 총 경험치
+		int iPrevExp = cUserInfo.GetMainPlayer().m_iExperience - iExp;// 획득 전 경험치
+		short prevHunterLv = cUnitControl.ExpToLevel(iPrevExp);//이전렙
+		int prevGainExp = cUnitControl.LevelToGainExp(iPrevExp);//이전렙 총 경험치
 		int prevNeedExp = cUnitControl.LevelNeedExp(prevHunterLv);//그 레벨의 경험치
 		float fCurrentExpPer = CDefine.CalPercent(prevNeedExp, prevGainExp);
 		
@@ -171,7 +171,7 @@ public class CResultMuhanUI : CUI
                     {
 						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
 						CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRankingWait = true;
-						AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, (int)currHunterLv);
+						AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, currHunterLv);
 					}
 					sAchieveId_Rank = cAchieveControl.GetRankingID(stRanking.e_Type.totalLevel, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, 0);
 					if(string.IsNullOrEmpty(sAchieveId_Rank) == false)
@@ -182,7 +182,7 @@ public class CResultMuhanUI : CUI
 					}
 
 					int iTotalLevel = CSingleton<CClient>.Instance.pUser.pUserInfo.GetTotalLevel();
-					for(int i = iTotalLevel - (int)(currHunterLv - prevHunterLv); i <= iTotalLevel; ++i)
+					for(int i = iTotalLevel - (currHunterLv - prevHunterLv); i <= iTotalLevel; ++i)
 					{
 						string sAchieveId = cAchieveControl.GetAchieveID(stAchieve.e_Type.level, (byte)CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex, i);
 						if(string.IsNullOrEmpty(sAchieveId) == false)
@@ -203,7 +203,7 @@ public class CResultMuhanUI : CUI
 		//UI 처리
 		int iMapIndex = CSingleton<CClient>.Instance.pGameMode.iMapIndex;
 		int iClearMapIndex = CSingleton<CClient>.Instance.pGameMode.iMapIndex;
-		int iNextRound = cUserInfo.GetHunterGold();
+		int iGold = cUserInfo.GetHunterGold();
 		int iMaxRound = cUserInfo.m_iGetDropItemCount;
 		byte HunterRank = cUserInfo.m_byHunterRank;
 		
@@ -322,23 +322,23 @@ public class CResultMuhanUI : CUI
 
 		//캐릭터 반짝임 처리
 		CCharacterControl cCharControl = (CCharacterControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_CHARACTER_CONTROL);
-		stCharacterInfo sCharList = cCharControl.GetCharacterInfo(CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex);
-		ActiveUI("sprite_char_bg1", "sprite_char_bg1" == sCharList.strBGSprite, true);
-		if("sprite_char_bg1" == sCharList.strBGSprite)
+		stCharacterInfo sCharInfo = cCharControl.GetCharacterInfo(CSingleton<CClient>.Instance.pUser.pUserInfo.iCharacterIndex);
+		ActiveUI("sprite_char_bg1", "sprite_char_bg1" == sCharInfo.strBGSprite, true);
+		if("sprite_char_bg1" == sCharInfo.strBGSprite)
 		{
-			EditUISprite("sprite_char_bg1", sCharList.sSpriteEffectBG);
+			EditUISprite("sprite_char_bg1", sCharInfo.sSpriteEffectBG);
 		}
 
-		ActiveUI("sprite_char_bg2", "sprite_char_bg2" == sCharList.strBGSprite, true);
-		if("sprite_char_bg2" == sCharList.strBGSprite)
+		ActiveUI("sprite_char_bg2", "sprite_char_bg2" == sCharInfo.strBGSprite, true);
+		if("sprite_char_bg2" == sCharInfo.strBGSprite)
 		{
-			EditUISprite("sprite_char_bg2", sCharList.sSpriteEffectBG);
+			EditUISprite("sprite_char_bg2", sCharInfo.sSpriteEffectBG);
 		}
 
-		ActiveUI("sprite_char_bg3", "sprite_char_bg3" == sCharList.strBGSprite, true);
-		if("sprite_char_bg3" == sCharList.strBGSprite)
+		ActiveUI("sprite_char_bg3", "sprite_char_bg3" == sCharInfo.strBGSprite, true);
+		if("sprite_char_bg3" == sCharInfo.strBGSprite)
 		{
-			EditUISprite("sprite_char_bg3", sCharList.sSpriteEffectBG);
+			EditUISprite("sprite_char_bg3", sCharInfo.sSpriteEffectBG);
 		}
 
 		Dictionary<int, byte> dictDropItemList = new  Dictionary<int, byte>();
@@ -349,7 +349,7 @@ public class CResultMuhanUI : CUI
 		float fGoldUpItem = CSingleton<CClient>.Instance.pUser.pUserInfo.GoldUpItem();
 		if(fGoldUpItem > 0)
 		{
-			iNextRound = Mathf.FloorToInt(iNextRound * (1f + fGoldUpItem));
+			iGold = Mathf.FloorToInt(iGold * (1f + fGoldUpItem));
 
 			ActiveUI("ui_gold_up", true, true);
 			EditUILabelText("gold_up_label", "+ " + Mathf.FloorToInt(fGoldUpItem * 10) * 10 + "% UP");
@@ -364,7 +364,7 @@ public class CResultMuhanUI : CUI
 			EditUILabelText("exp_up_label", "+ " + Mathf.FloorToInt(fExpUpItem * 10) * 10 + "% UP");
 		}
 
-		RequestClearMap(cCMap, iExp, iNextRound);
+		RequestClearMap(cCMap, iExp, iGold);
 
 		m_bExpSoundStop = true;
 
@@ -389,7 +389,7 @@ public class CResultMuhanUI : CUI
 		stbPlay.AppendFormat("{0} {1}", cUserInfo.m_iGetDropItemCount, sText_25);
 		stbClear.AppendFormat("{0} {1}", cCMap.m_iClearRound, sText_25);
 
-		EditUILabelText("txt_result01", "+ " + InsertComma(iNextRound.ToString()));//골드
+		EditUILabelText("txt_result01", "+ " + InsertComma(iGold.ToString()));//골드
 		ActiveUI("txt_result01", true, true, 2f);
 
 		EditUILabelText("txt_result06", prevHunterLv.ToString());//유저경험치
@@ -415,9 +415,9 @@ public class CResultMuhanUI : CUI
 		m_fExpUITime = Time.time + 2.2f;
 		m_fEndTime = Time.time + 3.2f;
 
-		m_iExpCurrentLevel = iResultExp;
+		m_iExpCurrentLevel = iPrevExp;
 		m_iNextExpCurrentLevel = cUserInfo.GetMainPlayer().m_iExperience;
-		CSingleton<CClient>.Instance.pUser.pUserInfo.iGold += iNextRound;
+		CSingleton<CClient>.Instance.pUser.pUserInfo.iGold += iGold;
 
 		ActiveUI("ui_txt_scale", false, true);
 		ActiveUI("txt_help", false, true);
@@ -456,7 +456,7 @@ public class CResultMuhanUI : CUI
 		cForm.AddField("experience", iExp);
 		cForm.AddField("gold", iGold);
 		cForm.AddField("newcharacter", iNewCharacter);
-		cForm.AddField("level", (int)CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().m_byLevel);
+		cForm.AddField("level", CSingleton<CClient>.Instance.pUser.pUserInfo.GetMainPlayer().m_byLevel);
 
 		CItemControl cItemControl = (CItemControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_ITEM_CONTROL);
 
@@ -473,7 +473,7 @@ public class CResultMuhanUI : CUI
 				cForm.AddField("dropitem"+byDropItemCount, item);
 				cForm.AddField("dropcount"+byDropItemCount, dropItemList[item]);
 
-				cForm.AddField("droptype"+byDropItemCount, (int)cItemControl.GetItemType(item));
+				cForm.AddField("droptype"+byDropItemCount, cItemControl.GetItemType(item));
 
 				byDropItemCount++;
 			}
@@ -498,7 +498,7 @@ public class CResultMuhanUI : CUI
 		stClearMapInfo entersGameReceive = new stClearMapInfo();
 		int iResultCode = 0;
 		int AddGold = 0;
-		int AddRate = 0;
+		int AddCash = 0;
 
 		bool bGetUP = false;
 
@@ -540,7 +540,7 @@ public class CResultMuhanUI : CUI
 						EditUILabelText("txt_result03", (int)CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank);
 
 						AddGold = int.Parse(N[i][j]["iResultGold"]);//얻은 골드
-						AddRate = int.Parse(N[i][j]["iResultCash"]);//얻은 캐시
+						AddCash = int.Parse(N[i][j]["iResultCash"]);//얻은 캐시
 						entersGameReceive.m_iCharacterIndex = int.Parse(N[i][j]["iCharacterIndex"]);
 						entersGameReceive.m_iMapIndex = int.Parse(N[i][j]["iMapIndex"]);
 						entersGameReceive.m_iClearCount = int.Parse(N[i][j]["iClearCount"]);
@@ -581,7 +581,7 @@ public class CResultMuhanUI : CUI
 									{
 										CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRanking = true;
 										CSingleton<CClient>.Instance.pUser.pUserInfo.m_bProgressRankingWait = true;
-										AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, (int)CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank);
+										AndroidManager.Instance.BranodorLoginSdk_CallRegisterLeaderboards(null, sAchieveId_Rank, CSingleton<CClient>.Instance.pUser.pUserInfo.m_byHunterRank);
 									}
 								}
 							}
@@ -715,7 +715,7 @@ public class CResultMuhanUI : CUI
 		//1이면 맵클리어 성공
 		if(iResultCode == 1)
 		{
-			CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = AddRate;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = AddCash;
 			CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = AddGold;
 
 			stMapInfo mapInfo = cMapControl.GetMapInfo(entersGameReceive.m_iMapIndex);
@@ -743,7 +743,7 @@ public class CResultMuhanUI : CUI
 			for(int k = 0; k < m_lInfiReward.Count; ++k)
 			{
 				cForm.AddField("dropitem" + (k + 1), m_lInfiReward[k].nIndex);
-				cForm.AddField("droptype" + (k + 1), (int)m_lInfiReward[k].itemType);
+				cForm.AddField("droptype" + (k + 1), m_lInfiReward[k].itemType);
 				cForm.AddField("dropcount" + (k + 1), m_lInfiReward[k].nCount);
 			}
 
@@ -763,7 +763,7 @@ public class CResultMuhanUI : CUI
 		stClearMapInfo entersGameReceive = new stClearMapInfo();
 		int iResultCode = 0;
 		int AddGold = 0;
-		int AddRate = 0;
+		int AddCash = 0;
 
 		for(int i = 0; i < N.Count; ++i)
 		{
@@ -794,7 +794,7 @@ public class CResultMuhanUI : CUI
 					break;
 				case 1:
 					AddGold = int.Parse(N[i][j]["iGold"]);
-					AddRate = int.Parse(N[i][j]["iCash"]);
+					AddCash = int.Parse(N[i][j]["iCash"]);
 					break;
 				case 2:
 				{
@@ -809,7 +809,7 @@ public class CResultMuhanUI : CUI
 
 		if(iResultCode == 1)
 		{
-			CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = AddRate;
+			CSingleton<CClient>.Instance.pUser.pUserInfo.iCash = AddCash;
 			CSingleton<CClient>.Instance.pUser.pUserInfo.iGold = AddGold;
 		}
 	}
@@ -1038,8 +1038,8 @@ public class CResultMuhanUI : CUI
 					EditButtonLinkScript("Btt_popup_Adpop" + sSection, this, UIButtonMessage.Trigger.OnClick);
 					EditButtonLinkFunction("Btt_popup_Adpop" + sSection, "RemovePopupUI", UIButtonMessage.Trigger.OnClick);
 					
-					CLanguageControl cLangControl2 = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
-					EditUILabelText("ruby_num" + sSection, InsertComma(iCurrencyValue.ToString()) + " " + cLangControl2.GetText(10008566));
+					CLanguageControl cLangControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
+					EditUILabelText("ruby_num" + sSection, InsertComma(iCurrencyValue.ToString()) + " " + cLangControl.GetText(10008566));
 					
 					AddPopupUI(ruby.name, CChildUI.EChildID.none);
 				}
@@ -1177,9 +1177,9 @@ public class CResultMuhanUI : CUI
 		CSingleton<CClient>.Instance.pUser.pUserInfo.ResetExperience();
 
 		CSingleton<CClient>.Instance.pGameMode.SetMapType(mapInfo.eType, false);
-		int safeMap = mapInfo.iIndex;
-		CSingleton<CGlobalUI>.Instance.m_iPrevMapOrder = safeMap;
-		CSingleton<CClient>.Instance.pGameMode.iMapIndex = safeMap;
+		int iMapIndex = mapInfo.iIndex;
+		CSingleton<CGlobalUI>.Instance.m_iPrevMapOrder = iMapIndex;
+		CSingleton<CClient>.Instance.pGameMode.iMapIndex = iMapIndex;
 		CSingleton<CGlobalUI>.Instance.m_listActiveMiniMap.Clear();
 		CSingleton<CGlobalUI>.Instance.SetMainUI(this);
 		StartCoroutine (LoadScene (CDefine.GAMEINGAME, 0, null));
@@ -1215,9 +1215,9 @@ public class CResultMuhanUI : CUI
 		{
 			float percent = CDefine.CalPercent(fResultExpPer - fCurrentExpPer, Time.time - m_fExpUITime);
 
-			int ShowExpPercent = (int)((currGainExp - prevGainExp) * percent) + prevGainExp;
+			int iShowExp = (int)((currGainExp - prevGainExp) * percent) + prevGainExp;
 			
-			float fShowExp = CDefine.CalPercent(prevNeedExp, ShowExpPercent);
+			float fShowExp = CDefine.CalPercent(prevNeedExp, iShowExp);
 
 			EditUILabelText("txt_exp_num", Mathf.Floor(fShowExp * 1000) * 0.1 + "%");
 			
@@ -1263,9 +1263,9 @@ public class CResultMuhanUI : CUI
 			{
 				float percent = CDefine.CalPercent(fResultExpPer, Time.time + fCurrentExpPer - m_fExpUITime - fTime);
 
-				int ShowExpPercent = (int)(currGainExp * percent);
+				int iShowExp = (int)(currGainExp * percent);
 
-				float fShowExp = CDefine.CalPercent(currNeedExp, ShowExpPercent);
+				float fShowExp = CDefine.CalPercent(currNeedExp, iShowExp);
 				EditUILabelText("txt_exp_num", Mathf.Floor(fShowExp * 1000) * 0.1 + "%");
 				
 				EditUISpriteFillAmount("uisprite_exp_bar", fShowExp);
@@ -1281,9 +1281,9 @@ public class CResultMuhanUI : CUI
 			{
 				float percent = CDefine.CalPercent(1, Time.time + fCurrentExpPer - m_fExpUITime);
 
-				int ShowExpPercent = (int)((prevNeedExp - prevGainExp) * percent) + prevGainExp;
+				int iShowExp = (int)((prevNeedExp - prevGainExp) * percent) + prevGainExp;
 
-				float fShowExp = CDefine.CalPercent(prevNeedExp, ShowExpPercent);
+				float fShowExp = CDefine.CalPercent(prevNeedExp, iShowExp);
 
 				EditUILabelText("txt_exp_num", Mathf.Floor(fShowExp * 1000) * 0.1 + "%");
 				EditUISpriteFillAmount("uisprite_exp_bar", fShowExp);
@@ -1294,9 +1294,9 @@ public class CResultMuhanUI : CUI
 
 				//다음레벨의 경험치 획득 수치를 구해서 대입시킴
 				int iNextLevelNeedExp = cUnitControl.LevelNeedExp((byte)(prevHunterLv + fTime));
-				int ShowExpPercent = (int)(iNextLevelNeedExp * percent);
+				int iShowExp = (int)(iNextLevelNeedExp * percent);
 
-				float fShowExp = CDefine.CalPercent(iNextLevelNeedExp, ShowExpPercent);
+				float fShowExp = CDefine.CalPercent(iNextLevelNeedExp, iShowExp);
                 
 				EditUILabelText("txt_exp_num", Mathf.Floor(fShowExp * 1000) * 0.1 + "%");
 				EditUISpriteFillAmount("uisprite_exp_bar", fShowExp);

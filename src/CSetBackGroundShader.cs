@@ -12,13 +12,13 @@ public class CSetBackGroundShader : MonoBehaviour {
 	private void SetBackGroundShader(){
 		// Polled each frame until an object named BackGround exists; until then nothing is swapped
 		// or handed on.
-		GameObject obj = GameObject.Find("BackGround");
-		if(obj == null){
+		GameObject goBackGround = GameObject.Find("BackGround");
+		if(goBackGround == null){
 			return;
 		}
 		
 		//set the mobile shader
-		Renderer[] renders = obj.GetComponentsInChildren<Renderer>(true);
+		Renderer[] renders = goBackGround.GetComponentsInChildren<Renderer>(true);
 		foreach (Renderer render in renders) {
 			// render.materials gives per-renderer material instances, so the swap leaves shared
 			// material assets unchanged.
