@@ -189,7 +189,7 @@ public class CValuePotionManager : MonoBehaviour
 				
 		if(nIsResult == 1)
 		{
-			CLanguageControl lang2 = (CLanguageControl)CSingleton<CClient>.I.Control(CControl.EControlID.CI_LANG_CONTROL);
+			CLanguageControl lang = (CLanguageControl)CSingleton<CClient>.I.Control(CControl.EControlID.CI_LANG_CONTROL);
 			
 			string popupID = "adpop";
 
@@ -201,7 +201,7 @@ public class CValuePotionManager : MonoBehaviour
 				m_currentUI.AddDynamicUI(popupUI.transform, "Anchor", popupID);
 				m_currentUI.EditButtonLinkScript(m_currentUI.SbString("Btt_popup_Adpop",popupID), m_currentUI, UIButtonMessage.Trigger.OnClick);
 				m_currentUI.EditButtonLinkFunction(m_currentUI.SbString("Btt_popup_Adpop",popupID), "RemovePopupUI", UIButtonMessage.Trigger.OnClick);
-				m_currentUI.EditUILabelText(m_currentUI.SbString("ruby_num",popupID),m_currentUI.SbString(m_currentUI.InsertComma(nGetCash.ToString())," ",lang2.GetText(10008566)));				
+				m_currentUI.EditUILabelText(m_currentUI.SbString("ruby_num",popupID),m_currentUI.SbString(m_currentUI.InsertComma(nGetCash.ToString())," ",lang.GetText(10008566)));				
 				
 				m_currentUI.AddPopupUI(popupUI.name,CChildUI.EChildID.none);
 			}

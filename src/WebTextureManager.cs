@@ -105,15 +105,15 @@ public class WebTextureManager : MonoBehaviour
 
 
 				//URL이 공백이 들어갈 수 있으니 space 처리
-				string[] strUrl = pQuit.strUrl.Split ('/');
+				string[] strSegments = pQuit.strUrl.Split ('/');
 				pQuit.strUrl = string.Empty;
-				for (int k = 0; k < strUrl.Length; k++) 
+				for (int k = 0; k < strSegments.Length; k++) 
 				{
 					// Each segment is escaped on its own so the '/' separators survive; '+' from
 					// escaped spaces becomes %20 because a path takes no '+'. The first segment is
 					// the host, kept as it is so a port's ':' stays. Example: "host:80/a b/c.png"
 					// becomes "host:80/a%20b/c.png/", and the trailing slash is cut below.
-					pQuit.strUrl += (k == 0 ? strUrl [k] : WWW.EscapeURL (strUrl [k]).Replace ("+", "%20")) + "/";
+					pQuit.strUrl += (k == 0 ? strSegments [k] : WWW.EscapeURL (strSegments [k]).Replace ("+", "%20")) + "/";
 				}
 
 				// The scheme was stripped before escaping so its ':' and '//' are not encoded; it

@@ -48,11 +48,10 @@ public class iOSBridge : MonoBehaviour
 	{
 		// Created on first use; Unity's == also treats a destroyed instance as null, so it is
 		// rebuilt.
-		bool flag = iOSBridge.instance == null;
-		if (flag)
+		if (iOSBridge.instance == null)
 		{
-			GameObject gameObject = new GameObject("iOSBridge");
-			iOSBridge.instance = gameObject.AddComponent<iOSBridge>();
+			GameObject goBridge = new GameObject("iOSBridge");
+			iOSBridge.instance = goBridge.AddComponent<iOSBridge>();
 		}
 		return iOSBridge.instance;
 	}
@@ -89,8 +88,7 @@ public class iOSBridge : MonoBehaviour
 		this._callBack = call_back;
 		// Switch flags are cleared and the account saved only when one was set, so plain logouts
 		// skip the save.
-		bool flag = CSingleton<CClient>.GetInstance().mDataCenter.mGameData.mSwitchChannelLogin || CSingleton<CClient>.GetInstance().mDataCenter.mGameData.mSwitchIsGuset;
-		if (flag)
+		if (CSingleton<CClient>.GetInstance().mDataCenter.mGameData.mSwitchChannelLogin || CSingleton<CClient>.GetInstance().mDataCenter.mGameData.mSwitchIsGuset)
 		{
 			CSingleton<CClient>.GetInstance().mDataCenter.mGameData.mSwitchChannelLogin = false;
 			CSingleton<CClient>.GetInstance().mDataCenter.mGameData.mSwitchIsGuset = false;
@@ -145,8 +143,7 @@ public class iOSBridge : MonoBehaviour
 		// The popup closes even when no callback is registered, since the callback may be null.
 		languageCtrl.mLoadingPopup.EH_btn_popup_empty();
 		this._msg = "Result of Login request = " + result;
-		bool flag = this._callBack != null;
-		if (flag)
+		if (this._callBack != null)
 		{
 			this._callBack(result);
 		}

@@ -14,8 +14,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    // Resumes on the next frame here.
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;

@@ -12,14 +12,13 @@ namespace UnityEngine.SocialPlatforms
 		{
 			// Native call only when Game Center is the active platform on an iPhone build;
 			// elsewhere the banner flag is dropped.
-			bool flag = Social.Active is GameCenter.GameCenterPlatform && Application.platform == RuntimePlatform.IPhonePlayer;
-			if (flag)
+			if (Social.Active is GameCenter.GameCenterPlatform && Application.platform == RuntimePlatform.IPhonePlayer)
 			{
 				GKAchievementReporter._ReportAchievement(id, percentageCompleted, showCompletionBanner);
 			}
 			else
 			{
-				Social.ReportProgress(id, (double)percentageCompleted, null);
+				Social.ReportProgress(id, percentageCompleted, null);
 			}
 		}
 	}
