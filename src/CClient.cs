@@ -28,7 +28,7 @@ public class CClient
         AddControl(new CSoundControl(CControl.EControlID.CI_SOUND_CONTROL, 0f));
         AddControl(new CShopControl(CControl.EControlID.CI_SHOP_CONTROL, 0f));
         AddControl(new CTutorialControl(CControl.EControlID.CI_TUTORIAL_CONTROL, 0f));
-        AddControl(new CMapControl(CControl.EControlID.CI_START_INIT, 0f));
+        AddControl(new CMapControl(CControl.EControlID.CI_MAP_CONTROL, 0f));
         AddControl(new CUserControl(CControl.EControlID.CI_USER_CONTROL, 0f));
         AddControl(new CCardControl(CControl.EControlID.CI_CARD_CONTROL, 0f));
         AddControl(new CCharacterControl(CControl.EControlID.CI_CHARACTER_CONTROL, 0f));

@@ -9,12 +9,9 @@ using System.Xml.Linq;
 /// </summary>
 public class CControl
 {
-    /// <summary>
-    /// CI_START_INIT is the first id and holds the map control.
-    /// </summary>
     public enum EControlID
     {
-        CI_START_INIT = 0,
+        CI_MAP_CONTROL = 0,
         CI_LANG_CONTROL,
         CI_OPTION_CONTROL,
         CI_ITEM_CONTROL,

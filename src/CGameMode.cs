@@ -23,7 +23,7 @@ public class CGameMode
 
     public stMapInfo GetMapInfo()
     {
-        CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+        CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
         return pMapControl.GetMapInfo(iMapIndex);
     }
 

@@ -28,7 +28,7 @@ public class CGamePlay : CSingletonMono<CGamePlay>
 
     void Awake()
     {
-        AddManager(new CVisualManager(CManager.EManagerID.MI_START_INIT, 0f));
+        AddManager(new CVisualManager(CManager.EManagerID.MI_VISUAL_MANAGER, 0f));
         AddManager(new CGameMain(CManager.EManagerID.MI_GAME_MAIN, 0f));
         AddManager(new CMapManager(CManager.EManagerID.MI_MAP_MANAGER, 0f));
         AddManager(new CUnitManager(CManager.EManagerID.MI_UNIT_MANAGER, 0f));

@@ -6,12 +6,9 @@ using System.Collections;
 /// </summary>
 public class CManager
 {
-    /// <summary>
-    /// MI_START_INIT is the first id and holds the visual manager.
-    /// </summary>
     public enum EManagerID
     {
-        MI_START_INIT = 0,
+        MI_VISUAL_MANAGER = 0,
         MI_GAME_MAIN,
         MI_MAP_MANAGER,
         MI_UNIT_MANAGER,

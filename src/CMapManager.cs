@@ -23,7 +23,7 @@ public class CMapManager : CManager
 
     public override void Init()
     {
-        CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+        CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
         int iMapIndex = CSingleton<CClient>.Instance.pGameMode.iMapIndex;
         m_dicRegen = pMapControl.GetRegen(iMapIndex);
         m_lstWave = pMapControl.GetWave(iMapIndex);
@@ -58,7 +58,7 @@ public class CMapManager : CManager
     /// </summary>
     public void LoadPreMonster(Dictionary<string, int> dicTotalAfterEffectModelCount, Dictionary<string, int> dicTotalModelCount)
     {
-        CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+        CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
         foreach (Dictionary<string, int> dicCount in new Dictionary<string, int>[] { dicTotalAfterEffectModelCount, dicTotalModelCount })
         {
             foreach (KeyValuePair<string, int> kvp in dicCount)

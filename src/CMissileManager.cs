@@ -86,7 +86,7 @@ public class CMissileManager : CManager
 
 	public void LoadPreMissile(Dictionary<string, int> dicTotalModelCount)
 	{
-		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
 		foreach (KeyValuePair<string, int> kvp in dicTotalModelCount)
 		{
 			for (int i = 0; i < kvp.Value; i++)
@@ -132,7 +132,7 @@ public class CMissileManager : CManager
 		Vector3 vDir = pMissile.v3TargetPos - pMissile.v3StartPos;
 		pMissile.clsMove.vMoveVelocity = new Vector2(vDir.x, vDir.z).normalized * fSpeed;
 
-		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
 		pMissile.pVisual = pVisualManager.AddNotUseVisual(sInfo.strModel, true, pMissile.v3StartPos, vDir == Vector3.zero ? Quaternion.identity : Quaternion.LookRotation(vDir), true);
 		SphereCollider pSphere = pMissile.pVisual.pGameObject.GetComponent<SphereCollider>();
 		if (pSphere == null) { pSphere = pMissile.pVisual.pGameObject.AddComponent<SphereCollider>(); }
@@ -164,7 +164,7 @@ public class CMissileManager : CManager
 		if (pMissile == null) { return; }
 		m_lstMissile.Remove(pMissile);
 		pMissile.pVisual.pGameObject.GetComponent<CCollisionProcess>().EnableCollider(false);
-		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
 		pVisualManager.SetUseVisual(pMissile.pVisual.sVisualIndex, false);
 	}
 

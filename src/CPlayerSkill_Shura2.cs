@@ -136,7 +136,7 @@ public class CPlayerSkill_Shura2 : CPlayerSkill
         );
 
 
-        CVisualManager cVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
+        CVisualManager cVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER);
 
         // Falls back to the unit's height above its origin when there is no Bip01 bone; both ends
         // are then lowered by 0.5.

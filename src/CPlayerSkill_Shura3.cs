@@ -141,7 +141,7 @@ public class CPlayerSkill_Shura3 : CPlayerSkill
 
         if (cVisualArea != null)
         {
-            CVisualManager cManager = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
+            CVisualManager cManager = (CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER);
             if(UnityEngine.NavMesh.SamplePosition(missile.clsMove.position, out CDefine.navHit, 100.0f, -1))
             {
                 Vector3 loc = missile.clsMove.position;

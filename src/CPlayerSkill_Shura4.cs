@@ -133,7 +133,7 @@ public class CPlayerSkill_Shura4 : CPlayerSkill
         CUnitManager cUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
         CUIManager cUIManager = (CUIManager)Manager(CManager.EManagerID.MI_UI_MANAGER);
         CTriggerManager cTriggerManager = (CTriggerManager)Manager(CManager.EManagerID.MI_TRIGGER_MANAGER);
-        CVisualManager cVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
+        CVisualManager cVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER);
 
         CUnit clsTarget = null;
 

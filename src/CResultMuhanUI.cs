@@ -99,7 +99,7 @@ public class CResultMuhanUI : CUI
 		CUnitControl cUnitControl = (CUnitControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_UNIT_CONTROL);
 
 		CSoundControl cSoundControl = (CSoundControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_SOUND_CONTROL);
-		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
 
 		CLanguageControl cLangControl = (CLanguageControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_LANG_CONTROL);
 
@@ -490,7 +490,7 @@ public class CResultMuhanUI : CUI
 	{
 		EH_btn_popup_empty();
 
-		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
 		CItemControl cItemControl = (CItemControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_ITEM_CONTROL);
 
 		var N = JSON.Parse(result);
@@ -883,7 +883,7 @@ public class CResultMuhanUI : CUI
 			EditButtonLinkScript("Btt_reward_onemore", this, UIButtonMessage.Trigger.OnClick);
 			EditButtonLinkFunction("Btt_reward_onemore", "EH_btn_TryPopupFailYesOrNoOneMore", UIButtonMessage.Trigger.OnClick);
 
-			CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+			CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
 
 			//히든 스테이지는 다시하기 비활성화
 			stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
@@ -1134,7 +1134,7 @@ public class CResultMuhanUI : CUI
 
 	protected void EH_btn_TryPopupFailYesOrNoNext()
 	{
-		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
 		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
 		if(mapInfo.iIndex == 0)
 		{
@@ -1165,7 +1165,7 @@ public class CResultMuhanUI : CUI
 
 	void OneMore()
 	{
-		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+		CMapControl cMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
 		stMapInfo mapInfo = cMapControl.GetMapInfo(CSingleton<CClient>.Instance.pGameMode.iMapIndex);
 		if(mapInfo.iIndex == 0)
 		{

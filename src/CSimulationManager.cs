@@ -264,7 +264,7 @@ public class CSimulationManager : CManager
 	public void CreateAfterEffect(CUnit pUnit, int iCount)
 	{
 		CUnitManager pUnitManager = (CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER);
-		CVisualManager pVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
+		CVisualManager pVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER);
 
 		// Starts at the current count, so repeat calls only add the missing images.
 		for(int i=pUnit.lstAfterEffect.Count; i<iCount; i++)
@@ -385,7 +385,7 @@ public class CSimulationManager : CManager
 
 		GameObject goCameraTarget = GameObject.Find("CameraTarget");
 
-		CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+		CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
 		// The camera target is moved under the game scene right away, because of how it is linked
 		// when created.
 		goCameraTarget.transform.parent = pMapControl.GetGamePlayScene().transform; //연결때문에 만들어지자마자 바로 분리

@@ -39,7 +39,7 @@ public class CTriggerMove : CTrigger
             CUnit pUnit = ((CUnitManager)Manager(CManager.EManagerID.MI_UNIT_MANAGER)).GetUnit(iIndex);
             return pUnit == null ? v3Target : pUnit.GetMyTransform().position;
         }
-        CVisual pVisual = ((CVisualManager)Manager(CManager.EManagerID.MI_START_INIT)).GetVisual((short)iIndex);
+        CVisual pVisual = ((CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER)).GetVisual((short)iIndex);
         return pVisual == null ? v3Target : pVisual.pTransform.position;
     }
 
@@ -51,6 +51,6 @@ public class CTriggerMove : CTrigger
             if (pUnit != null) { pUnit.GetMyTransform().position = vPosition; }
             return;
         }
-        ((CVisualManager)Manager(CManager.EManagerID.MI_START_INIT)).SetPosition(((CVisualManager)Manager(CManager.EManagerID.MI_START_INIT)).GetVisual((short)iIndex), vPosition);
+        ((CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER)).SetPosition(((CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER)).GetVisual((short)iIndex), vPosition);
     }
 }

@@ -25,7 +25,7 @@ public class CTriggerRestoreShader : CTrigger
     /// </summary>
     public override void Update()
     {
-        CVisualManager visualMgr = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
+        CVisualManager visualMgr = (CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER);
         visualMgr.RestoreShader((short)iIndex);
     }
 }

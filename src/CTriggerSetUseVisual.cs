@@ -12,7 +12,7 @@ public class CTriggerSetUseVisual : CTrigger
 
     public override void Start()
     {
-        CVisualManager pVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_START_INIT);
+        CVisualManager pVisualManager = (CVisualManager)Manager(CManager.EManagerID.MI_VISUAL_MANAGER);
         pVisualManager.SetUseVisual((short)iIndex, m_bUse);
     }
 }

@@ -63,7 +63,7 @@ public class CUIManager : CManager
     {
         if (string.IsNullOrEmpty(strFile)) { return null; }
         if (bGround) { vPosition.y = 0f; }
-        CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+        CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
         CVisual pVisual = pVisualManager.AddNotUseVisual(strFile, true, vPosition, Quaternion.identity, true);
         pVisual.pTransform.localScale = Vector3.one * fScale;
         m_dicFXEndTime[pVisual] = Time.time + (bLoop ? Mathf.Max(fTime, 1f) : 1f);
@@ -122,7 +122,7 @@ public class CUIManager : CManager
     /// </summary>
     public override void Update()
     {
-        CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+        CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
         foreach (CVisual pVisual in new List<CVisual>(m_dicFXEndTime.Keys))
         {
             if (Time.time < m_dicFXEndTime[pVisual]) { continue; }

@@ -54,7 +54,7 @@ public class CUnitManager : CManager
 		pUnit.eUnitType = eUnitType;
 		pUnit.iIndex = m_iNextIndex++;
 
-		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+		CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
 		pUnit.pVisual = pVisualManager.AddNotUseVisual(strModel, true, vPosition, Quaternion.identity, true);
 		pUnit.pVisual.pTransform.parent = goUnitRoot.transform;
 		pUnit.pVisual.pTransform.localScale = vScale;
@@ -292,7 +292,7 @@ public class CUnitManager : CManager
 		{
 			CUIManager pUIManager = (CUIManager)Manager(EManagerID.MI_UI_MANAGER);
 			pUIManager.UpdateHPBarLabel(pVictim, fHit);
-			CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_START_INIT);
+			CVisualManager pVisualManager = (CVisualManager)Manager(EManagerID.MI_VISUAL_MANAGER);
 			pVisualManager.ChangeShader(pVictim.pVisual.sVisualIndex, "Custom/Hit");
 			CTriggerManager pTriggerManager = (CTriggerManager)Manager(EManagerID.MI_TRIGGER_MANAGER);
 			pTriggerManager.CreateTrigger(new CTriggerRestoreShader(Time.time + 0.1f, 0f, pVictim.pVisual.sVisualIndex));

@@ -250,7 +250,7 @@ public class CUserInfo
     /// </summary>
     public bool CheckHiddenMapOpen(int iMapIndex)
     {
-        CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_START_INIT);
+        CMapControl pMapControl = (CMapControl)CSingleton<CClient>.Instance.Control(CControl.EControlID.CI_MAP_CONTROL);
         return pMapControl.IsOpenedBy(iMapIndex);
     }
 

@@ -274,7 +274,7 @@ public class MatchTests : ServerTest
         CUnit pMonster = pUnits.Unit.Find(u => u.eUnitType == CUnit.e_UnitType.monster);
         Material pGround = Manager<CMapManager>(EID.MI_MAP_MANAGER).lstBackGround[0].materials[0];
         Material pBody = AddRenderer(pUser.pVisual.pGameObject, "Mobile/Skin");
-        Manager<CVisualManager>(EID.MI_START_INIT).ChangeShader(pUser.pVisual.sVisualIndex, "Custom/Hit");
+        Manager<CVisualManager>(EID.MI_VISUAL_MANAGER).ChangeShader(pUser.pVisual.sVisualIndex, "Custom/Hit");
         float fNow = Time.time;
         pTriggers.CreateTrigger(new CTriggerBackGroundShaderBlack(fNow, 0f, "Custom/Black"));
         pTriggers.CreateTrigger(new CTriggerBackGroundShaderRevert(fNow + 0.5f, 0f));

@@ -13,7 +13,7 @@ public class ResultTests : ServerTest
     string strLoaded;
     CResultMuhanUI pScreen;
     UserRecord pRecord { get { return pServer.GetUser(USER_SEQ); } }
-    CMapControl pMaps { get { return Control<CMapControl>(CControl.EControlID.CI_START_INIT); } }
+    CMapControl pMaps { get { return Control<CMapControl>(CControl.EControlID.CI_MAP_CONTROL); } }
     CGameMode pMode { get { return CSingleton<CClient>.Instance.pGameMode; } }
     static CState pState { get { return CSingleton<CState>.Instance; } }
 
